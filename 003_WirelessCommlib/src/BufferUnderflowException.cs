@@ -1,0 +1,12 @@
+using System;
+
+namespace WirelessCommlib
+{
+    /// <summary>
+    /// Carries no message or inner exception; only a parameterless constructor is defined.
+    /// </summary>
+    public class BufferUnderflowException : Exception
+    {
+        public BufferUnderflowException() { }
+    }
+}

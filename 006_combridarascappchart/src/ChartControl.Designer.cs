@@ -1,0 +1,371 @@
+using System;
+using System.ComponentModel;
+using System.Drawing;
+using System.Windows.Forms;
+
+using com.bridara.scapp.uicommon;
+
+namespace com.bridara.scapp.chart
+{
+	public partial class ChartControl : UserControl
+	{
+		protected override void Dispose(bool disposing)
+		{
+			if (disposing && this.components != null)
+			{
+				this.components.Dispose();
+			}
+			base.Dispose(disposing);
+		}
+
+		private void InitializeComponent()
+		{
+			this.panel_ToolBox = new FlowLayoutPanel();
+			this.chartRenderPanel = new ChartRenderPanel();
+			this.tableChartControl = new TableChartControl();
+			this.btn_Pointer = new com.bridara.scapp.uicommon.ImageRadioButton();
+			this.btn_GraphCapture = new com.bridara.scapp.uicommon.ImageButton();
+			this.btn_Hand = new com.bridara.scapp.uicommon.ImageRadioButton();
+			this.btn_ZoomSame = new com.bridara.scapp.uicommon.ImageButton();
+			this.btn_ZoomIn = new com.bridara.scapp.uicommon.ImageRadioButton();
+			this.btn_AutoFit = new com.bridara.scapp.uicommon.ImageButton();
+			this.btn_erase = new com.bridara.scapp.uicommon.ImageRadioButton();
+			this.btn_Tag = new com.bridara.scapp.uicommon.ImageRadioButton();
+			this.btn_Analyze = new com.bridara.scapp.uicommon.ImageRadioButton();
+			this.btn_dropChart = new com.bridara.scapp.uicommon.ImageButton();
+			this.btn_table = new com.bridara.scapp.uicommon.ImageCheckBox();
+			this.btn_setting = new com.bridara.scapp.uicommon.ImageButton();
+            this.btn_scon = new com.bridara.scapp.uicommon.ImageButton();
+            this.panel_ToolBox.SuspendLayout();
+			base.SuspendLayout();
+			this.panel_ToolBox.BackColor = Color.White;
+			this.panel_ToolBox.BackgroundImageLayout = ImageLayout.None;
+			this.panel_ToolBox.Controls.Add(this.btn_Pointer);
+			this.panel_ToolBox.Controls.Add(this.btn_GraphCapture);
+			this.panel_ToolBox.Controls.Add(this.btn_Hand);
+			this.panel_ToolBox.Controls.Add(this.btn_ZoomSame);
+			this.panel_ToolBox.Controls.Add(this.btn_ZoomIn);
+			this.panel_ToolBox.Controls.Add(this.btn_AutoFit);
+			this.panel_ToolBox.Controls.Add(this.btn_erase);
+			this.panel_ToolBox.Controls.Add(this.btn_Tag);
+			this.panel_ToolBox.Controls.Add(this.btn_Analyze);
+			this.panel_ToolBox.Controls.Add(this.btn_dropChart);
+			this.panel_ToolBox.Controls.Add(this.btn_table);
+            this.panel_ToolBox.Controls.Add(this.btn_setting);
+            this.panel_ToolBox.Controls.Add(this.btn_scon);
+            this.panel_ToolBox.Dock = DockStyle.Left;
+			this.panel_ToolBox.Location = new Point(0, 0);
+			this.panel_ToolBox.Margin = new global::System.Windows.Forms.Padding(0);
+			this.panel_ToolBox.Name = "panel_ToolBox";
+			this.panel_ToolBox.Size = new Size(120, 1107);
+			this.panel_ToolBox.TabIndex = 0;
+			this.chartRenderPanel.Dock = DockStyle.Fill;
+			this.chartRenderPanel.Location = new Point(120, 0);
+			this.chartRenderPanel.Margin = new global::System.Windows.Forms.Padding(4);
+			this.chartRenderPanel.MeasureRunning = false;
+			this.chartRenderPanel.Name = "chartRenderPanel";
+			this.chartRenderPanel.Resizing = false;
+			this.chartRenderPanel.Size = new Size(651, 1107);
+			this.chartRenderPanel.TabIndex = 1;
+			this.tableChartControl.BackColor = SystemColors.Control;
+			this.tableChartControl.Dock = DockStyle.Right;
+			this.tableChartControl.Location = new Point(771, 0);
+			this.tableChartControl.Margin = new global::System.Windows.Forms.Padding(6);
+			this.tableChartControl.Name = "tableChartControl";
+			this.tableChartControl.Size = new Size(402, 1107);
+			this.tableChartControl.TabIndex = 2;
+			this.tableChartControl.Visible = false;
+			this.btn_Pointer.Appearance = Appearance.Button;
+			this.btn_Pointer.BackColor = Color.Transparent;
+			this.btn_Pointer.BackgroundImageLayout = ImageLayout.Center;
+			this.btn_Pointer.BackgroundImagePressed = null;
+			this.btn_Pointer.FlatAppearance.BorderColor = Color.FromArgb(0,255,255,255);
+			this.btn_Pointer.FlatAppearance.BorderSize = 0;
+            this.btn_Pointer.FlatAppearance.CheckedBackColor = Color.Transparent;
+			this.btn_Pointer.FlatAppearance.MouseDownBackColor = Color.Transparent;
+			this.btn_Pointer.FlatAppearance.MouseOverBackColor = Color.Transparent;
+			this.btn_Pointer.FlatStyle = FlatStyle.Flat;
+			this.btn_Pointer.Image = global::com.bridara.scapp.chart.Properties.Resources.toolbox_point;
+			this.btn_Pointer.ImageOver = null;
+			this.btn_Pointer.ImagePressed = global::com.bridara.scapp.chart.Properties.Resources.toolbox_point_pressed;
+			this.btn_Pointer.Location = new Point(4, 4);
+			this.btn_Pointer.Margin = new global::System.Windows.Forms.Padding(4);
+			this.btn_Pointer.Name = "btn_Pointer";
+			this.btn_Pointer.PressedForeColor = SystemColors.ControlText;
+			this.btn_Pointer.Size = new Size(51, 51);
+			this.btn_Pointer.TabIndex = 5;
+			this.btn_Pointer.TextAlign = ContentAlignment.MiddleCenter;
+			this.btn_Pointer.UseVisualStyleBackColor = false;
+			this.btn_GraphCapture.BackColor = Color.Transparent;
+			this.btn_GraphCapture.FlatAppearance.BorderColor = Color.FromArgb(0,255,255,255);
+			this.btn_GraphCapture.FlatAppearance.BorderSize = 0;
+            this.btn_GraphCapture.FlatAppearance.CheckedBackColor = Color.Transparent;
+            this.btn_GraphCapture.FlatAppearance.MouseDownBackColor = Color.Transparent;
+            this.btn_GraphCapture.FlatAppearance.MouseOverBackColor = Color.Transparent;
+            this.btn_GraphCapture.FlatStyle = FlatStyle.Flat;
+			this.btn_GraphCapture.Image = global::com.bridara.scapp.chart.Properties.Resources.toolbox_screenshot;
+			this.btn_GraphCapture.ImageOver = null;
+			this.btn_GraphCapture.ImagePressed = global::com.bridara.scapp.chart.Properties.Resources.toolbox_screenshot_pressed;
+			this.btn_GraphCapture.Location = new Point(63, 4);
+			this.btn_GraphCapture.Margin = new global::System.Windows.Forms.Padding(4);
+			this.btn_GraphCapture.Name = "btn_GraphCapture";
+			this.btn_GraphCapture.Size = new Size(51, 51);
+			this.btn_GraphCapture.TabIndex = 14;
+			this.btn_GraphCapture.TabStop = false;
+			this.btn_GraphCapture.UseVisualStyleBackColor = false;
+			this.btn_Hand.Appearance = Appearance.Button;
+			this.btn_Hand.BackColor = Color.Transparent;
+            this.btn_Hand.BackgroundImageLayout = ImageLayout.None;
+            this.btn_Hand.BackgroundImagePressed = null;
+			this.btn_Hand.FlatAppearance.BorderColor = Color.FromArgb(0, 255, 255, 255);
+			this.btn_Hand.FlatAppearance.BorderSize = 0;
+			this.btn_Hand.FlatAppearance.CheckedBackColor = Color.Transparent;
+			this.btn_Hand.FlatAppearance.MouseDownBackColor = Color.Transparent;
+			this.btn_Hand.FlatAppearance.MouseOverBackColor = Color.Transparent;
+			this.btn_Hand.FlatStyle = FlatStyle.Flat;
+			this.btn_Hand.Image = global::com.bridara.scapp.chart.Properties.Resources.toolbox_hand;
+			this.btn_Hand.ImageOver = null;
+			this.btn_Hand.ImagePressed = null;
+			this.btn_Hand.Location = new Point(4, 63);
+			this.btn_Hand.Margin = new global::System.Windows.Forms.Padding(4);
+			this.btn_Hand.Name = "btn_Hand";
+			this.btn_Hand.PressedForeColor = SystemColors.ControlText;
+			this.btn_Hand.Size = new Size(51, 51);
+			this.btn_Hand.TabIndex = 6;
+			this.btn_Hand.TextAlign = ContentAlignment.MiddleCenter;
+			this.btn_Hand.UseVisualStyleBackColor = false;
+			this.btn_ZoomSame.BackColor = Color.Transparent;
+			this.btn_ZoomSame.FlatAppearance.BorderColor = Color.FromArgb(0, 255, 255, 255);
+			this.btn_ZoomSame.FlatAppearance.BorderSize = 0;
+			this.btn_ZoomSame.FlatAppearance.CheckedBackColor = Color.Transparent;
+			this.btn_ZoomSame.FlatAppearance.MouseDownBackColor = Color.Transparent;
+			this.btn_ZoomSame.FlatAppearance.MouseOverBackColor = Color.Transparent;
+			this.btn_ZoomSame.FlatStyle = FlatStyle.Flat;
+			this.btn_ZoomSame.Image = global::com.bridara.scapp.chart.Properties.Resources.toolbox_scale_same;
+			this.btn_ZoomSame.ImageOver = null;
+			this.btn_ZoomSame.ImagePressed = global::com.bridara.scapp.chart.Properties.Resources.toolbox_scale_same_pressed;
+			this.btn_ZoomSame.Location = new Point(63, 63);
+			this.btn_ZoomSame.Margin = new global::System.Windows.Forms.Padding(4);
+			this.btn_ZoomSame.Name = "btn_ZoomSame";
+			this.btn_ZoomSame.Size = new Size(51, 51);
+			this.btn_ZoomSame.TabIndex = 15;
+			this.btn_ZoomSame.TabStop = false;
+			this.btn_ZoomSame.UseVisualStyleBackColor = false;
+			this.btn_ZoomIn.Appearance = Appearance.Button;
+			this.btn_ZoomIn.BackColor = Color.Transparent;
+			this.btn_ZoomIn.BackgroundImagePressed = null;
+			this.btn_ZoomIn.FlatAppearance.BorderColor = Color.FromArgb(0, 255, 255, 255);
+			this.btn_ZoomIn.FlatAppearance.BorderSize = 0;
+			this.btn_ZoomIn.FlatAppearance.CheckedBackColor = Color.Transparent;
+			this.btn_ZoomIn.FlatAppearance.MouseDownBackColor = Color.Transparent;
+			this.btn_ZoomIn.FlatAppearance.MouseOverBackColor = Color.Transparent;
+			this.btn_ZoomIn.FlatStyle = FlatStyle.Flat;
+			this.btn_ZoomIn.Image = global::com.bridara.scapp.chart.Properties.Resources.toolbox_zoom_in;
+			this.btn_ZoomIn.ImageOver = null;
+			this.btn_ZoomIn.ImagePressed = global::com.bridara.scapp.chart.Properties.Resources.toolbox_zoom_in_pressed;
+			this.btn_ZoomIn.Location = new Point(4, 122);
+			this.btn_ZoomIn.Margin = new global::System.Windows.Forms.Padding(4);
+			this.btn_ZoomIn.Name = "btn_ZoomIn";
+			this.btn_ZoomIn.PressedForeColor = SystemColors.ControlText;
+			this.btn_ZoomIn.Size = new Size(51, 51);
+			this.btn_ZoomIn.TabIndex = 7;
+			this.btn_ZoomIn.TextAlign = ContentAlignment.MiddleCenter;
+			this.btn_ZoomIn.UseVisualStyleBackColor = false;
+			this.btn_AutoFit.BackColor = Color.Transparent;
+			this.btn_AutoFit.FlatAppearance.BorderColor = Color.FromArgb(0, 255, 255, 255);
+			this.btn_AutoFit.FlatAppearance.BorderSize = 0;
+			this.btn_AutoFit.FlatAppearance.CheckedBackColor = Color.Transparent;
+			this.btn_AutoFit.FlatAppearance.MouseDownBackColor = Color.Transparent;
+			this.btn_AutoFit.FlatAppearance.MouseOverBackColor = Color.Transparent;
+            this.btn_AutoFit.FlatStyle = FlatStyle.Flat;
+			this.btn_AutoFit.Image = global::com.bridara.scapp.chart.Properties.Resources.toolbox_autofit;
+			this.btn_AutoFit.ImageOver = null;
+			this.btn_AutoFit.ImagePressed = global::com.bridara.scapp.chart.Properties.Resources.toolbox_autofit_pressed;
+			this.btn_AutoFit.Location = new Point(63, 122);
+			this.btn_AutoFit.Margin = new global::System.Windows.Forms.Padding(4);
+			this.btn_AutoFit.Name = "btn_AutoFit";
+			this.btn_AutoFit.Size = new Size(51, 51);
+			this.btn_AutoFit.TabIndex = 11;
+			this.btn_AutoFit.TabStop = false;
+			this.btn_AutoFit.UseVisualStyleBackColor = false;
+			this.btn_erase.Appearance = Appearance.Button;
+			this.btn_erase.BackColor = Color.Transparent;
+			this.btn_erase.BackgroundImagePressed = null;
+			this.btn_erase.FlatAppearance.BorderColor = Color.FromArgb(0, 255, 255, 255);
+			this.btn_erase.FlatAppearance.BorderSize = 0;
+			this.btn_erase.FlatAppearance.CheckedBackColor = Color.Transparent;
+			this.btn_erase.FlatAppearance.MouseDownBackColor = Color.Transparent;
+			this.btn_erase.FlatAppearance.MouseOverBackColor = Color.Transparent;
+			this.btn_erase.FlatStyle = FlatStyle.Flat;
+			this.btn_erase.Image = global::com.bridara.scapp.chart.Properties.Resources.toolbox_eraser;
+			this.btn_erase.ImageOver = null;
+			this.btn_erase.ImagePressed = global::com.bridara.scapp.chart.Properties.Resources.toolbox_eraser_pressed;
+			this.btn_erase.Location = new Point(4, 181);
+			this.btn_erase.Margin = new global::System.Windows.Forms.Padding(4);
+			this.btn_erase.Name = "btn_erase";
+			this.btn_erase.PressedForeColor = SystemColors.ControlText;
+			this.btn_erase.Size = new Size(51, 51);
+			this.btn_erase.TabIndex = 9;
+			this.btn_erase.TextAlign = ContentAlignment.MiddleCenter;
+			this.btn_erase.UseVisualStyleBackColor = false;
+			this.btn_Tag.Appearance = Appearance.Button;
+			this.btn_Tag.BackColor = Color.Transparent;
+			this.btn_Tag.BackgroundImagePressed = null;
+			this.btn_Tag.FlatAppearance.BorderColor = Color.FromArgb(0, 255, 255, 255);
+			this.btn_Tag.FlatAppearance.BorderSize = 0;
+			this.btn_Tag.FlatAppearance.CheckedBackColor = Color.Transparent;
+			this.btn_Tag.FlatAppearance.MouseDownBackColor = Color.Transparent;
+			this.btn_Tag.FlatAppearance.MouseOverBackColor = Color.Transparent;
+			this.btn_Tag.FlatStyle = FlatStyle.Flat;
+			this.btn_Tag.Image = global::com.bridara.scapp.chart.Properties.Resources.toolbox_tag;
+			this.btn_Tag.ImageOver = null;
+			this.btn_Tag.ImagePressed = global::com.bridara.scapp.chart.Properties.Resources.toolbox_tag_pressed;
+			this.btn_Tag.Location = new Point(63, 181);
+			this.btn_Tag.Margin = new global::System.Windows.Forms.Padding(4);
+			this.btn_Tag.Name = "btn_Tag";
+			this.btn_Tag.PressedForeColor = SystemColors.ControlText;
+			this.btn_Tag.Size = new Size(51, 51);
+			this.btn_Tag.TabIndex = 16;
+			this.btn_Tag.TextAlign = ContentAlignment.MiddleCenter;
+			this.btn_Tag.UseVisualStyleBackColor = false;
+			this.btn_Analyze.Appearance = Appearance.Button;
+			this.btn_Analyze.BackColor = Color.Transparent;
+			this.btn_Analyze.BackgroundImagePressed = null;
+			this.btn_Analyze.FlatAppearance.BorderColor = Color.FromArgb(0, 255, 255, 255);
+			this.btn_Analyze.FlatAppearance.BorderSize = 0;
+			this.btn_Analyze.FlatAppearance.CheckedBackColor = Color.Transparent;
+			this.btn_Analyze.FlatAppearance.MouseDownBackColor = Color.Transparent;
+			this.btn_Analyze.FlatAppearance.MouseOverBackColor = Color.Transparent;
+			this.btn_Analyze.FlatStyle = FlatStyle.Flat;
+			this.btn_Analyze.Image = global::com.bridara.scapp.chart.Properties.Resources.toolbox_analyze;
+			this.btn_Analyze.ImageOver = null;
+			this.btn_Analyze.ImagePressed = global::com.bridara.scapp.chart.Properties.Resources.toolbox_analyze_pressed;
+			this.btn_Analyze.Location = new Point(4, 240);
+			this.btn_Analyze.Margin = new global::System.Windows.Forms.Padding(4);
+			this.btn_Analyze.Name = "btn_Analyze";
+			this.btn_Analyze.PressedForeColor = SystemColors.ControlText;
+			this.btn_Analyze.Size = new Size(51, 51);
+			this.btn_Analyze.TabIndex = 10;
+			this.btn_Analyze.TextAlign = ContentAlignment.MiddleCenter;
+			this.btn_Analyze.UseVisualStyleBackColor = false;
+			this.btn_dropChart.BackColor = Color.Transparent;
+			this.btn_dropChart.FlatAppearance.BorderColor = Color.FromArgb(0, 255, 255, 255);
+			this.btn_dropChart.FlatAppearance.BorderSize = 0;
+			this.btn_dropChart.FlatAppearance.CheckedBackColor = Color.Transparent;
+			this.btn_dropChart.FlatAppearance.MouseDownBackColor = Color.Transparent;
+			this.btn_dropChart.FlatAppearance.MouseOverBackColor = Color.Transparent;
+			this.btn_dropChart.FlatStyle = FlatStyle.Flat;
+			this.btn_dropChart.Image = global::com.bridara.scapp.chart.Properties.Resources.toolbox_trash;
+			this.btn_dropChart.ImageOver = null;
+			this.btn_dropChart.ImagePressed = global::com.bridara.scapp.chart.Properties.Resources.toolbox_trash_pressed;
+			this.btn_dropChart.Location = new Point(63, 240);
+			this.btn_dropChart.Margin = new global::System.Windows.Forms.Padding(4);
+			this.btn_dropChart.Name = "btn_dropChart";
+			this.btn_dropChart.Size = new Size(51, 51);
+			this.btn_dropChart.TabIndex = 17;
+			this.btn_dropChart.TabStop = false;
+			this.btn_dropChart.UseVisualStyleBackColor = false;
+			this.btn_table.Appearance = Appearance.Button;
+			this.btn_table.BackColor = Color.Transparent;
+			this.btn_table.FlatAppearance.BorderColor = Color.FromArgb(0, 255, 255, 255);
+			this.btn_table.FlatAppearance.BorderSize = 0;
+			this.btn_table.FlatAppearance.CheckedBackColor = Color.Transparent;
+			this.btn_table.FlatAppearance.MouseDownBackColor = Color.Transparent;
+			this.btn_table.FlatAppearance.MouseOverBackColor = Color.Transparent;
+			this.btn_table.FlatStyle = FlatStyle.Flat;
+			this.btn_table.Image = global::com.bridara.scapp.chart.Properties.Resources.toolbox_table;
+			this.btn_table.ImageOver = null;
+			this.btn_table.ImagePressed = global::com.bridara.scapp.chart.Properties.Resources.toolbox_table_pressed;
+			this.btn_table.Location = new Point(4, 299);
+			this.btn_table.Margin = new global::System.Windows.Forms.Padding(4);
+			this.btn_table.Name = "btn_table";
+			this.btn_table.Size = new Size(51, 51);
+			this.btn_table.TabIndex = 18;
+			this.btn_table.UseVisualStyleBackColor = false;
+			this.btn_setting.BackColor = Color.Transparent;
+			this.btn_setting.FlatAppearance.BorderColor = Color.FromArgb(0, 255, 255, 255);
+			this.btn_setting.FlatAppearance.BorderSize = 0;
+			this.btn_setting.FlatAppearance.CheckedBackColor = Color.Transparent;
+			this.btn_setting.FlatAppearance.MouseDownBackColor = Color.Transparent;
+			this.btn_setting.FlatAppearance.MouseOverBackColor = Color.Transparent;
+			this.btn_setting.FlatStyle = FlatStyle.Flat;
+			this.btn_setting.Image = global::com.bridara.scapp.chart.Properties.Resources.toolbox_setting;
+            this.btn_setting.ImageOver = null;
+			this.btn_setting.ImagePressed = global::com.bridara.scapp.chart.Properties.Resources.toolbox_setting_pressed;
+			this.btn_setting.Location = new Point(63, 299);
+			this.btn_setting.Margin = new global::System.Windows.Forms.Padding(4);
+			this.btn_setting.Name = "btn_setting";
+			this.btn_setting.Size = new Size(51, 51);
+			this.btn_setting.TabIndex = 19;
+			this.btn_setting.TabStop = false;
+			this.btn_setting.UseVisualStyleBackColor = false;
+			this.btn_setting.Click += new EventHandler(this.btn_setting_Click);
+			this.btn_scon.BackColor = Color.Transparent;
+			this.btn_scon.FlatAppearance.BorderColor = Color.FromArgb(0, 255, 255, 255);
+			this.btn_scon.FlatAppearance.BorderSize = 0;
+			this.btn_scon.FlatAppearance.CheckedBackColor = Color.Transparent;
+			this.btn_scon.FlatAppearance.MouseDownBackColor = Color.Transparent;
+			this.btn_scon.FlatAppearance.MouseOverBackColor = Color.Transparent;
+            this.btn_scon.FlatStyle = FlatStyle.Flat;
+			this.btn_scon.Font = new Font("굴림", 9f, FontStyle.Regular, GraphicsUnit.Point, 129);
+			this.btn_scon.Image = global::com.bridara.scapp.chart.Properties.Resources.toobox_scon32;
+			this.btn_scon.ImageOver = null;
+			this.btn_scon.ImagePressed = global::com.bridara.scapp.chart.Properties.Resources.toobox_scon32_push;
+			this.btn_scon.Location = new Point(4, 358);
+			this.btn_scon.Margin = new global::System.Windows.Forms.Padding(4);
+			this.btn_scon.Name = "btn_scon";
+			this.btn_scon.Size = new Size(120, 51);
+			this.btn_scon.TabIndex = 20;
+			this.btn_scon.TabStop = false;
+			this.btn_scon.TextAlign = ContentAlignment.MiddleRight;
+			this.btn_scon.UseVisualStyleBackColor = false;
+			this.btn_scon.Click += new EventHandler(this.imageButton_scon_Click);
+			base.AutoScaleDimensions = new SizeF(144f, 144f);
+			base.AutoScaleMode = AutoScaleMode.Dpi;
+			this.BackColor = Color.White;
+			base.Controls.Add(this.chartRenderPanel);
+			base.Controls.Add(this.tableChartControl);
+			base.Controls.Add(this.panel_ToolBox);
+			base.Margin = new global::System.Windows.Forms.Padding(4);
+			base.Name = "ChartControl";
+			base.Size = new Size(1173, 1107);
+            this.panel_ToolBox.ResumeLayout(false);
+            base.ResumeLayout(false);
+		}
+
+		private ImageRadioButton btn_Pointer;
+
+		private ImageRadioButton btn_Hand;
+
+		private ImageRadioButton btn_ZoomIn;
+
+		private ImageRadioButton btn_erase;
+
+		private ImageRadioButton btn_Analyze;
+
+		private ImageButton btn_AutoFit;
+
+		private ImageButton btn_GraphCapture;
+
+		private ImageButton btn_ZoomSame;
+
+		private ImageRadioButton btn_Tag;
+
+		private ImageButton btn_dropChart;
+
+		private ImageCheckBox btn_table;
+
+		private ImageButton btn_setting;
+
+        private ImageButton btn_scon;
+
+
+        private IContainer components;
+
+		private FlowLayoutPanel panel_ToolBox;
+
+		public ChartRenderPanel chartRenderPanel;
+
+		private TableChartControl tableChartControl;
+    }
+}

@@ -1,0 +1,115 @@
+using com.bridara.scsdk.data;
+
+namespace com.bridara.scsdk
+{
+    public abstract class SMBLDevice
+    {
+        #region Common Constant
+        public const int DEVICE_CONFIG_INNER_SENSOR = 0x1000;
+
+        //*************************
+        // CMD_CTRL_SENSOR_CONTROL
+        public const int SENSOR_CONTROL_SMBL_MOTION_PENDULUM_READY = 0x1100 | 0x00;
+        public const int SENSOR_CONTROL_SMBL_MOTION_PENDULUM_START = 0x1100 | 0x01;
+
+        //*************************
+        // CMD_CTRL_PROCESS        
+        public const int PRO_GET_BANK_LIST = 0x2100 | 0x00;
+        /// <summary>
+        /// Codes OR a group base with a sub-index, e.g. 0x2100 | 0x04 = 0x2104.
+        /// </summary>
+        public const int PRO_GET_BANK_DATA = 0x2100 | 0x02;
+        public const int PRO_DELETE_ALL_BANK = 0x2100 | 0x03;
+        public const int PRO_DELETE_BANK = 0x2100 | 0x04;
+        #endregion
+
+        #region Member Field        
+        /// <summary>
+        /// Taken only from the first element of the constructor array, and null when that array is
+        /// empty.
+        /// </summary>
+        protected readonly ConnectionWrapper mConnection;
+        protected DeviceState mDeviceState;
+        #endregion
+
+        #region Public-Abstract Methods
+        // control 
+        public abstract int connect();
+        public abstract void preprocessDisconnect();
+        public abstract void disConnect();
+        
+        public abstract CommandStatus checkDeviceType();
+        public abstract CommandStatus checkDeviceConnect();
+
+        public abstract bool[] checkCableConnectStatusChanged();        
+        public abstract bool[] checkCableConnectStatusChanged_Async();        
+
+        /// <summary>
+        /// Internal abstract members can only be overridden inside this assembly, so every concrete
+        /// device must be defined here.
+        /// </summary>
+        internal abstract bool recognizeSensor(bool[] channelSelect, SensorDInfoImpl[] recognizedSensors);
+        public abstract bool checkSensorConnectStatus();
+        
+        public abstract DEVICE_TYPE getType();
+        public abstract int getMaxChannelCount();
+        public abstract int getFirmwareVersion();
+        public abstract string getFirmwareVersionText();
+
+        public abstract void setMeasureSetting(double measureIntervalSec, int measureTimeSec);
+        public abstract bool startMeasure();
+        public abstract bool stopMeasure();
+        internal abstract bool readMeasureData(SensorDInfoImpl[] retValues);
+
+        public abstract void setSnapshotSetting(float snapshotInterval);
+        internal abstract bool readSnapshotData(SensorDInfoImpl[] retValues);
+
+
+        // etc control
+        public abstract bool setCalibration(int channel, int pointIndex, float pointValue);
+        public abstract bool resetCalibration(int channel);
+        public abstract bool setCurrentValueAsZero(int channel, bool setAsZero);
+        public abstract bool setCurrentValueAsCustomSet(int channel, bool isSetCustomValue, double value);
+
+        public abstract bool setRange(int channel, int unitIndex, int rangeIndex);
+        public abstract bool doSpecialCommand(int cmd, object[] cmdParam);
+
+        public abstract void setChangeSensor(int channel, bool isChanged);
+
+        #endregion
+
+        #region Constructor
+        // only connection Constructor.
+        public SMBLDevice(ConnectionWrapper[] connection)
+        {
+            // Connections after the first are ignored, and a null array throws here.
+            if (connection.Length > 0)
+            {
+                mConnection = connection[0];
+            }
+            
+            // Every device starts as NOT_CONNECT, whatever connection was passed.
+            mDeviceState = DeviceState.NOT_CONNECT;
+        }
+        #endregion
+
+        #region Getter and Setter
+        /// <summary>
+        /// Nullable because a device built from an empty array has no connection.
+        /// </summary>
+        public DEVICE_CONN_TYPE? getConnectionType()
+        {            
+            if (mConnection != null)
+            {
+                return mConnection.getType();
+            }
+            return null;
+        }
+
+        public DeviceState getDeviceState()
+        {
+            return mDeviceState;
+        }
+        #endregion
+    }
+}

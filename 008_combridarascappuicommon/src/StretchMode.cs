@@ -1,0 +1,13 @@
+namespace com.bridara.scapp.uicommon
+{
+    public enum StretchMode
+    {
+        /// <summary>
+        /// Which directions to stretch along.
+        /// </summary>
+        None,
+        Horizontal,
+        Vertical,
+        Both
+    }
+}
