@@ -109,7 +109,7 @@ namespace com.bridara.scapp.common
             appDataPath += "\\" + COMPANY_NAME + "\\" + APP_NAME;
             APP_DATA = new DirectoryInfo(appDataPath);
             // Create also makes missing parents, so the vendor folder needs no separate step.
-            if (APP_DATA.Exists == false) APP_DATA.Create();
+            if (APP_DATA.Exists == false) { APP_DATA.Create(); APP_DATA.Refresh(); }
 
             APP_DATA__LOGS = new DirectoryInfo(APP_DATA.FullName + "\\" + LOG_DIR_NAME);
             if (APP_DATA__LOGS.Exists == false) APP_DATA__LOGS.Create();

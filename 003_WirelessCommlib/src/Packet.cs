@@ -4,6 +4,7 @@ using System.Linq;
 using System.Text;
 using System.Diagnostics;
 using System.Globalization;
+using com.bridara.common;
 
 namespace WirelessCommlib
 {

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Text;
 using System.Threading;
+using com.bridara.common;
 
 namespace WirelessCommlib
 {

@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Text;
 
-namespace WirelessCommlib
+namespace com.bridara.common
 {
     /// <summary>
 	/// Provides static utility methods for operations on arrays.
@@ -28,6 +28,28 @@ namespace WirelessCommlib
                 if (null != (object)array[i]) return i;
             }
             return -1;
+        }
+        /// <summary>
+        /// The first index of value in the half-open range [si, ei), or -1.
+        /// </summary>
+        public static int indexOf<T>(T[] array, int si, int ei, T value)
+        {
+            EqualityComparer<T> comparer = EqualityComparer<T>.Default;
+            for (int i = si; i < ei; ++i)
+            {
+                if (comparer.Equals(array[i], value)) return i;
+            }
+            return -1;
+        }
+        public static int countOf<T>(T[] array, T value)
+        {
+            EqualityComparer<T> comparer = EqualityComparer<T>.Default;
+            int count = 0;
+            foreach (T item in array)
+            {
+                if (comparer.Equals(item, value)) ++count;
+            }
+            return count;
         }
         public static bool contains<T>(T[] array, T value)
         {

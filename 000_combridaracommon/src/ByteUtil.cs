@@ -2,7 +2,7 @@ using System;
 using System.Globalization;
 using System.Text;
 
-namespace WirelessCommlib
+namespace com.bridara.common
 {
     public class ByteUtil
     {
@@ -288,6 +288,25 @@ namespace WirelessCommlib
                 buf.AppendFormat("{0:x2}", buffer[i]);
             }
 
+            return buf.ToString();
+        }
+
+        public static string toHexString(byte[] buffer)
+        {
+            return toHexString(buffer, 0, buffer.Length);
+        }
+
+        /// <summary>
+        /// Each byte as eight binary digits, most significant first, joined by separator.
+        /// </summary>
+        public static string toBinaryString(byte[] buffer, string separator)
+        {
+            StringBuilder buf = new StringBuilder();
+            for (int i = 0; i < buffer.Length; ++i)
+            {
+                if (0 < i) buf.Append(separator);
+                buf.Append(Convert.ToString(buffer[i], 2).PadLeft(8, '0'));
+            }
             return buf.ToString();
         }
 

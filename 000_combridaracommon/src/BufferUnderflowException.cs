@@ -1,6 +1,6 @@
 using System;
 
-namespace WirelessCommlib
+namespace com.bridara.common
 {
     /// <summary>
     /// Carries no message or inner exception; only a parameterless constructor is defined.
