@@ -41,7 +41,7 @@ namespace com.bridara.scapp.uicommon
         /// <summary>
         /// Every optional image may be null; a missing image is simply not drawn.
         /// </summary>
-        public ImageListBoxItem(int id, string title, string details, Image image, int mdevtype, bool misbt = false, Image mcheck = null, Image muncheck = null, Image mbt = null, Image musb = null)
+        public ImageListBoxItem(int id, string title, string details, Image image, int mdevtype = 0, bool misbt = false, Image mcheck = null, Image muncheck = null, Image mbt = null, Image musb = null)
         {
             mId = id;
             mTitle = title;

@@ -24,6 +24,16 @@ namespace com.bridara.scapp.uicommon
 		private InputDialogButtons mButtons;
 		#region 생성자
 
+		public InputDialog(string title, InputType type, string message)
+			: this(title, type, message, InputDialogButtons.OK, null)
+		{
+		}
+
+		public InputDialog(string title, InputType type, string message, InputDialogButtons buttons)
+			: this(title, type, message, buttons, null)
+		{
+		}
+
 		public InputDialog(string title, InputType type, string message, InputDialogButtons buttons, string defaultText)
 		{
 			this.mButtons = buttons;
@@ -203,19 +213,19 @@ namespace com.bridara.scapp.uicommon
 			this.textBox_input.Font = UICommonSetting.DIALOG_FONT_CONTENT_STRONG;
 
 			// buttons
-			this.button_ignore.Text = StringRes.get(StringID.SID_IGNORE); 
+			this.button_ignore.Text = StringRes.get(ResourceIds.String.button_text_ignore); 
 			this.button_ignore.Font = UICommonSetting.DIALOG_FONT_SUB_TITLE_2; 
 
-			this.button_ok.Text = StringRes.get(StringID.SID_OK);
+			this.button_ok.Text = StringRes.get(ResourceIds.String.button_text_ok);
 			this.button_ok.Font = UICommonSetting.DIALOG_FONT_SUB_TITLE_2;
 			
-			this.button_cancel.Text = StringRes.get(StringID.SID_CANCEL); 
+			this.button_cancel.Text = StringRes.get(ResourceIds.String.button_text_cancel); 
 			this.button_cancel.Font = UICommonSetting.DIALOG_FONT_SUB_TITLE_2;
 			
-			this.button_yes.Text = StringRes.get(StringID.SID_YES);
+			this.button_yes.Text = StringRes.get(ResourceIds.String.button_text_yes);
 			this.button_yes.Font = UICommonSetting.DIALOG_FONT_SUB_TITLE_2;;
 			
-			this.button_no.Text = StringRes.get(StringID.SID_NO);
+			this.button_no.Text = StringRes.get(ResourceIds.String.button_text_no);
 			this.button_no.Font = UICommonSetting.DIALOG_FONT_SUB_TITLE_2; 
 
 		}
@@ -236,7 +246,7 @@ namespace com.bridara.scapp.uicommon
 				if (InputType.MultiLineText == this.mInputType)
 				{
 					string[] lines = this.textBox_input.Lines;
-					return lines.concat("\n");
+					return ArrayUtil.concat(lines, "\n");
 				}
 				else
 				{

@@ -6,11 +6,16 @@ namespace com.bridara.scapp.uicommon
         /// Button sets for an input dialog.
         /// </summary>
         OK,
+        OKOnly = OK, OneButton = OK,
         OKCancel,
+        // NoButton: Enter gives OK only with this set, and its caller waits for OK.
+        OK_Cancle = OKCancel, OKNo = OKCancel, TYPE1 = OKCancel, NoButton = OKCancel,
         YesNo,
         IgnoreCancel,
+        IgnoreAbort = IgnoreCancel,
         YesNoIgnore,
-        YesNoCancel
+        YesNoCancel,
+        All = YesNoCancel
     }
 
 }

@@ -10,10 +10,14 @@ namespace com.bridara.scapp.uicommon
         public enum SetupType
         {
             NONE,
+            Cancel = NONE,
             NEW_CHART,
+            New = NEW_CHART,
             REWRITE_CHART,
             OVERWRITE_CHART,
-            CONTINUE_CHART
+            CONTINUE_CHART,
+            // MainForm's OverWrite reuses the last view and chart: the Continue button's choice.
+            OverWrite = CONTINUE_CHART
         }
 
         /// <summary>

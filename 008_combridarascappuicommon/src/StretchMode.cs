@@ -8,6 +8,7 @@ namespace com.bridara.scapp.uicommon
         None,
         Horizontal,
         Vertical,
+        HEIGHT = Vertical,
         Both
     }
 }
