@@ -7,6 +7,9 @@ using com.bridara.scapp.common;
 using ICSharpCode.SharpZipLib.Zip;
 using Xunit;
 
+// The parts keep singletons (the SDK, folders, string tables) and windows: one test at a time.
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
 namespace Tests
 {
     /// <summary>The base library (000) and the app's common part (002).</summary>

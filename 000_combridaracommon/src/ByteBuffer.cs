@@ -105,6 +105,7 @@ namespace com.bridara.common
         public void get(byte[] dst) { get(dst, 0, dst.Length); }
         public void get(byte[] dst, int offset, int length) { Array.Copy(mArray, advance(length), dst, offset, length); }
         public byte getAt(int index) { return mArray[index]; }
+        public void getAt(int index, byte[] dst, int offset, int length) { Array.Copy(mArray, index, dst, offset, length); }
 
         public short getShort() { return getShortAt(advance(2)); }
         public short getShortAt(int index) { return (short)(mArray[index] | (mArray[index + 1] << 8)); }
@@ -134,6 +135,13 @@ namespace com.bridara.common
             mArray[i + 1] = (byte)(value >> 8);
         }
 
+        public void putShortBigEndian(short value)
+        {
+            int i = advanceForPut(2);
+            mArray[i] = (byte)(value >> 8);
+            mArray[i + 1] = (byte)value;
+        }
+
         public void putInt(int value) { writeInt(mArray, advanceForPut(4), value); }
         public void putIntAt(int index, int value) { writeInt(mArray, index, value); }
         public void putUInt(uint value) { writeInt(mArray, advanceForPut(4), (int)value); }
@@ -148,5 +156,6 @@ namespace com.bridara.common
         }
 
         public void putFloat(float value) { writeInt(mArray, advanceForPut(4), BitConverter.ToInt32(BitConverter.GetBytes(value), 0)); }
+        public void putFloatBigEndian(float value) { putIntBigEndian(BitConverter.ToInt32(BitConverter.GetBytes(value), 0)); }
     }
 }

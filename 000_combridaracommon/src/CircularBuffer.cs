@@ -56,6 +56,14 @@ namespace com.bridara.common
             mCount++;
         }
 
+        public void push_back(T[] src, int offset, int count)
+        {
+            for (int i = 0; i < count; i++)
+            {
+                push_back(src[offset + i]);
+            }
+        }
+
         /// <summary>Takes the oldest element.</summary>
         public T pop()
         {

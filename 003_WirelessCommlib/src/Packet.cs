@@ -474,6 +474,8 @@ namespace WirelessCommlib
             return Array.IndexOf(Enum.GetValues(typeof(COMMAND)), cmd);
         }
 
+        public Packet() : this(COMMAND.CMD_NONE) { }
+
         public Packet(COMMAND cmd)
         {
             Cmd = cmd;
@@ -1284,6 +1286,11 @@ namespace WirelessCommlib
             /// 펌웨어 다운로드 완료(체크섬)
             /// </summary>
             CMD_SET_FIRMWARE_DOWN_END = 1503,
+
+            /// <summary>
+            /// 펌웨어 다운로드 패킷 응답 (the plain ACK)
+            /// </summary>
+            COMM_FIRMWARE_DOWN = CMD_ACK,
 
         }
     }

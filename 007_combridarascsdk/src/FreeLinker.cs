@@ -2545,7 +2545,7 @@ namespace com.bridara.scsdk
                         SMBLSDK sdk = SMBLSDK.getInstance();
                         ScSensorInformations sensorInfos = sdk.mSensorInfos;
 
-                        double interval = ((val_int[0] == 0) ? (val_int[1]) : (val_int[0] * 1000));
+                        int interval = ((val_int[0] == 0) ? (val_int[1]) : (val_int[0] * 1000));
                         SensorDInfo[] sensors = new SensorDInfo[3];
 
                         for (int i = 0; i < 3; i++)

@@ -4,7 +4,6 @@ using System.Text;
 using System.Threading;
 
 using com.bridara.common;
-using com.bridara.smartfarmcommlib;
 
 namespace com.bridara.scsdk
 {

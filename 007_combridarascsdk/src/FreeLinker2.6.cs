@@ -2,7 +2,6 @@ using System;
 
 using com.bridara.common;
 using LibUsbDotNet.DeviceNotify;
-using ScUsbIOEx;
 using LibUsbDotNet;
 using LibUsbDotNet.Main;
 

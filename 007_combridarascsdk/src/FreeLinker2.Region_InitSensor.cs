@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using SmartfarmCommlib;
 using com.bridara.common;
 
 namespace com.bridara.scsdk

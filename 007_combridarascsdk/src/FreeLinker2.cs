@@ -1,8 +1,6 @@
 using System;
 using System.Collections.Generic;
 using com.bridara.common;
-using com.bridara.common.linkerdebug;
-using com.bridara.scsdk.dl2;
 
 namespace com.bridara.scsdk
 {

@@ -44,7 +44,7 @@ namespace com.bridara.scsdk
         public int[] Reserved4 = new int[16];
 
         /// <summary>
-        /// Only the clock and protocol arrays get non-zero defaults; every other field starts at 0.
+        /// Only the clock and protocol arrays get defaults (100 kHz, plain address read); every other field starts at 0.
         /// </summary>
         public I2C_IoTimeEventDesc()
         {

@@ -406,4 +406,40 @@ namespace com.bridara.scsdk
         public const int FIRMWARE_UPGRADE_LOGER_CLOSE = 0x0430; // 1072 firmware upgrade logger close;
     }
 
+    // the same codes under the names FreeLinker (MBL firmware update) and WirelessDevice use
+    public static class ScsdkErrorCode
+    {
+        public const int SCSDK_SUCCESS = SdkConsts.RESULT_OK;
+        public const int E_FWUPDATE_INIT = SdkConsts.ERROR_FIRMWARE_UPGRADE_PORT_OPEN;
+        public const int E_FWUPDATE_MESS_ERASE = SdkConsts.ERROR_FIRMWARE_UPGRADE_MASS_ERASE;
+        public const int E_FWUPDATE_PASSWORD_GET = SdkConsts.ERROR_FIRMWARE_UPGRADE_SEND_PASS;
+        public const int E_FWUPDATE_BSL_GET = SdkConsts.ERROR_FIRMWARE_UPGRADE_GET_BSL_VERSION;
+        public const int E_FWUPDATE_LOAD_PC = SdkConsts.ERROR_FIRMWARE_UPGRADE_LOAD_PC;
+        public const int E_FWUPDATE_PROGRAM_PATCH = SdkConsts.ERROR_FIRMWARE_UPGRADE_SEND_PATCH;
+        public const int E_FWUPDATE_FILE_SEND = SdkConsts.ERROR_FIRMWARE_UPGRADE_SEND_FILE;
+        public const int E_FWUPDATE_FREELINKER_ERASE = SdkConsts.ERROR_FIRMWARE_UPGRADE_DOWNLOAD_SWITCH_UNSET;
+        public const int E_FWUPDATE_STM32_ERASE = SdkConsts.ERROR_FIRMWARE_UPGRADE_MEMORY_ERASE;
+        public const int E_FWUPDATE_STM32_DOWNLOAD = SdkConsts.ERROR_FIRMWARE_UPGRADE_WRITE_PROGRAM;
+    }
+
+    public static class SMBLErrorCode
+    {
+        public const int OK = SdkConsts.RESULT_OK;
+        public const int CODE_SMARTBUILDER_FIRMWARE_UPDATE_FAIL = SdkConsts.ERROR_DEVICE_COMMAND_FAIL;
+    }
+
+    // doSpecialCommand codes under the names FreeLinker and FreeLinker2 use
+    public static class SCSDKLib
+    {
+        public const int COMMAND_GET_BANK_LIST = SMBLDevice.PRO_GET_BANK_LIST, COMMAND_GET_BANK_DATA = SMBLDevice.PRO_GET_BANK_DATA,
+            COMMAND_DELETE_BANK_ALL = SMBLDevice.PRO_DELETE_ALL_BANK, COMMAND_DELETE_BANK = SMBLDevice.PRO_DELETE_BANK;
+    }
+
+    public static class SpecialCommand
+    {
+        public const int FreeLinker2_Inner_Sensor_Select = SMBLDevice.DEVICE_CONFIG_INNER_SENSOR,
+            MotionPendulum_CONTROL_READY = SMBLDevice.SENSOR_CONTROL_SMBL_MOTION_PENDULUM_READY,
+            MotionPendulum_CONTROL_START = SMBLDevice.SENSOR_CONTROL_SMBL_MOTION_PENDULUM_START;
+    }
+
 } /* end of namespace */

@@ -21,6 +21,25 @@ namespace com.bridara.scsdk
         public const int PRO_GET_BANK_DATA = 0x2100 | 0x02;
         public const int PRO_DELETE_ALL_BANK = 0x2100 | 0x03;
         public const int PRO_DELETE_BANK = 0x2100 | 0x04;
+
+        public const int KD_I2C_SENSOR_KTYPE_BASE_ADDRESS = 0x00;
+        public const int KD_I2C_SENSOR_KTYPE_REDEFINE_BASE_ADDRESS = 0x71;
+        public const int KD_I2C_SENSOR_KTYPE_ATMEL_ADDRESS = 0xF1;
+
+        // k-type register
+        public const int KTYPE_REGISTER_FACTORY_CALIB_TYPE = 0x13;
+        public const int KTYPE_REGISTER_FACTORY_POINTS = 0x14;
+        public const int KTYPE_REGISTER_FACTORY_ADC = 0x30;
+
+        public const int KTYPE_REGISTER_USER_CALIB_TYPE = 0x43;
+        public const int KTYPE_REGISTER_USER_POINTS = 0x44;
+        public const int KTYPE_REGISTER_USER_ADC = 0x60;
+        public const int KTYPE_REGISTER_DEVICE_ID = 0x78;
+
+        // prefix of a k-type register write (redefined address)
+        public const int KD_I2C_SENSOR_KTYPE_REDEFINE1 = 0x57;
+        public const int KD_I2C_SENSOR_KTYPE_REDEFINE2 = 0x5A;
+        public const int KD_I2C_SENSOR_KTYPE_REDEFINE3 = 0xA5;
         #endregion
 
         #region Member Field        

@@ -144,7 +144,10 @@ namespace com.bridara.scsdk
 			
 			MTSYNC_CMD_SNAPSHOT_WRITE_FAIL_ACK = 0x15C00021,
 			MTSYNC_CMD_SET_FREELINKER2_SENSOR_SETUP = 0x16000001,
-			MTSYNC_CMD_SET_FREELINKER2_SENSOR_SETUP_ACK
+			MTSYNC_CMD_SET_FREELINKER2_SENSOR_SETUP_ACK,
+			// FreeLinker2 range/calibration requests go out as its sensor-setup command
+			MTSYNC_CMD_RANGECHANGE_QUERY = MTSYNC_CMD_SET_FREELINKER2_SENSOR_SETUP,
+			MTSYNC_CMD_CALIBRATION_QUERY = MTSYNC_CMD_SET_FREELINKER2_SENSOR_SETUP
 		}
 		
 
@@ -175,6 +178,7 @@ namespace com.bridara.scsdk
 		public const int MAX_PAYLOAD = 4096;
 		public const int MAX_PACKETSIZE = 4096;
 		public const int MIN_PACKETSIZE = 20;
+		public const int OFF_PAYLOAD = 12; // after start code, command and length
 		/// <summary>
 		/// The payload can be at most 4096 - 20 = 4076 bytes.
 		/// </summary>
@@ -368,6 +372,10 @@ namespace com.bridara.scsdk
 
 		}
 		
+		public static SMBLMessage createMessage(Cmd command) {
+			return createMessage(command, null, 0, 0);
+		}
+
 		public static SMBLMessage createMessage(Cmd command, byte[] dataBuffer, int startIndex, int length) {
 			return new SMBLMessage(command, dataBuffer, startIndex, length);
 		}

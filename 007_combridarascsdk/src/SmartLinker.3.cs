@@ -1,9 +1,6 @@
 using System;
 
-using com.bridara.sdk.smbl;
-using com.bridara.scsdk.smartlinker;
 using com.bridara.common;
-using com.bridara.common.connectivity;
 
 namespace com.bridara.scsdk
 {

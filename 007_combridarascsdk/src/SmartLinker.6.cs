@@ -1,5 +1,4 @@
 using System;
-using com.bridara.libusbw;
 using com.bridara.common;
 using com.bridara.scsdk;
 using System.Runtime.CompilerServices;

@@ -8,7 +8,6 @@ namespace com.bridara.scsdk
 
     using LibUsbDotNet;
     using LibUsbDotNet.Main;
-    using comm.lib;
     public partial class SmartLinker : SMBLDevice
     {
 

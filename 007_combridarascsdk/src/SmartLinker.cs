@@ -15,8 +15,11 @@ namespace com.bridara.scsdk
         public const int FREE_LINKER2_VERSION_THRESHOLD = 400000000;
         public const int SMARTCART_VERSION_THRESHOLD = 600000000;
         public const int KDWEATHER_VERSION_THRESHOLD = 700000000;
+        public const int BRILEZA_VERSION_THRESHOLD = KDWEATHER_VERSION_THRESHOLD;
 
         public const int MAX_CHANNEL = 4;
+        public const int MAX_CHANNEL_COUNT = MAX_CHANNEL;
+        private static class ErrorCode { public const int NONE = SdkConsts.RESULT_OK; }
         private const int MAX_UNIT_COUNT = 8; 	//가장 알맞게 찾은 결과 값
         private const int MAX_MSG_QUE_SIZE = 262144;
         private const int RETRY_COUNT = 5;
@@ -26,19 +29,6 @@ namespace com.bridara.scsdk
         private const int CMD_WAIT_WRITE_TIMEOUT_MS = 800;
         private const int CMD_WAIT_FIRMWARE_WRITE_TIMEOUT_MS = 2000;
         private const double SEC_TO_US = 1000000.0;
-
-        public const int KD_I2C_SENSOR_KTYPE_BASE_ADDRESS = 0x00;
-        public const int KD_I2C_SENSOR_KTYPE_REDEFINE_BASE_ADDRESS = 0x71;
-        public const int KD_I2C_SENSOR_KTYPE_ATMEL_ADDRESS = 0xF1;
-
-        // k-type register
-        public const int KTYPE_REGISTER_FACTORY_CALIB_TYPE = 0x13;
-        public const int KTYPE_REGISTER_FACTORY_POINTS = 0x14;
-        public const int KTYPE_REGISTER_FACTORY_ADC = 0x30;
-
-        public const int KTYPE_REGISTER_USER_CALIB_TYPE = 0x43;
-        public const int KTYPE_REGISTER_USER_POINTS = 0x44;
-        public const int KTYPE_REGISTER_USER_ADC = 0x60;
 
         //cTypeEEPROM
         public const byte EEPROM_SIP_ADDRESS = 0x57;

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Threading;
 using System.Text.RegularExpressions;
 using System.Text;
-using com.bridara.smarttoolkit;
 using com.bridara.common;
 using WirelessCommlib;
 
@@ -229,7 +228,7 @@ namespace com.bridara.scsdk
 				bool success = false;
 				for (int j = 0; j < 5; j++)
 				{
-					if (mUpdateConnecter.Write(packets[i], Packet.COMMAND.COMM_FIRMWARE_DOWN, 5000, ref pRes))
+					if (mUpdateConnecter.Write(packets[i], Packet.COMMAND.COMM_FIRMWARE_DOWN, 5000, out pRes))
 					{
 						if (0 < copyListener.Count)
 						{

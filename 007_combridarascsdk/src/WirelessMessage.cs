@@ -43,6 +43,7 @@ namespace com.bridara.scsdk
             ACK_MULTI_SNAPSHOT_FULL_UNIT = (byte)'u',
 
             REQ_MEASURE = (byte)'M',
+            REQ_START_MEASURE = REQ_MEASURE,
             ACK_MEASURE = (byte)'m',
 
             REQ_WRITE_REG = (byte)'W',
@@ -109,7 +110,7 @@ namespace com.bridara.scsdk
         /// element throws NullReferenceException instead. Commands in the no-op group accept any
         /// param, including null.
         /// </summary>
-        public WirelessMessage(WirelessMessage.Command cmd, object[] param)
+        public WirelessMessage(WirelessMessage.Command cmd, params object[] param)
         {
             this.Cmd = cmd;
             this.Params = param;

@@ -476,6 +476,7 @@ namespace com.bridara.scsdk {
         READ_PHOTOGATE_TIME_DATA = 0xB0,
 
         SCC_FILTER_AVG = 0xF1,
+        MBL_I2C_TYPE_7_8_NACK = READ_ADDRESS_DATA,
 
         /// <summary>
         /// 0xFF is the largest value a byte holds, so no code can lie above it.
@@ -536,7 +537,9 @@ namespace com.bridara.scsdk {
         IIC_CLK_485KHZ = 0x1E,
         IIC_CLK_500KHZ = 0x1F,
         IIC_CLK_515KHZ = 0x20,
-        IIC_CLK_530KHZ = 0x21
+        IIC_CLK_530KHZ = 0x21,
+        IIC_CLK_400KHZ = IIC_CLK_395KHZ, // fast mode: the nearest step not above 400 kHz
+        MBL_I2C_CLK_SPEED_100 = IIC_CLK_100KHZ
     }
 
 
@@ -547,6 +550,7 @@ namespace com.bridara.scsdk {
     /// </summary>
     public    enum SENSOR_ID_CODE {
 	    SC_UNKNOWN		 =		0,
+        NO_ID = SC_UNKNOWN, UNDEFINED = SC_UNKNOWN,
         SC_CABLE         =100,
 
         SMBL_KTYPE_MOTION_B = 10000,
@@ -581,6 +585,7 @@ namespace com.bridara.scsdk {
         SMBL_SMARTTEMPERATURE = 30100,
 	    SMBL_KTYPE_KTEMPERATURE = 30200,
 	    SMBL_ZEKG          =30300, 
+	    SMBL_KTYPE_ECG = SMBL_ZEKG,
 	    SMBL_KTYPE_PRESSURE_TYPEA = 30400,
 	    SMBL_KTYPE_PRESSURE_TYPEB = 30500,
 	    SMBL_KTYPE_VOLTAGE = 30600,
@@ -819,6 +824,11 @@ namespace com.bridara.scsdk {
 	Wireless	   = 11,
 	SmartCart	   = 12,
 	KDWeather	   = 13,
+	// the same devices under the names other files use
+	NA = Unknown, UNKNOWN = Unknown, DEVICE_TYPE_NONE = Unknown, BrileZa = KDWeather, DEVICE_TYPE_WEATHER = KDWeather,
+	DEVICE_TYPE_QUBE = QuickUSB, SmBLSDK_TEST = QuickUSB, DEVICE_TYPE_SB_SENSOR = FreeLinker, DEVICE_TYPE_ASK_SENSOR = FreeLinker2,
+	DEVICE_TYPE_SMART_LINKER = SmartLinker, DEVICE_TYPE_SMART_SSB = SensorBox, SENSOR_BOX = SensorBox,
+	DEVICE_TYPE_SMART_CART = SmartCart, SMART_CART = SmartCart, DEVICE_TYPE_WIRELESS_SENSOR = Wireless, WL_SENSOR = Wireless,
 }
 
 
@@ -831,6 +841,8 @@ namespace com.bridara.scsdk {
 	TCPIP			=4,
 	ZIGBEE			=5,
 	IRDA			=6,
+	USB = USB_VIRTUAL_COM, DEVICE_CONN_TYPE_SERIAL = USB_VIRTUAL_COM, DEVICE_CONN_TYPE_WLSERIAL = USB_VIRTUAL_COM,
+	DEVICE_CONN_TYPE_USB = QUSB, DEVICE_CONN_TYPE_BLUETOOTH = BLUETOOTH,
 }
 
 
@@ -841,7 +853,8 @@ namespace com.bridara.scsdk {
         LowAlert      = 1,
         Discharge     = 2,
         Charge        = 3,
-        FullCharged   = 4
+        FullCharged   = 4,
+        Charging = Charge, Discharging = Discharge, Full = FullCharged
     }
 
     /// <summary>
@@ -856,6 +869,7 @@ namespace com.bridara.scsdk {
 	CAL_3POINT 	    = 3,
 	CAL_POLYNOMIAL  = 4,
 	CAL_ZMD_3_PN_A_D = 5,
+	CAL_1POINT_OFFSET = CAL_NONE, // no factory calibration: the default function stays
 	
 	CAL_FORMULA_INDEX	= 256,
 	CAL_FORMULA_LINEAR	= 257,
@@ -891,11 +905,39 @@ namespace com.bridara.scsdk {
         OK		= 0,
         WAIT	= 1,
         FAIL	= 2,
-        CANCELED= 3
+        CANCELED= 3,
+        SUCCESS = OK, DONE = OK, ACK = OK
     }
 
 
     #pragma warning restore 1591
 
+    // K-type sensor ids (who-am-i), as SmartLinker.getSensorId writes them
+    public enum I2C_SENSOR_KTYPE_ID
+    {
+        SMBL_KTYPE_PHELECTRODE = 1261646145, SMBL_KTYPE_O2 = 1261650497, SMBL_KTYPE_CONDUCTIVITY = 1261646657,
+        SMBL_KTYPE_SALINITY_TYPE_A = 1261647425, SMBL_KTYPE_SALINITY_TYPE_B = 1261647426, SMBL_KTYPE_ORP = 1261646913,
+        SMBL_KTYPE_DO_LIQUID = 1261646401, SMBL_KTYPE_MOTION = 1261520449, SMBL_KTYPE_MAGNETICFIELD = 1261843521,
+        SMBL_KTYPE_KTEMPERATURE = 1261713217, SMBL_KTYPE_VOLTMETER = 1261842497, SMBL_KTYPE_AMMETER = 1261842753,
+        SMBL_KTYPE_GALVANOMETER = 1261843009, SMBL_KTYPE_SOUND_LEVEL = 1261581635
+    }
+
+    // plug-check code of a channel, as SmartLinker.checkSensorConnectStatus sends it
+    public enum I2C_SENSOR_CHECKED_STATUS { kSENSOR_NOT_CONNECTED = 0, kSENSOR_IS_CABLE = 1, kSENSOR_IS_OTHER = 2 }
+
+    // photogate set-up indexes (range of unit 0, time mode, slit count, velocity mode) and the
+    // air-temperature resolution, with the register values FreeLinker2 uses for them
+    public static class STARTPHOTOGATE_I2C_MODE_RANGE { public const int TIME_10usec = 1, PULSE_WIDTH = 2, VELOCITY_WITH_LAST10MIN = 3; }
+    public static class GATE_TIME_CONF_TB
+    {
+        public const int mode_two_gate_t1 = 0, mode_two_gate_t3 = 1, mode_two_gate_t2 = 2, mode_n_slit_with_t3 = 3;
+        public const int mode_n_slit_with_t3_count_1 = 1, mode_n_slit_with_t3_count_2 = 2, mode_n_slit_with_t3_count_3 = 3,
+            mode_n_slit_with_t3_count_4 = 4, mode_n_slit_with_t3_count_5 = 5, mode_n_slit_with_t3_count_6 = 6, mode_n_slit_with_t3_count_7 = 7,
+            mode_n_slit_with_t3_count_8 = 8, mode_n_slit_with_t3_count_9 = 9, mode_n_slit_with_t3_count_10 = 10;
+    }
+    public static class SMBLPhotogateMode { public const int K_TYPE_PHOTOGATE_MODE_GENERAL = 0; }
+    public static class VELOCITY_TIME_CONF_TB { public const int mode_t3_length20 = 0, mode_t3_length50 = 1, mode_t1_t2 = 2; }
+    public static class RESOLUTION_MODE_CONF_TB { public const int mode_18ms_15bit = 0, mode_17ms_14bit = 1, mode_9ms_13bit = 2, mode_6ms_12bit = 3; }
+    public static class RESOLUTION_REG_VAL { public const int Mode_15bit = 0x60, Mode_14bit = 0x00, Mode_13bit = 0x20, Mode_12bit = 0x40; }
 
 }

@@ -1939,6 +1939,7 @@ namespace com.bridara.scapp.model
 			T_Q = 0.0;
 			Q_D = 0.0;
 			Total_M = 0.0;
+			SQ_WM = 0.0;
 
 			for( ss = 1; ss < ncount - 2; ss++ )
 			{

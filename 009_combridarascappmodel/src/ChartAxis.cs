@@ -149,7 +149,12 @@ namespace com.bridara.scapp.model
             Auto,
             Custom,
             Strip,
-			XYSame
+			XYSame,
+            // names the chart part uses
+            [XmlIgnore] AutoFit = Auto,
+            [XmlIgnore] DEFAULT = Auto,
+            [XmlIgnore] DISPLAY = Auto,
+            [XmlIgnore] SameScale = XYSame,
         }
 
         [XmlElement(ElementName = "Anchor", Order = 1)]

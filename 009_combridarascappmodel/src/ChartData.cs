@@ -22,7 +22,13 @@ namespace com.bridara.scapp.model
 			CircleWithoutLine,
 			DiamondWithoutLine,
 			RectangleWithoutLine,
-			TriangleWithoutLine
+			TriangleWithoutLine,
+            // names the chart part uses: a line alone, or a line with marks
+            [XmlIgnore] Line = None,
+            LineAndCircle = TriangleWithoutLine + 1,
+            LineAndDiamond,
+            LineAndRectangle,
+            LineAndTriangle,
         }
         
         [XmlElement(ElementName = "ID", Order = 2)]

@@ -147,6 +147,10 @@ namespace com.bridara.scapp.model
             Hide = 0,
             DateOnly = 1,
             DateAndTime = 2,
+            // names the chart part uses
+            [XmlIgnore] None = Hide,
+            [XmlIgnore] OnlyDate = DateOnly,
+            [XmlIgnore] OnlyTime = DateAndTime,
         }
 
         [XmlElement(ElementName = "TimeDisplayOpt", Order = 10)]

@@ -116,7 +116,7 @@ namespace com.bridara.scapp.model
                 // index is passed by ref and moved past existing files, so consecutive parameters
                 // get distinct names.
                 while (true) {
-                    fileName = string.Format("{0}\\project_load_attach_{1}.png", tmpDir.FullName, index.ToString());
+                    fileName = Path.Combine(tmpDir.FullName, string.Format("project_load_attach_{0}.png", index.ToString()));
                     if (false == File.Exists(fileName)) {
                         // 해당 파일이 없으므로, 이 파일이름 사용 가능
                         break;

@@ -307,7 +307,7 @@ namespace com.bridara.scapp.model
         {
             try
             {
-                if (obj != null)
+                if (obj != null && Marshal.IsComObject(obj))
                 {
                     Marshal.ReleaseComObject(obj);
                     obj = null;
