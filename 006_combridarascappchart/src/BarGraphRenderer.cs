@@ -390,6 +390,43 @@ namespace com.bridara.scapp.chart
             }
         }
 
+        /// <summary>
+        /// Finds the bar whose top centre lies nearest p, within distance pixels, or the bar that
+        /// contains p.
+        /// </summary>
+        public override bool findEstimatePos(Point p, double baseXValue, int distance, out int chartDataId, out int dataIndex, ref PointD valueSet)
+        {
+            chartDataId = -1;
+            dataIndex = -1;
+            double best = (double)distance * distance;
+            bool found = false;
+            foreach (AxisCache ax in mYAxis)
+            {
+                if (ax.mGraphs == null)
+                    continue;
+                foreach (GraphRect graph in ax.mGraphs)
+                {
+                    for (int i = 0; i < graph.mList.Count; ++i)
+                    {
+                        RectangleF rect = graph.mList[i];
+                        double dx = p.X - (rect.Left + rect.Width / 2);
+                        double dy = p.Y - rect.Top;
+                        double dis2 = rect.Contains(p) ? 0 : dx * dx + dy * dy;
+                        if (dis2 < best || (!found && dis2 == 0))
+                        {
+                            best = dis2;
+                            chartDataId = graph.mYData.mId;
+                            dataIndex = i;
+                            valueSet.X = graph.mYData.getXData().Data.get(i);
+                            valueSet.Y = graph.mYData.Data.get(i);
+                            found = true;
+                        }
+                    }
+                }
+            }
+            return found;
+        }
+
         private int getVisibleDataCount(List<int> dataFilter)
         {
             int acc = 0;

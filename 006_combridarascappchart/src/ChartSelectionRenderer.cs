@@ -425,8 +425,8 @@ namespace com.bridara.scapp.chart
                             // Example: display range 0 to 100 gives midX 50, so the band runs from
                             // 25 to 75. Any mouse press hides it again (see onMouseDown).
                             double maxX, minX;
-                            maxX = mRenderer.mAxisRenderer.mXAxis.mChartAxis.max(ChartAxis.RangeType.DISPLAY);
-                            minX = mRenderer.mAxisRenderer.mXAxis.mChartAxis.min(ChartAxis.RangeType.DISPLAY);
+                            maxX = mRenderer.mAxisRenderer.mXAxis.mChartAxis.max();
+                            minX = mRenderer.mAxisRenderer.mXAxis.mChartAxis.min();
                             double midX = (maxX + minX) / 2;
                             mAnalyzeNotiSelection.mX1 = (minX + midX) / 2;
                             mAnalyzeNotiSelection.mX2 = (maxX + midX) / 2;

@@ -264,11 +264,11 @@ namespace com.bridara.scapp.chart
                     GraphicsPath path = getPath();
                     switch (mPointType)
                     {
-                        case ChartData.PointType.Line:
-                        case ChartData.PointType.LineAndCircle:
-                        case ChartData.PointType.LineAndDiamond:
-                        case ChartData.PointType.LineAndRectangle:
-                        case ChartData.PointType.LineAndTriangle:
+                        case ChartData.PointType.None:
+                        case ChartData.PointType.Circle:
+                        case ChartData.PointType.Diamond:
+                        case ChartData.PointType.Rectangle:
+                        case ChartData.PointType.Triangle:
                             g.DrawPath(pen, path);
                             break;
                     }
@@ -276,14 +276,14 @@ namespace com.bridara.scapp.chart
                     // The marker tables have six entries and index 0 has size 0, so only
                     // thicknesses 1 to 5 draw markers. A marker is drawn at every path point,
                     // including clip points on the box edge.
-                    if (mPointType != ChartData.PointType.Line &&
+                    if (mPointType != ChartData.PointType.None &&
                         0 < path.PointCount && 1 <= lineThickness && lineThickness <= 5)
                     {
                         PointF[] points = path.PathPoints;
                         switch (mPointType)
                         {
+                            case ChartData.PointType.CircleWithoutLine:
                             case ChartData.PointType.Circle:
-                            case ChartData.PointType.LineAndCircle:
                                 {
                                     Brush brush = new SolidBrush(pen.Color);
                                     int size = MarkCircleSize[lineThickness];
@@ -291,8 +291,8 @@ namespace com.bridara.scapp.chart
                                     foreach (PointF point in points)
                                         g.FillEllipse(brush, point.X - offset, point.Y - offset, size, size);
                                 } break;
+                            case ChartData.PointType.DiamondWithoutLine:
                             case ChartData.PointType.Diamond:
-                            case ChartData.PointType.LineAndDiamond:
                                 {
                                     Brush brush = new SolidBrush(pen.Color);
                                     int size = MarkDiamondSize[lineThickness];
@@ -317,8 +317,8 @@ namespace com.bridara.scapp.chart
                                         g.FillPolygon(brush, vertices);
                                     }
                                 } break;
+                            case ChartData.PointType.RectangleWithoutLine:
                             case ChartData.PointType.Rectangle:
-                            case ChartData.PointType.LineAndRectangle:
                                 {
                                     Brush brush = new SolidBrush(pen.Color);
                                     int size = MarkRectangelSize[lineThickness];
@@ -334,8 +334,8 @@ namespace com.bridara.scapp.chart
                                         g.FillRectangle(brush, rect);
                                     }
                                 } break;
+                            case ChartData.PointType.TriangleWithoutLine:
                             case ChartData.PointType.Triangle:
-                            case ChartData.PointType.LineAndTriangle:
                                 {
                                     Brush brush = new SolidBrush(pen.Color);
                                     int size = MarkTriangleSize[lineThickness];

@@ -8,6 +8,9 @@ namespace com.bridara.scapp.chart
         None = 0,
         Degree90 = 1,
         Degree270 = 2,
+        // Y axis titles: Right (left axis) reads upward into the axis area, Left (right axis) downward.
+        Right = Degree270,
+        Left = Degree90,
     }
 
     /// <summary>

@@ -153,7 +153,6 @@ namespace com.bridara.scapp.model
             // names the chart part uses
             [XmlIgnore] AutoFit = Auto,
             [XmlIgnore] DEFAULT = Auto,
-            [XmlIgnore] DISPLAY = Auto,
             [XmlIgnore] SameScale = XYSame,
         }
 
