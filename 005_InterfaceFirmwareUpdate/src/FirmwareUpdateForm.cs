@@ -232,7 +232,8 @@ namespace InterfaceFirmwareUpdate
 
         private void Form_Load(object sender, EventArgs e)
         {
-            if (StringRes.isInitialized())
+            // The system menu (user32) exists on Windows only; elsewhere the item is not added.
+            if (StringRes.isInitialized() && Environment.OSVersion.Platform == PlatformID.Win32NT)
             {
                 IntPtr hSysMenu = GetSystemMenu(this.Handle, false);
                 // MF_BYPOSITION makes 5 a zero-based position in the system menu. The item is only

@@ -64,15 +64,15 @@ namespace InterfaceFirmwareUpdate
             // The order of these entries is the index order that button_start_Click maps back to
             // DEVICE_TYPE. Add or move an entry in both places.
             comboBox_interface.Items.Clear();
-            comboBox_interface.Items.Add(DEVICE_TYPE.LITE_II.ToString());
-            comboBox_interface.Items.Add(DEVICE_TYPE.PRO.ToString());
-            comboBox_interface.Items.Add(DEVICE_TYPE.MAX_V.ToString());
-            comboBox_interface.Items.Add(DEVICE_TYPE.MAX_VA.ToString());
-            comboBox_interface.Items.Add(DEVICE_TYPE.SCF.ToString());
-            comboBox_interface.Items.Add(DEVICE_TYPE.SMART_LINKER.ToString());
-            comboBox_interface.Items.Add(DEVICE_TYPE.SMART_LINKER2.ToString());
+            comboBox_interface.Items.Add(DEVICE_TYPE.ScLite.ToString());
+            comboBox_interface.Items.Add(DEVICE_TYPE.ScPro.ToString());
+            comboBox_interface.Items.Add(DEVICE_TYPE.Max.ToString());
+            comboBox_interface.Items.Add(DEVICE_TYPE.Max3.ToString());
+            comboBox_interface.Items.Add(DEVICE_TYPE.FreeLinker.ToString());
+            comboBox_interface.Items.Add(DEVICE_TYPE.SmartLinker.ToString());
+            comboBox_interface.Items.Add(DEVICE_TYPE.SensorBox.ToString());
             comboBox_interface.Items.Add(DEVICE_TYPE.SMART_CART.ToString());
-            comboBox_interface.Items.Add(DEVICE_TYPE.KD_WEATHER.ToString());
+            comboBox_interface.Items.Add(DEVICE_TYPE.KDWeather.ToString());
 
             
             comboBox_language.Items.Clear();
@@ -196,15 +196,15 @@ namespace InterfaceFirmwareUpdate
             // aborts before any control is locked.
             switch (comboBox_interface.SelectedIndex)
             {
-                case 0: type = DEVICE_TYPE.LITE_II; break;
-                case 1: type = DEVICE_TYPE.PRO; break;
-                case 2: type = DEVICE_TYPE.MAX_V; break;
-                case 3: type = DEVICE_TYPE.MAX_VA; break;
-                case 4: type = DEVICE_TYPE.SCF; break;
-                case 5: type = DEVICE_TYPE.SMART_LINKER; break;
-                case 6: type = DEVICE_TYPE.SMART_LINKER2; break;
+                case 0: type = DEVICE_TYPE.ScLite; break;
+                case 1: type = DEVICE_TYPE.ScPro; break;
+                case 2: type = DEVICE_TYPE.Max; break;
+                case 3: type = DEVICE_TYPE.Max3; break;
+                case 4: type = DEVICE_TYPE.FreeLinker; break;
+                case 5: type = DEVICE_TYPE.SmartLinker; break;
+                case 6: type = DEVICE_TYPE.SensorBox; break;
                 case 7: type = DEVICE_TYPE.SMART_CART; break;
-                case 8: type = DEVICE_TYPE.KD_WEATHER; break;
+                case 8: type = DEVICE_TYPE.KDWeather; break;
 
                 default:
                     string title = StringRes.get(584557157);
@@ -224,14 +224,14 @@ namespace InterfaceFirmwareUpdate
             SMBLSDK sdk = SMBLSDK.getInstance();
             switch (type)
             {
-                case DEVICE_TYPE.LITE_II:
+                case DEVICE_TYPE.ScLite:
                     {
                         string firmware = Program.APP_DIR.APP_INSTALL_RES.FullName + @"\LITE_II_SCL_V169.MBL";
                         string patch = Program.APP_DIR.APP_INSTALL_RES.FullName + @"\PATCH.TXT";
                         sdk.firmwareUpdate_MBL(type, intPort, firmware, patch);
                     }
                     break;
-                case DEVICE_TYPE.PRO:
+                case DEVICE_TYPE.ScPro:
                     {
                         string firmware = null;
                         // Any locale value not listed falls back to the KR image.
@@ -254,31 +254,31 @@ namespace InterfaceFirmwareUpdate
                         sdk.firmwareUpdate_MBL(type, intPort, firmware, patch);
                     }
                     break;
-                case DEVICE_TYPE.MAX_V:
+                case DEVICE_TYPE.Max:
                     {
                         string firmware = Program.APP_DIR.APP_INSTALL_RES.FullName + @"\MAX_V_SCM_V169.MBL";
                         string patch = Program.APP_DIR.APP_INSTALL_RES.FullName + @"\PATCH.TXT";
                         sdk.firmwareUpdate_MBL(type, intPort, firmware, patch);
                     }
                     break;
-                case DEVICE_TYPE.MAX_VA:
+                case DEVICE_TYPE.Max3:
                     {
                         // This model takes a .bin image and no patch file.
                         string firmware = Program.APP_DIR.APP_INSTALL_RES.FullName + @"\MAX_VA_SCM5A_V162K.bin";
                         sdk.firmwareUpdate_MBL(type, intPort, firmware, null);
                     }
                     break;
-                case DEVICE_TYPE.SCF:
+                case DEVICE_TYPE.FreeLinker:
                     {
                         string firmware = Program.APP_DIR.APP_INSTALL_RES.FullName + @"\SCF_V193.MBL";
                         string patch = Program.APP_DIR.APP_INSTALL_RES.FullName + @"\PATCH.TXT";
                         sdk.firmwareUpdate_MBL(type, intPort, firmware, patch);
                     }
                     break;
-                case DEVICE_TYPE.SMART_LINKER:
-                case DEVICE_TYPE.SMART_LINKER2:
+                case DEVICE_TYPE.SmartLinker:
+                case DEVICE_TYPE.SensorBox:
                 case DEVICE_TYPE.SMART_CART:
-                case DEVICE_TYPE.KD_WEATHER:
+                case DEVICE_TYPE.KDWeather:
                     {
                         // These models are opened over USB first, and the image is then sent
                         // through the open device.
@@ -294,11 +294,11 @@ namespace InterfaceFirmwareUpdate
                         // mPObj.mDeviceInfo.
                         mPObj.mDeviceInfo = new DeviceInfo(type.ToString(), intPort, type, DEVICE_CONN_TYPE.USB, string.Empty, 0, null, SENSOR_ID_CODE.SC_UNKNOWN);
 
-                        if (type == DEVICE_TYPE.SMART_LINKER)
+                        if (type == DEVICE_TYPE.SmartLinker)
                         {
                             sdk.firmwareUpdate_SMBL(Resources.smartlinker_frimware_a, Resources.smartlinker_frimware_b);
                         }
-                        else if (type == DEVICE_TYPE.SMART_LINKER2)
+                        else if (type == DEVICE_TYPE.SensorBox)
                         {
                             sdk.firmwareUpdate_SMBL(Resources.smartlinker2_frimware_a, Resources.smartlinker2_frimware_b);
                         }
@@ -307,7 +307,7 @@ namespace InterfaceFirmwareUpdate
                             // Single-image models pass an empty second image.
                             sdk.firmwareUpdate_SMBL(Resources.smart_cart_firmware, new byte[0]);
                         }
-                        else if (type == DEVICE_TYPE.KD_WEATHER)
+                        else if (type == DEVICE_TYPE.KDWeather)
                         {
                             sdk.firmwareUpdate_SMBL(Resources.kd_weather_firmware, new byte[0]);
                         }

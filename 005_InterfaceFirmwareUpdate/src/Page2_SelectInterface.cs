@@ -43,7 +43,7 @@ namespace InterfaceFirmwareUpdate
 
 			if(iswirelesssensor)
 			{
-				mSelectedDeviceType = DEVICE_TYPE.DEVICE_WIRELESS_SENSOR;
+				mSelectedDeviceType = DEVICE_TYPE.Wireless;
 				mPObj.mDeviceType = (DEVICE_TYPE)mSelectedDeviceType;
 				mNotifier.setPageNavigate(this, Pages.ConnectInterfacePage);
 			}
@@ -68,16 +68,16 @@ namespace InterfaceFirmwareUpdate
 			mRadioButtons.Add(button_SmartCart);
 			mRadioButtons.Add(button_KDWeather);
 
-			button_Lite.Tag = DEVICE_TYPE.DEVICE_SC_LITE;
-			button_Pro.Tag = DEVICE_TYPE.DEVICE_SC_PRO;
-			button_Max.Tag = DEVICE_TYPE.DEVICE_SC_MAX;
-			button_FreeLinker.Tag = DEVICE_TYPE.DEVICE_FREE_LINKER;
-			button_FreeLinker2.Tag = DEVICE_TYPE.DEVICE_FREE_LINKER_2;
-			button_SmartLinker.Tag = DEVICE_TYPE.DEVICE_SMART_LINKER;
-			button_SensorBox.Tag = DEVICE_TYPE.DEVICE_SENSOR_BOX;
-			button_Wireless.Tag = DEVICE_TYPE.DEVICE_WIRELESS_SENSOR;
-			button_SmartCart.Tag = DEVICE_TYPE.DEVICE_SMART_CART;
-			button_KDWeather.Tag = DEVICE_TYPE.DEVICE_KD_WEATHER;
+			button_Lite.Tag = DEVICE_TYPE.ScLite;
+			button_Pro.Tag = DEVICE_TYPE.ScPro;
+			button_Max.Tag = DEVICE_TYPE.Max;
+			button_FreeLinker.Tag = DEVICE_TYPE.FreeLinker;
+			button_FreeLinker2.Tag = DEVICE_TYPE.FreeLinker2;
+			button_SmartLinker.Tag = DEVICE_TYPE.SmartLinker;
+			button_SensorBox.Tag = DEVICE_TYPE.SensorBox;
+			button_Wireless.Tag = DEVICE_TYPE.Wireless;
+			button_SmartCart.Tag = DEVICE_TYPE.SmartCart;
+			button_KDWeather.Tag = DEVICE_TYPE.KDWeather;
 
 			foreach(ImageRadioButton rbtn in mRadioButtons)
 			{
@@ -108,21 +108,21 @@ namespace InterfaceFirmwareUpdate
 		{
 			switch (deviceType)
 			{
-				case DEVICE_TYPE.DEVICE_SC_LITE:
-				case DEVICE_TYPE.DEVICE_SC_MAX:
-				case DEVICE_TYPE.DEVICE_SC_PRO:
-				case DEVICE_TYPE.DEVICE_FREE_LINKER:
+				case DEVICE_TYPE.ScLite:
+				case DEVICE_TYPE.Max:
+				case DEVICE_TYPE.ScPro:
+				case DEVICE_TYPE.FreeLinker:
 
 					pictureBox_usb.Enabled = true;
 					pictureBox_bluetooth.Enabled = false;
 
 					break;
-				case DEVICE_TYPE.DEVICE_FREE_LINKER_2:
-				case DEVICE_TYPE.DEVICE_SMART_LINKER:
-				case DEVICE_TYPE.DEVICE_SENSOR_BOX:
-                case DEVICE_TYPE.DEVICE_WIRELESS_SENSOR:
-                case DEVICE_TYPE.DEVICE_SMART_CART:
-                case DEVICE_TYPE.DEVICE_KD_WEATHER:
+				case DEVICE_TYPE.FreeLinker2:
+				case DEVICE_TYPE.SmartLinker:
+				case DEVICE_TYPE.SensorBox:
+                case DEVICE_TYPE.Wireless:
+                case DEVICE_TYPE.SmartCart:
+                case DEVICE_TYPE.KDWeather:
 
 					pictureBox_usb.Enabled = true;
 					pictureBox_bluetooth.Enabled = true;

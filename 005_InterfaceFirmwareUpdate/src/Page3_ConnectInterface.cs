@@ -61,16 +61,16 @@ namespace InterfaceFirmwareUpdate
 
             switch (mPObj.mDeviceType)
             {
-                case DEVICE_TYPE.RAVEN:case DEVICE_TYPE.RAVEN_PRO:case DEVICE_TYPE.LEOPARD:
-                case DEVICE_TYPE.COOLRAY:case DEVICE_TYPE.CROW:
+                case DEVICE_TYPE.ScLite:case DEVICE_TYPE.Max3:case DEVICE_TYPE.Max:
+                case DEVICE_TYPE.ScPro:case DEVICE_TYPE.FreeLinker:
                     mAllowBluetooth = false;
                     break;
-                case DEVICE_TYPE.RAVEN_BLUETOOTH:
-                case DEVICE_TYPE.RAVEN_PRO_BLUETOOTH:
-                case DEVICE_TYPE.RAVEN_BLUETOOTH_V2:
-                case DEVICE_TYPE.LARK:
-                case DEVICE_TYPE.WIRELESS_HOST:
-                case DEVICE_TYPE.WIRELESS_JPN_HOST:
+                case DEVICE_TYPE.SmartLinker:
+                case DEVICE_TYPE.SensorBox:
+                case DEVICE_TYPE.FreeLinker2:
+                case DEVICE_TYPE.SmartCart:
+                case DEVICE_TYPE.Wireless:
+                case DEVICE_TYPE.KDWeather:
                     mAllowBluetooth = true;
                     break;
                 default:
@@ -193,9 +193,9 @@ namespace InterfaceFirmwareUpdate
             {
                 foreach (DeviceInfo info in usbDeviceList)
                 {
-                    if (this.mPObj.mDeviceType == DEVICE_TYPE.LEOPARD)
+                    if (this.mPObj.mDeviceType == DEVICE_TYPE.Max)
                     {
-                        if (info.DeviceType == DEVICE_TYPE.RAVEN_PRO || info.DeviceType == DEVICE_TYPE.LEOPARD)
+                        if (info.DeviceType == DEVICE_TYPE.Max3 || info.DeviceType == DEVICE_TYPE.Max)
                         {
                             this.mDeviceList.Add(info);
                         }

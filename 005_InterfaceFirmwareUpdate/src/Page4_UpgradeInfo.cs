@@ -138,7 +138,7 @@ namespace InterfaceFirmwareUpdate
             textBox_patch_note.Text += String.Format(StringRes.get(-1643486899), label_upgrade_version_value.Text);
             textBox_patch_note.Text += StringRes.get(-116920041);
 
-            if (DEVICE_TYPE.PRO == mPObj.mDeviceInfo.DeviceType)
+            if (DEVICE_TYPE.ScPro == mPObj.mDeviceInfo.DeviceType)
             {
                 mNotifier.setPageState(this, PageState.EnableMoveBack | PageState.EnableCancel);
                 comboBox_language.Items.Clear();
@@ -174,40 +174,40 @@ namespace InterfaceFirmwareUpdate
             int retUpdateFirmwareVersion = -1;
             switch (mPObj.mDeviceInfo.DeviceType)
             {
-                case DEVICE_TYPE.LITE:
+                case DEVICE_TYPE.ScLite:
                     retUpdateFirmwareVersion = 169;
                     break;
-                case DEVICE_TYPE.PRO:
+                case DEVICE_TYPE.ScPro:
                     retUpdateFirmwareVersion = 242;
                     break;
-                case DEVICE_TYPE.AMAZON_CAPTURE_IMAGE_V1:
+                case DEVICE_TYPE.Max:
                     retUpdateFirmwareVersion = 169;
                     break;
-                case DEVICE_TYPE.AMAZON_CAPTURE_IMAGE_V2:
+                case DEVICE_TYPE.Max3:
                     retUpdateFirmwareVersion = 162;
                     break;
                 /*
                  * AUTO는 최신 펌웨어가 없다
                  */
-                case DEVICE_TYPE.KCUBE:
+                case DEVICE_TYPE.FreeLinker:
                     retUpdateFirmwareVersion = 193;
                     break;
-                case DEVICE_TYPE.BARCODE_SCANNER:
+                case DEVICE_TYPE.FreeLinker2:
                     retUpdateFirmwareVersion = 420220530;
                     break;
-                case DEVICE_TYPE.DDSCAN01:
+                case DEVICE_TYPE.SmartLinker:
                     retUpdateFirmwareVersion = 20160203;
                     break;
-                case DEVICE_TYPE.DDHLC200:
+                case DEVICE_TYPE.SensorBox:
                     retUpdateFirmwareVersion = 220160203;
                     break;
-                case DEVICE_TYPE.UNIVERSAL_KSC_COMMUNICATION:
+                case DEVICE_TYPE.SmartCart:
                     retUpdateFirmwareVersion = 620230829;
                     break;
-                case DEVICE_TYPE.UNIVERSAL_KSC_CAMERA:
+                case DEVICE_TYPE.KDWeather:
                     retUpdateFirmwareVersion = -1;
                     break;
-                case DEVICE_TYPE.WIRELESS_SENSOR:
+                case DEVICE_TYPE.Wireless:
                     SMBLSDK sdk = SMBLSDK.getInstance();
                     String retSensorName = sdk.getWirelessDeviceName();
                     retUpdateFirmwareVersion = WLSensorUtil.getSensorFimwareversion(retSensorName.ToLower());
@@ -225,40 +225,40 @@ namespace InterfaceFirmwareUpdate
             String retUpdateFirmwareVersion = null;
             switch (mPObj.mDeviceInfo.DeviceType)
             {
-                case DEVICE_TYPE.LITE:
+                case DEVICE_TYPE.ScLite:
                     retUpdateFirmwareVersion = "01.69";
                     break;
-                case DEVICE_TYPE.PRO:
+                case DEVICE_TYPE.ScPro:
                     retUpdateFirmwareVersion = "02.42";
                     break;
-                case DEVICE_TYPE.AMAZON_CAPTURE_IMAGE_V1:
+                case DEVICE_TYPE.Max:
                     retUpdateFirmwareVersion = "01.69";
                     break;
-                case DEVICE_TYPE.AMAZON_CAPTURE_IMAGE_V2:
+                case DEVICE_TYPE.Max3:
                     retUpdateFirmwareVersion = "01.62";
                     break;
                 /*
                  * AUTO는 최신 펌웨어가 없다
                  */
-                case DEVICE_TYPE.KCUBE:
+                case DEVICE_TYPE.FreeLinker:
                     retUpdateFirmwareVersion = "01.93";
                     break;
-                case DEVICE_TYPE.BARCODE_SCANNER:
+                case DEVICE_TYPE.FreeLinker2:
                     retUpdateFirmwareVersion = "2022.05.30";
                     break;
-                case DEVICE_TYPE.DDSCAN01:
+                case DEVICE_TYPE.SmartLinker:
                     retUpdateFirmwareVersion = "2016.02.03";
                     break;
-                case DEVICE_TYPE.DDHLC200:
+                case DEVICE_TYPE.SensorBox:
                     retUpdateFirmwareVersion = "2016.02.03";
                     break;
-                case DEVICE_TYPE.UNIVERSAL_KSC_COMMUNICATION:
+                case DEVICE_TYPE.SmartCart:
                     retUpdateFirmwareVersion = "2023.08.29";
                     break;
-                case DEVICE_TYPE.UNIVERSAL_KSC_CAMERA:
+                case DEVICE_TYPE.KDWeather:
                     retUpdateFirmwareVersion = "2022.04.22";
                     break;
-                case DEVICE_TYPE.WIRELESS_SENSOR:
+                case DEVICE_TYPE.Wireless:
                     SMBLSDK sdk = SMBLSDK.getInstance();
                     String retSensorName = sdk.getWirelessDeviceName();
                     String retHWName= retSensorName.Substring(0, 6);
@@ -285,19 +285,19 @@ namespace InterfaceFirmwareUpdate
 
             switch (mPObj.mDeviceInfo.DeviceType)
             {
-                case DEVICE_TYPE.PRO:
-                case DEVICE_TYPE.LITE:
+                case DEVICE_TYPE.ScPro:
+                case DEVICE_TYPE.ScLite:
                     mNotifier.setPageNavigate(this, Pages.SetUpgradeSwitchPage);
                     break;
-                case DEVICE_TYPE.AMAZON_CAPTURE_IMAGE_V1:
-                case DEVICE_TYPE.AMAZON_CAPTURE_IMAGE_V2:
-                case DEVICE_TYPE.KCUBE:
-                case DEVICE_TYPE.BARCODE_SCANNER:
-                case DEVICE_TYPE.DDSCAN01:
-                case DEVICE_TYPE.DDHLC200:
-                case DEVICE_TYPE.WIRELESS_SENSOR:
-                case DEVICE_TYPE.UNIVERSAL_KSC_COMMUNICATION:
-                case DEVICE_TYPE.UNIVERSAL_KSC_CAMERA:
+                case DEVICE_TYPE.Max:
+                case DEVICE_TYPE.Max3:
+                case DEVICE_TYPE.FreeLinker:
+                case DEVICE_TYPE.FreeLinker2:
+                case DEVICE_TYPE.SmartLinker:
+                case DEVICE_TYPE.SensorBox:
+                case DEVICE_TYPE.Wireless:
+                case DEVICE_TYPE.SmartCart:
+                case DEVICE_TYPE.KDWeather:
                     mNotifier.setPageNavigate(this, Pages.UpgradeStartPage);
                     break;
                 default:

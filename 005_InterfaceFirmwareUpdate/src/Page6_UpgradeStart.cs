@@ -51,11 +51,11 @@ namespace InterfaceFirmwareUpdate
 
             switch (obj.mDeviceInfo.DeviceType)
             {
-                case DEVICE_TYPE.SCP:
-                case DEVICE_TYPE.SCM:
-                case DEVICE_TYPE.SCM5:
-                case DEVICE_TYPE.SCP_LITE:
-                case DEVICE_TYPE.SCP_LITE2:
+                case DEVICE_TYPE.FreeLinker:
+                case DEVICE_TYPE.Max:
+                case DEVICE_TYPE.Max3:
+                case DEVICE_TYPE.ScPro:
+                case DEVICE_TYPE.ScLite:
                     mSDK.closeDevice();
                     break;
             }
@@ -82,8 +82,8 @@ namespace InterfaceFirmwareUpdate
         {
             switch (mPObj.mDeviceInfo.DeviceType)
             {
-                case DEVICE_TYPE.SCP_LITE:
-                case DEVICE_TYPE.SCP_LITE2:
+                case DEVICE_TYPE.ScPro:
+                case DEVICE_TYPE.ScLite:
                     if (1056 == reason)
                     {
                         string mesg = StringRes.get(244923381);
@@ -114,11 +114,11 @@ namespace InterfaceFirmwareUpdate
             DEVICE_TYPE type = mPObj.mDeviceInfo.DeviceType;
             switch (type)
             {
-                case DEVICE_TYPE.SCP:
-                case DEVICE_TYPE.SCM:
-                case DEVICE_TYPE.SCM5:
-                case DEVICE_TYPE.SCP_LITE:
-                case DEVICE_TYPE.SCP_LITE2:
+                case DEVICE_TYPE.FreeLinker:
+                case DEVICE_TYPE.Max:
+                case DEVICE_TYPE.Max3:
+                case DEVICE_TYPE.ScPro:
+                case DEVICE_TYPE.ScLite:
                     {
                         string fw_path = null;
                         string patch_path = Program.APP_DIR.APP_INSTALL_RES.FullName + @"\PATCH.TXT";
@@ -126,10 +126,10 @@ namespace InterfaceFirmwareUpdate
 
                         switch (mPObj.mDeviceInfo.DeviceType)
                         {
-                            case DEVICE_TYPE.SCP_LITE2:
+                            case DEVICE_TYPE.ScLite:
                                 fw_path = Program.APP_DIR.APP_INSTALL_RES.FullName + @"\LITE_II_SCL_V169.MBL";
                                 break;
-                            case DEVICE_TYPE.SCP_LITE:
+                            case DEVICE_TYPE.ScPro:
                                 {
                                     switch (mPObj.mFirmwareLocale.Locale)
                                     {
@@ -147,17 +147,17 @@ namespace InterfaceFirmwareUpdate
                                     }
                                     break;
                                 }
-                            case DEVICE_TYPE.SCM:
+                            case DEVICE_TYPE.Max:
                                 {
                                     fw_path = Program.APP_DIR.APP_INSTALL_RES.FullName + @"\MAX_V_SCM_V169.MBL";
                                     break;
                                 }
-                            case DEVICE_TYPE.SCM5:
+                            case DEVICE_TYPE.Max3:
                                 fw_path = Program.APP_DIR.APP_INSTALL_RES.FullName + @"\MAX_VA_SCM5A_V162K.bin";
                                 patch_path = null;
                                 break;
 
-                            case DEVICE_TYPE.SCP:
+                            case DEVICE_TYPE.FreeLinker:
                                 fw_path = Program.APP_DIR.APP_INSTALL_RES.FullName + @"\SCF_V193.MBL";
                                 break;
                         }
@@ -166,7 +166,7 @@ namespace InterfaceFirmwareUpdate
                     }
                     break;
 
-                case DEVICE_TYPE.FREELINKER2:
+                case DEVICE_TYPE.FreeLinker2:
                     {
                         int version = mSDK.getFirmwareVersion();
                         if (version < 420220530)
@@ -176,7 +176,7 @@ namespace InterfaceFirmwareUpdate
                         }
                     }
                     break;
-                case DEVICE_TYPE.SMARTLINKER:
+                case DEVICE_TYPE.SmartLinker:
                     {
                         int smb_ver = mSDK.getFirmwareVersion();
                         if (smb_ver < 20160203)
@@ -187,7 +187,7 @@ namespace InterfaceFirmwareUpdate
                         }
                     }
                     break;
-                case DEVICE_TYPE.SMARTLINKER2:
+                case DEVICE_TYPE.SensorBox:
                     {
                         int smb_ver2 = mSDK.getFirmwareVersion();
                         if (smb_ver2 < 220160203)
@@ -198,7 +198,7 @@ namespace InterfaceFirmwareUpdate
                         }
                     }
                     break;
-                case DEVICE_TYPE.SMARTCART:
+                case DEVICE_TYPE.SmartCart:
                     {
                         int smb_ver4 = mSDK.getFirmwareVersion();
                         if (smb_ver4 < 620230829)
@@ -208,7 +208,7 @@ namespace InterfaceFirmwareUpdate
                         }
                     }
                     break;
-                case DEVICE_TYPE.KDWEATHER:
+                case DEVICE_TYPE.KDWeather:
                     {
                         int smb_ver4 = mSDK.getFirmwareVersion();
                         if (smb_ver4 < -1)
@@ -219,7 +219,7 @@ namespace InterfaceFirmwareUpdate
                     }
                     break;
 
-                case DEVICE_TYPE.SCW:
+                case DEVICE_TYPE.Wireless:
                     {
                         String device_name = mSDK.getWirelessDeviceName();
 
@@ -309,21 +309,21 @@ namespace InterfaceFirmwareUpdate
 
             switch (mPObj.mDeviceInfo.DeviceType)
             {
-                case DEVICE_TYPE.SCP_LITE:
-                case DEVICE_TYPE.SCP_LITE2:
+                case DEVICE_TYPE.ScPro:
+                case DEVICE_TYPE.ScLite:
                     mNotifier.setPageNavigate(this, Pages.UnsetUpgradeSwitchPage);
                     break;
-                case DEVICE_TYPE.SMARTLINKER:
-                case DEVICE_TYPE.SMARTLINKER2:
-                case DEVICE_TYPE.FREELINKER2:
-                case DEVICE_TYPE.SCP:
-                case DEVICE_TYPE.SCM:
-                case DEVICE_TYPE.SCM5:
-                case DEVICE_TYPE.SMARTCART:
-                case DEVICE_TYPE.KDWEATHER:
+                case DEVICE_TYPE.SmartLinker:
+                case DEVICE_TYPE.SensorBox:
+                case DEVICE_TYPE.FreeLinker2:
+                case DEVICE_TYPE.FreeLinker:
+                case DEVICE_TYPE.Max:
+                case DEVICE_TYPE.Max3:
+                case DEVICE_TYPE.SmartCart:
+                case DEVICE_TYPE.KDWeather:
                     mNotifier.setPageNavigate(this, Pages.RestartInterfacePage);
                     break;
-                case DEVICE_TYPE.SCW:
+                case DEVICE_TYPE.Wireless:
                     mNotifier.setPageNavigate(this, Pages.UpgradeResultPage);
                     break;
                 default:
@@ -336,19 +336,19 @@ namespace InterfaceFirmwareUpdate
         {
             switch (mPObj.mDeviceInfo.DeviceType)
             {
-                case DEVICE_TYPE.SCP_LITE:
-                case DEVICE_TYPE.SCP_LITE2:
+                case DEVICE_TYPE.ScPro:
+                case DEVICE_TYPE.ScLite:
                     mNotifier.setPageNavigate(this, Pages.SetUpgradeSwitchPage);
                     break;
-                case DEVICE_TYPE.SMARTLINKER:
-                case DEVICE_TYPE.SMARTLINKER2:
-                case DEVICE_TYPE.FREELINKER2:
-                case DEVICE_TYPE.SCP:
-                case DEVICE_TYPE.SCM:
-                case DEVICE_TYPE.SCM5:
-                case DEVICE_TYPE.SCW:
-                case DEVICE_TYPE.SMARTCART:
-                case DEVICE_TYPE.KDWEATHER:
+                case DEVICE_TYPE.SmartLinker:
+                case DEVICE_TYPE.SensorBox:
+                case DEVICE_TYPE.FreeLinker2:
+                case DEVICE_TYPE.FreeLinker:
+                case DEVICE_TYPE.Max:
+                case DEVICE_TYPE.Max3:
+                case DEVICE_TYPE.Wireless:
+                case DEVICE_TYPE.SmartCart:
+                case DEVICE_TYPE.KDWeather:
                     mNotifier.setPageNavigate(this, Pages.UpgradeInfoPage);
                     break;
                 default:

@@ -37,10 +37,10 @@ namespace InterfaceFirmwareUpdate
 
             switch (mPObj.mDeviceInfo.DeviceType)
             {
-                case DEVICE_TYPE.LITE:
+                case DEVICE_TYPE.ScLite:
                     pictureBox_upgrade_switch.Image = Properties.Resources.upgrade_switch_lite_2;
                     break;
-                case DEVICE_TYPE.PRO:
+                case DEVICE_TYPE.ScPro:
                     pictureBox_upgrade_switch.Image = Properties.Resources.upgrade_switch_pro_2;
                     break;
                 default:

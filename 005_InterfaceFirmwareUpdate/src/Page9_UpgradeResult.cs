@@ -43,7 +43,7 @@ namespace InterfaceFirmwareUpdate
             DEVICE_TYPE type = mPObj.mDeviceInfo.DeviceType;
             switch (type)
             {
-                case DEVICE_TYPE.WIRELESS_SENSOR:
+                case DEVICE_TYPE.Wireless:
                     label_result.Text = "";
                     return;
                 default:

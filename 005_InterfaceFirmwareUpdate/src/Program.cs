@@ -70,6 +70,7 @@ namespace InterfaceFirmwareUpdate
 			}
 			// Fonts and strings are set up only after the SDK starts, using the same language.
 			FontManager.init(APP_DIR.APP_INSTALL_FONT, supportLang);
+			UICommonSetting.init(supportLang);
 			StringRes.init(supportLang);
 				
 			Application.EnableVisualStyles();

@@ -853,8 +853,7 @@ namespace com.bridara.scsdk {
         LowAlert      = 1,
         Discharge     = 2,
         Charge        = 3,
-        FullCharged   = 4,
-        Charging = Charge, Discharging = Discharge, Full = FullCharged
+        FullCharged   = 4
     }
 
     /// <summary>

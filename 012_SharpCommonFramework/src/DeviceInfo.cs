@@ -32,11 +32,11 @@ namespace SharpCommonFramework
         public readonly SENSOR_ID_CODE mWLsensorid; //H862,863 
         
         /// <summary>
-        /// sid defaults to HX_H862 when a caller leaves it out.
+        /// sid defaults to SC_UNKNOWN when a caller leaves it out.
         /// </summary>
         public DeviceInfo(string name, int port, DEVICE_TYPE deviceType, DEVICE_CONN_TYPE connectType
                                                 , string description, float driverVersion, List<UsbRegistry> qusbInfoList
-                                                , SENSOR_ID_CODE sid = SENSOR_ID_CODE.HX_H862 )
+                                                , SENSOR_ID_CODE sid = SENSOR_ID_CODE.SC_UNKNOWN )
         {
             Name = name;
             Port = port;

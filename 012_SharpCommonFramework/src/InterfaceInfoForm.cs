@@ -163,14 +163,14 @@ namespace SharpCommonFramework {
 					// Unknown or any unlisted state leaves the battery text empty. Full always
 					// shows 100%, whatever mBatteryRemains holds.
 					switch (mBatteryState) {
-						case BatteryState.Charging:
-						case BatteryState.Discharging:
+						case BatteryState.LowAlert:
+						case BatteryState.Discharge:
 						batteryText = string.Format(StringRes.get(1446830182), mBatteryRemains + "%");
 						break;
-						case BatteryState.NotCharging:
+						case BatteryState.Charge:
 						batteryText = string.Format(StringRes.get(-1036651275), mBatteryRemains + "%");
 						break;
-						case BatteryState.Full:
+						case BatteryState.FullCharged:
 						batteryText = string.Format(StringRes.get(-1431026615), "100%");
 						break;
 					}
@@ -251,7 +251,7 @@ namespace SharpCommonFramework {
 				ImageListBox listBox;
 				ImageListBoxItem item;
 				switch (d.DeviceType) {
-					case DEVICE_TYPE.BASIC:
+					case DEVICE_TYPE.QuickUSB:
                         listBox = this.qusbListBox;
                        item= new ImageListBoxItem(
     d.Port,
@@ -265,7 +265,7 @@ namespace SharpCommonFramework {
     SharpCommonFramework.Properties.ResourcePub.bluetooth32,
     SharpCommonFramework.Properties.ResourcePub.usbicon32);
 						break;
-					case DEVICE_TYPE.WIRELESS:
+					case DEVICE_TYPE.Wireless:
 						listBox = this.wirelessListBox;
 						// The wireless title is the SDK sensor name plus the part after the first
 						// '-' in the device name. If the name has no '-', the whole name replaces

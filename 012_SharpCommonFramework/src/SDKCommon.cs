@@ -696,7 +696,7 @@ namespace SharpCommonFramework
 								{
 									found = true;
 									string strDeviceName = name;
-									deviceList.Add(new DeviceInfo(strDeviceName, port, type, DEVICE_CONN_TYPE.DEVICE_CONN_TYPE_BLUETOOTH, mac));
+									deviceList.Add(new DeviceInfo(strDeviceName, port, type, DEVICE_CONN_TYPE.DEVICE_CONN_TYPE_BLUETOOTH, mac, 0, null));
 									Log.d(TAG, strDeviceName);
 								}
 							}

@@ -17,6 +17,20 @@ namespace SharpCommonFramework
 
         private StringResource mStringRes;
 
+        /// <summary>
+        /// Names the forms use for their texts; the ids are those of R.String.
+        /// </summary>
+        internal static class ID
+        {
+            public const int STRID_CHART_SELECT = R.String.chart_select_form_title;
+            public const int STRID_CHART_SELECT_DESC = R.String.chart_select_form_chart_to_capture;
+            public const int STRID_FROM_FILE = R.String.chart_select_form_screenshot_from_file;
+            public const int STRID_CANCEL = R.String.button_text_cancel;
+            public const int STRID_APPLY = R.String.button_text_apply;
+            public const int STRID_ADD_DATA_2 = R.String.chart_y_add_form_title;
+            public const int STRID_DATA_TO_COPY = R.String.copy_to_xy_chart_form_label_x_axis_data;
+        }
+
         internal static void init(SupportLanguage language)
         {
             _instance = new StringRes(language);

@@ -750,6 +750,23 @@ namespace InterfaceFirmwareUpdate {
 			public const int firmware_version_locale_po = 843250882;
 			public const int firmware_version_locale_ru = 843250934;
 			public const int firmware_version_locale_se = 843250941;
+			// Names FirmwareUpdateForm reads; the texts are the ones above.
+			public const int INTERFACE_FIRMWARE_VERSION_UP = app_name;
+			public const int INTERFACE_FIRMWARE_EXIT_PROGRAM = dialog_message_terminate;
+			public const int INTERFACE_FIRMWARE_COMMON_BACK = btn_back;
+			public const int INTERFACE_FIRMWARE_COMMON_NEXT = btn_next;
+			public const int INTERFACE_FIRMWARE_COMMON_CANCEL = btn_cancel;
+			public const int INTERFACE_FIRMWARE_COMMON_EXIT = btn_finish;
+			public const int INTERFACE_FIRMWARE_COMMON_LABEL_RecoveryMode = page_name_recovery;
+			public const int INTERFACE_FIRMWARE_COMMON_LABEL_StartPage = page_name_start;
+			public const int INTERFACE_FIRMWARE_COMMON_LABEL_SelectInterface = page_name_select_interface;
+			public const int INTERFACE_FIRMWARE_COMMON_LABEL_ConnectInterface = page_name_connect_interface;
+			public const int INTERFACE_FIRMWARE_COMMON_LABEL_UpgradeInfo = page_name_upgrade_info;
+			public const int INTERFACE_FIRMWARE_COMMON_LABEL_SetUpgradeSwitch = page_name_set_upgrade_switch;
+			public const int INTERFACE_FIRMWARE_COMMON_LABEL_UpgradeStart = page_name_upgrade_start;
+			public const int INTERFACE_FIRMWARE_COMMON_LABEL_UnsetUpgradeSwitch = page_name_unset_upgrade_switch;
+			public const int INTERFACE_FIRMWARE_COMMON_LABEL_RestartInterface = page_name_restart_interface;
+			public const int INTERFACE_FIRMWARE_COMMON_LABEL_LabelUpgradeResult = page_name_upgrade_result;
         }
 
 	}
