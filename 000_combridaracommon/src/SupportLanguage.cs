@@ -20,15 +20,15 @@ namespace com.bridara.common
             CHINESE, Chinese = CHINESE, China = CHINESE, CHINESE_SIMPLIFIED = CHINESE, TRADITIONAL_CHINESE = CHINESE,
         }
 
-        public static readonly SupportLanguage ENGLISH = new SupportLanguage(LanguageCode.ENGLISH);
-        public static readonly SupportLanguage KOREAN = new SupportLanguage(LanguageCode.KOREAN);
-        public static readonly SupportLanguage JAPANESE = new SupportLanguage(LanguageCode.JAPANESE);
-        public static readonly SupportLanguage PORTUGUESE = new SupportLanguage(LanguageCode.PORTUGUESE);
-        public static readonly SupportLanguage HEBREW = new SupportLanguage(LanguageCode.HEBREW);
-        public static readonly SupportLanguage HUNGARIAN = new SupportLanguage(LanguageCode.HUNGARIAN);
-        public static readonly SupportLanguage VIETNAMESE = new SupportLanguage(LanguageCode.VIETNAMESE);
-        public static readonly SupportLanguage SPANISH = new SupportLanguage(LanguageCode.SPANISH);
-        public static readonly SupportLanguage CHINESE = new SupportLanguage(LanguageCode.CHINESE);
+        public static readonly SupportLanguage ENGLISH = new SupportLanguage(LanguageCode.ENGLISH, "English");
+        public static readonly SupportLanguage KOREAN = new SupportLanguage(LanguageCode.KOREAN, "한국어");
+        public static readonly SupportLanguage JAPANESE = new SupportLanguage(LanguageCode.JAPANESE, "日本語");
+        public static readonly SupportLanguage PORTUGUESE = new SupportLanguage(LanguageCode.PORTUGUESE, "Português");
+        public static readonly SupportLanguage HEBREW = new SupportLanguage(LanguageCode.HEBREW, "עברית");
+        public static readonly SupportLanguage HUNGARIAN = new SupportLanguage(LanguageCode.HUNGARIAN, "Magyar");
+        public static readonly SupportLanguage VIETNAMESE = new SupportLanguage(LanguageCode.VIETNAMESE, "Tiếng Việt");
+        public static readonly SupportLanguage SPANISH = new SupportLanguage(LanguageCode.SPANISH, "Español");
+        public static readonly SupportLanguage CHINESE = new SupportLanguage(LanguageCode.CHINESE, "中文");
 
         /// <summary>The language of the program's texts.</summary>
         public static SupportLanguage DefaultLanguage = ENGLISH;
@@ -38,10 +38,13 @@ namespace com.bridara.common
         public static SupportLanguage ManualLanguage = ENGLISH;
 
         public LanguageCode Code { get; private set; }
+        /// <summary>The language's name in itself, as a list shows it.</summary>
+        public string FaceName { get; private set; }
 
-        private SupportLanguage(LanguageCode code)
+        private SupportLanguage(LanguageCode code, string faceName)
         {
             Code = code;
+            FaceName = faceName;
         }
 
         public override string ToString()

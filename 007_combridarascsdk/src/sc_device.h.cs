@@ -550,8 +550,11 @@ namespace com.bridara.scsdk {
     /// </summary>
     public    enum SENSOR_ID_CODE {
 	    SC_UNKNOWN		 =		0,
-        NO_ID = SC_UNKNOWN, UNDEFINED = SC_UNKNOWN,
+        NO_ID = SC_UNKNOWN, UNDEFINED = SC_UNKNOWN, SENSOR_ID_NONE = SC_UNKNOWN, NOT_CONNECTED = SC_UNKNOWN,
+        SENSOR_ID_NI_Subtract_70032 = 70032 - 1, SENSOR_ID_NI_Subtract_70099 = 70099 - 1,
+        SENSOR_ID_NI_Fnrrgb_100006 = 100006, SENSOR_ID_NI_Fnrhc_100007 = 100007,
         SC_CABLE         =100,
+        SC_CHANEL_NAME_SENSOR_ID = SC_CABLE,
 
         SMBL_KTYPE_MOTION_B = 10000,
 	    SMBL_KTYPE_MOTION_B_PENDULUM	=10050,
@@ -829,6 +832,10 @@ namespace com.bridara.scsdk {
 	DEVICE_TYPE_QUBE = QuickUSB, SmBLSDK_TEST = QuickUSB, DEVICE_TYPE_SB_SENSOR = FreeLinker, DEVICE_TYPE_ASK_SENSOR = FreeLinker2,
 	DEVICE_TYPE_SMART_LINKER = SmartLinker, DEVICE_TYPE_SMART_SSB = SensorBox, SENSOR_BOX = SensorBox,
 	DEVICE_TYPE_SMART_CART = SmartCart, SMART_CART = SmartCart, DEVICE_TYPE_WIRELESS_SENSOR = Wireless, WL_SENSOR = Wireless,
+	SCIENCE_SHARP_PRO = ScPro, SCIENCE_SHARBASIC = ScLite, SCIENCE_SHARP_V1 = FreeLinker, SCIENCE_SHARP_V2 = FreeLinker2,
+	KDhandgrip = Max, WIO_V1 = Max3, NIGHT_OWL = SmartLinker, SCIENCE_INHALATION_TYPE2 = InternalDevice,
+	// a device type and a connection that no interface of this SDK reports
+	DEVICE_TYPE_PHD = 14,
 }
 
 
@@ -843,6 +850,7 @@ namespace com.bridara.scsdk {
 	IRDA			=6,
 	USB = USB_VIRTUAL_COM, DEVICE_CONN_TYPE_SERIAL = USB_VIRTUAL_COM, DEVICE_CONN_TYPE_WLSERIAL = USB_VIRTUAL_COM,
 	DEVICE_CONN_TYPE_USB = QUSB, DEVICE_CONN_TYPE_BLUETOOTH = BLUETOOTH,
+	DEVICE_CONN_M2SERIAL = 7,
 }
 
 

@@ -4,8 +4,6 @@ using System.Drawing;
 using System.Windows.Forms;
 using System.Collections.Generic;
 
-using sc;
-using com.bridara.scapp.data;
 using com.bridara.scsdk;
 
 namespace com.bridara.scapp

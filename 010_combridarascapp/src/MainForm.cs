@@ -1395,6 +1395,7 @@ namespace com.bridara.scapp
                             Log.d(TAG, "UserCmd.Type.Help");
                             // The manual is opened only when main.html exists; otherwise the
                             // command does nothing.
+                            if (ApplicationSetting.MANUAL_DIR == null) break; // no manual installed
                             string help = string.Format(@"{0}\{1}", ApplicationSetting.MANUAL_DIR.FullName, "main.html");
                             FileInfo fi = new FileInfo(help);
                             if (fi.Exists)
@@ -1734,6 +1735,7 @@ namespace com.bridara.scapp
                         break;
                     case SensorManageButtonType.Help:
                         {
+                            if (ApplicationSetting.MANUAL_DIR == null) break; // no manual installed
                             string helpHTML = string.Format(@"{0}\{1}\{2}", ApplicationSetting.MANUAL_DIR.FullName, "sensor_manual", mSensorInfos[idx].getManualFileName());
                             FileInfo fi = new FileInfo(helpHTML);
                             if (fi.Exists)

@@ -90,7 +90,7 @@ namespace com.bridara.scapp
                         break;
                 }
             }
-            e.ChartImage.Save(filepath, ImageFormat.Png);
+            e.ChartImage.Save(outputFile.FullName, ImageFormat.Png);
 
             if (outputFile != null && e.TableImage != null)
             {
@@ -98,7 +98,7 @@ namespace com.bridara.scapp
                 // becomes Proj_Chart_1(2)_table.png.
                 string tableImageFilePath = outputFile.DirectoryName + "\\" + outputFile.Name.Substring(0, outputFile.Name.Length - outputFile.Extension.Length);
                 tableImageFilePath = tableImageFilePath + "_table" + outputFile.Extension;
-                e.TableImage.Save(tableImageFilePath, ImageFormat.Png);
+                e.TableImage.Save(new FileInfo(tableImageFilePath).FullName, ImageFormat.Png);
             }
 
             Toast okToast = Toast.makeText(string.Format(StringRes.GetString(1293200181), outputFile.Name), 7000, Toast.MsgType.SUCCESS);
