@@ -8,6 +8,7 @@ using com.bridara.common;
 using com.bridara.scapp.common;
 using com.bridara.scapp.model;
 using com.bridara.scapp.uicommon;
+using com.bridara.scapp;
 using com.bridara.sc_file_bridge;
 using System.Net;
 using System.ComponentModel;
@@ -350,8 +351,8 @@ namespace ScReportShare
 				if (0 < recvSize) {
 					Log.i ("Read", "read start from " + ((System.Net.IPEndPoint)mClient.Client.RemoteEndPoint).Address.ToString ());
 					mBuffer.pushBytes (data, 0, recvSize);
-					PacketBase packet = PacketBase.parsePacket (mBuffer, mClient.Client, mClientStream);
-					if (packet != null) {
+					PacketBase packet;
+					while ((packet = PacketBase.parsePacket (mBuffer, mClient.Client, mClientStream)) != null) {
 						switch (packet.getType ()) {
 						case PacketType.SET_ID:
 							{
@@ -461,6 +462,7 @@ namespace ScReportShare
 				webClient.DownloadFile(downloadUrl,contentListFile.FullName);
 				webClient.Dispose();
 				webClient = null;
+				contentListFile.Refresh(); // Exists was read (and kept) before the download
 				if(contentListFile.Exists) {
 					mRemoteContentList = ContentDescriptorList.deserialize(contentListFile);
 					Log.i(TAG, "Download Complete " + downloadUrl);

@@ -31,6 +31,8 @@ namespace ScReportShare
 			// The rest of startup reads APP_DIR (log folder, font folder), so it must be set
 			// first.
 			APP_DIR = AppDirs.getInstance();
+			// ContentDescriptor (the main program's) reads the folders from its own Program.
+			com.bridara.scapp.Program.APP_DIR = APP_DIR;
 
 			System.IO.StreamWriter writer = null;
 			

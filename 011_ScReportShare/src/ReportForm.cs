@@ -91,7 +91,14 @@ namespace ScReportShare
                 mPrintFooterOld = null;
             }
             
-            this.webBrowser.ShowPrintPreviewDialog();
+            try
+            {
+                this.webBrowser.ShowPrintPreviewDialog();
+            }
+            catch (NotImplementedException e2)
+            {   //Mono의 WebBrowser에는 인쇄 미리보기가 없음
+                Log.e(TAG, e2.Message);
+            }
 
             Thread closeThread = new Thread(onPrintTemplateClosed);
             closeThread.Start();
@@ -359,6 +366,7 @@ namespace ScReportShare
         {
             String fScript = "(function(){";
             String bScript = "})()";
+            if (null == this.webBrowser.Document) return null; //no engine (Mono): no document
             Object result = this.webBrowser.Document.InvokeScript("eval", new Object[] { fScript + script + bScript });
             if (null != result)
             {
