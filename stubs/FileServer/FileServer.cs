@@ -1,6 +1,7 @@
-// Stand-in for the program's update server: serves the files of one folder over HTTP on a
-// loopback port (the update info text and the update file beside it, which Updater downloads).
-// Usage: mono FileServer.exe <port> <folder>
+// Stand-in for the programs' web servers (update info and file, content and manual lists and
+// packages): serves the files of one folder over HTTP on a loopback port, also under the host
+// names given, which the hosts file points at this machine.
+// Usage: mono FileServer.exe <port> <folder> [host name ...]
 using System;
 using System.IO;
 using System.Net;
@@ -13,10 +14,11 @@ namespace stubs.FileServer
         private readonly HttpListener mListener = new HttpListener();
         private readonly string mFolder;
 
-        public FileServer(int port, string folder)
+        public FileServer(int port, string folder, params string[] hosts)
         {
             mFolder = Path.GetFullPath(folder);
             mListener.Prefixes.Add("http://127.0.0.1:" + port + "/");
+            foreach (string host in hosts) mListener.Prefixes.Add("http://" + host + ":" + port + "/");
         }
 
         public void start()
@@ -69,12 +71,14 @@ namespace stubs.FileServer
 
         public static void Main(string[] args)
         {
-            if (args.Length != 2)
+            if (args.Length < 2)
             {
-                Console.WriteLine("Usage: mono FileServer.exe <port> <folder>");
+                Console.WriteLine("Usage: mono FileServer.exe <port> <folder> [host name ...]");
                 Environment.Exit(2);
             }
-            FileServer server = new FileServer(int.Parse(args[0]), args[1]);
+            string[] hosts = new string[args.Length - 2];
+            Array.Copy(args, 2, hosts, 0, hosts.Length);
+            FileServer server = new FileServer(int.Parse(args[0]), args[1], hosts);
             server.start();
             Console.WriteLine("Serving " + server.mFolder + " on http://127.0.0.1:" + args[0] + "/");
             Thread.Sleep(Timeout.Infinite);
