@@ -1,61 +1,16 @@
-using System;
-using System.Drawing;
-using System.Windows.Forms;
 using SharpCommonFramework;
 
 namespace com.bridara.scapp
 {
-    /// <summary>
-    /// Choice of the weather station's built-in sensors. Item i checked sets bit i of the flag that
-    /// SensorSelectFlag hands to special command 4096 (inner sensor select).
-    /// </summary>
-    public class KDWeatherInnerSensorSelectForm : Form
+    /// <summary>The weather station's built-in sensors.</summary>
+    public class KDWeatherInnerSensorSelectForm : InnerSensorSelectForm
     {
-        private static readonly int[] ITEM_IDS = {
+        public KDWeatherInnerSensorSelectForm() : base(new int[] {
             R.String.sensor_box_inner_sensor_airtemp_humidity_barometor,
             R.String.sensor_box_inner_sensor_windvane_windspeed,
             R.String.sensor_box_inner_sensor_light_uv
-        };
-        private static readonly string[] ITEM_TEXTS = { "Air temperature / humidity / barometer", "Wind vane / wind speed", "Light / UV" };
-
-        private CheckedListBox list_sensor;
-
-        public KDWeatherInnerSensorSelectForm()
+        }, new string[] { "Air temperature / humidity / barometer", "Wind vane / wind speed", "Light / UV" })
         {
-            Text = T(R.String.sensor_box_inner_sensor_form_title, "Built-in Sensors");
-            FormBorderStyle = FormBorderStyle.FixedDialog;
-            StartPosition = FormStartPosition.CenterParent;
-            MaximizeBox = MinimizeBox = false;
-            ClientSize = new Size(300, 280);
-
-            list_sensor = new CheckedListBox() { Name = "list_sensor", Dock = DockStyle.Fill, CheckOnClick = true };
-            for (int i = 0; i < ITEM_IDS.Length; i++) list_sensor.Items.Add(T(ITEM_IDS[i], ITEM_TEXTS[i]));
-
-            FlowLayoutPanel buttons = new FlowLayoutPanel() { Dock = DockStyle.Bottom, Height = 36, FlowDirection = FlowDirection.RightToLeft };
-            Button cancelButton = new Button() { Name = "button_cancel", Text = T(R.String.button_text_cancel, "Cancel"), DialogResult = DialogResult.Cancel };
-            Button okButton = new Button() { Name = "button_ok", Text = T(R.String.button_text_ok, "OK"), DialogResult = DialogResult.OK };
-            buttons.Controls.Add(cancelButton);
-            buttons.Controls.Add(okButton);
-            Controls.Add(list_sensor);
-            Controls.Add(buttons);
-            AcceptButton = okButton;
-            CancelButton = cancelButton;
-        }
-
-        private static string T(int id, string text)
-        {
-            string s = StringRes.isInitialized() ? StringRes.GetString(id) : null;
-            return s ?? text;
-        }
-
-        public object[] SensorSelectFlag
-        {
-            get
-            {
-                int flag = 0;
-                foreach (int index in list_sensor.CheckedIndices) flag |= (1 << index);
-                return new object[] { flag };
-            }
         }
     }
 }

@@ -1,17 +1,11 @@
-using System;
-using System.Drawing;
-using System.Windows.Forms;
 using SharpCommonFramework;
 
 namespace com.bridara.scapp
 {
-    /// <summary>
-    /// Choice of the Sensor Box's built-in sensors. Item i checked sets bit i of the flag that
-    /// SensorSelectFlag hands to special command 4096 (inner sensor select).
-    /// </summary>
-    public class SensorBoxInnerSensorSelectForm : Form
+    /// <summary>The Sensor Box's built-in sensors.</summary>
+    public class SensorBoxInnerSensorSelectForm : InnerSensorSelectForm
     {
-        private static readonly int[] ITEM_IDS = {
+        public SensorBoxInnerSensorSelectForm() : base(new int[] {
             R.String.sensor_box_inner_sensor_airtemp,
             R.String.sensor_box_inner_sensor_humidity,
             R.String.sensor_box_inner_sensor_barometor,
@@ -22,47 +16,8 @@ namespace com.bridara.scapp
             R.String.sensor_box_inner_sensor_uv,
             R.String.sensor_box_inner_sensor_heartrate,
             R.String.sensor_box_inner_sensor_gps
-        };
-        private static readonly string[] ITEM_TEXTS = { "Air temperature", "Humidity", "Barometer", "3-axis acceleration", "Geomagnetism", "Color", "Light", "UV", "Heart rate", "GPS" };
-
-        private CheckedListBox list_sensor;
-
-        public SensorBoxInnerSensorSelectForm()
+        }, new string[] { "Air temperature", "Humidity", "Barometer", "3-axis acceleration", "Geomagnetism", "Color", "Light", "UV", "Heart rate", "GPS" })
         {
-            Text = T(R.String.sensor_box_inner_sensor_form_title, "Built-in Sensors");
-            FormBorderStyle = FormBorderStyle.FixedDialog;
-            StartPosition = FormStartPosition.CenterParent;
-            MaximizeBox = MinimizeBox = false;
-            ClientSize = new Size(300, 280);
-
-            list_sensor = new CheckedListBox() { Name = "list_sensor", Dock = DockStyle.Fill, CheckOnClick = true };
-            for (int i = 0; i < ITEM_IDS.Length; i++) list_sensor.Items.Add(T(ITEM_IDS[i], ITEM_TEXTS[i]));
-
-            FlowLayoutPanel buttons = new FlowLayoutPanel() { Dock = DockStyle.Bottom, Height = 36, FlowDirection = FlowDirection.RightToLeft };
-            Button cancelButton = new Button() { Name = "button_cancel", Text = T(R.String.button_text_cancel, "Cancel"), DialogResult = DialogResult.Cancel };
-            Button okButton = new Button() { Name = "button_ok", Text = T(R.String.button_text_ok, "OK"), DialogResult = DialogResult.OK };
-            buttons.Controls.Add(cancelButton);
-            buttons.Controls.Add(okButton);
-            Controls.Add(list_sensor);
-            Controls.Add(buttons);
-            AcceptButton = okButton;
-            CancelButton = cancelButton;
-        }
-
-        private static string T(int id, string text)
-        {
-            string s = StringRes.isInitialized() ? StringRes.GetString(id) : null;
-            return s ?? text;
-        }
-
-        public object[] SensorSelectFlag
-        {
-            get
-            {
-                int flag = 0;
-                foreach (int index in list_sensor.CheckedIndices) flag |= (1 << index);
-                return new object[] { flag };
-            }
         }
     }
 }
