@@ -213,6 +213,9 @@ namespace Tests
                 key.SetValue("header", "old header");
                 key.SetValue("footer", "old footer");
             }
+            // The image's file dialog opens in the capture folder; an empty one keeps Mono's dialog quick.
+            DirectoryInfo captures = ScReportShare.Program.APP_DIR.MY_SCREENSHOTS;
+            ScReportShare.Program.APP_DIR.MY_SCREENSHOTS = Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), "reportshare_captures"));
             run(() => { var f = new ReportForm(); f.open(proj, "Kim"); return f; }, form =>
             {
                 MethodInfo clicked = typeof(ReportForm).GetMethod("webBrowser_SharpLinkClicked", BindingFlags.NonPublic | BindingFlags.Instance);
@@ -234,6 +237,7 @@ namespace Tests
                 Assert.True(waitFor(() => readHeader(PAGE_SETUP).StartsWith("Kim - "), 5000), "Header not set");
                 Assert.True(waitFor(() => readHeader(PAGE_SETUP) == "old header", 10000), "Header not restored");
             });
+            ScReportShare.Program.APP_DIR.MY_SCREENSHOTS = captures;
         }
 
         // ---- helpers ----
