@@ -30,6 +30,12 @@ namespace Tests
     [Collection("MainDialogs")]
     public class MainDialogsTests
     {
+        // As Program.Main does before any window.
+        static MainDialogsTests()
+        {
+            StringRes.Initialize(SupportLanguage.ENGLISH);
+        }
+
         private static T find<T>(Form form, string name) where T : Control
         {
             return (T)form.Controls.Find(name, true)[0];
@@ -154,7 +160,6 @@ namespace Tests
                 zip.Write(html, 0, html.Length);
             }
 
-            StringRes.Initialize(SupportLanguage.ENGLISH);
             FontManager.init(contentDir, SupportLanguage.ENGLISH);
             AppDirs dirs = (AppDirs)FormatterServices.GetUninitializedObject(typeof(AppDirs));
             dirs.APP_DATA__CONTENT = contentDir;

@@ -22,19 +22,19 @@ namespace com.bridara.scapp
         {
             mItems = srcView.getAddableChartDataIDList(dstView);
 
-            Text = T(R.String.chart_y_add_form_title, "Add Data");
+            Text = StringRes.GetString(R.String.chart_y_add_form_title);
             FormBorderStyle = FormBorderStyle.FixedDialog;
             StartPosition = FormStartPosition.CenterParent;
             MaximizeBox = MinimizeBox = false;
             ClientSize = new Size(320, 300);
 
-            Label title = new Label() { Text = T(R.String.chart_y_add_form_label_title, "Data to add"), Dock = DockStyle.Top, Height = 24 };
+            Label title = new Label() { Text = StringRes.GetString(R.String.chart_y_add_form_label_title), Dock = DockStyle.Top, Height = 24 };
             list_data = new CheckedListBox() { Name = "list_data", Dock = DockStyle.Fill, CheckOnClick = true };
             foreach (KeyValuePair<int, string> item in mItems) list_data.Items.Add(item.Value);
 
             FlowLayoutPanel buttons = new FlowLayoutPanel() { Dock = DockStyle.Bottom, Height = 36, FlowDirection = FlowDirection.RightToLeft };
-            Button cancelButton = new Button() { Name = "button_cancel", Text = T(R.String.button_text_cancel, "Cancel"), DialogResult = DialogResult.Cancel };
-            Button applyButton = new Button() { Name = "button_apply", Text = T(R.String.button_text_apply, "Apply") };
+            Button cancelButton = new Button() { Name = "button_cancel", Text = StringRes.GetString(R.String.button_text_cancel), DialogResult = DialogResult.Cancel };
+            Button applyButton = new Button() { Name = "button_apply", Text = StringRes.GetString(R.String.button_text_apply) };
             applyButton.Click += button_apply_Click;
             buttons.Controls.Add(cancelButton);
             buttons.Controls.Add(applyButton);
@@ -42,12 +42,6 @@ namespace com.bridara.scapp
             Controls.Add(title);
             Controls.Add(buttons);
             CancelButton = cancelButton;
-        }
-
-        private static string T(int id, string text)
-        {
-            string s = StringRes.isInitialized() ? StringRes.GetString(id) : null;
-            return s ?? text;
         }
 
         private void button_apply_Click(object sender, EventArgs e)

@@ -34,14 +34,14 @@ namespace com.bridara.scapp
         {
             mLocalList = localList;
 
-            Text = T(ResourceIds.String.content_list_view_title, "Contents");
+            Text = StringRes.GetString(ResourceIds.String.content_list_view_title);
             StartPosition = FormStartPosition.CenterParent;
             MinimizeBox = false;
             ClientSize = new Size(410, 480);
 
             panel_list = new FlowLayoutPanel() { Name = "panel_list", Dock = DockStyle.Fill, AutoScroll = true, FlowDirection = FlowDirection.TopDown, WrapContents = false };
             FlowLayoutPanel buttons = new FlowLayoutPanel() { Dock = DockStyle.Bottom, Height = 36, FlowDirection = FlowDirection.RightToLeft };
-            Button exitButton = new Button() { Name = "button_exit", Text = T(ResourceIds.String.btn_exit, "Exit"), DialogResult = DialogResult.Cancel };
+            Button exitButton = new Button() { Name = "button_exit", Text = StringRes.GetString(ResourceIds.String.btn_exit), DialogResult = DialogResult.Cancel };
             buttons.Controls.Add(exitButton);
             Controls.Add(panel_list);
             Controls.Add(buttons);
@@ -56,12 +56,6 @@ namespace com.bridara.scapp
             {
                 foreach (WebClient client in mClients.ToArray()) client.CancelAsync();
             };
-        }
-
-        private static string T(int id, string text)
-        {
-            string s = StringRes.isInitialized() ? StringRes.GetString(id) : null;
-            return s ?? text;
         }
 
         private ContentDescriptor localOf(int id)
@@ -143,7 +137,7 @@ namespace com.bridara.scapp
                 catch (Exception ex)
                 {
                     Log.e(TAG, ex.ToString());
-                    Toast.makeText(T(ResourceIds.String.toast_content_download_fail, "Content download failed."), 3000, Toast.MsgType.ERROR).show();
+                    Toast.makeText(StringRes.GetString(ResourceIds.String.toast_content_download_fail), 3000, Toast.MsgType.ERROR).show();
                 }
             });
             client.DownloadStringAsync(new Uri(Program.CONTENT_DOWNLOAD_URL + Program.CONTENT_DOWNLOAD_LIST));
@@ -183,7 +177,7 @@ namespace com.bridara.scapp
                 endClient(client);
                 if (e.Cancelled || IsDisposed) return;
                 bool ok = unpack(content, zipFile, e.Error);
-                if (!ok) Toast.makeText(T(ResourceIds.String.toast_content_download_fail, "Content download failed."), 3000, Toast.MsgType.ERROR).show();
+                if (!ok) Toast.makeText(StringRes.GetString(ResourceIds.String.toast_content_download_fail), 3000, Toast.MsgType.ERROR).show();
                 if (!item.IsDisposed) item.setType(typeOf(content));
             });
             client.DownloadFileAsync(new Uri(content.getDownloadUrl(ContentDescriptor.Type.Content)), zipFile.FullName);

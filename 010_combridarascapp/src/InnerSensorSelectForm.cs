@@ -13,32 +13,26 @@ namespace com.bridara.scapp
     {
         private CheckedListBox list_sensor;
 
-        protected InnerSensorSelectForm(int[] itemIds, string[] itemTexts)
+        protected InnerSensorSelectForm(int[] itemIds)
         {
-            Text = T(R.String.sensor_box_inner_sensor_form_title, "Built-in Sensors");
+            Text = StringRes.GetString(R.String.sensor_box_inner_sensor_form_title);
             FormBorderStyle = FormBorderStyle.FixedDialog;
             StartPosition = FormStartPosition.CenterParent;
             MaximizeBox = MinimizeBox = false;
             ClientSize = new Size(300, 280);
 
             list_sensor = new CheckedListBox() { Name = "list_sensor", Dock = DockStyle.Fill, CheckOnClick = true };
-            for (int i = 0; i < itemIds.Length; i++) list_sensor.Items.Add(T(itemIds[i], itemTexts[i]));
+            for (int i = 0; i < itemIds.Length; i++) list_sensor.Items.Add(StringRes.GetString(itemIds[i]));
 
             FlowLayoutPanel buttons = new FlowLayoutPanel() { Dock = DockStyle.Bottom, Height = 36, FlowDirection = FlowDirection.RightToLeft };
-            Button cancelButton = new Button() { Name = "button_cancel", Text = T(R.String.button_text_cancel, "Cancel"), DialogResult = DialogResult.Cancel };
-            Button okButton = new Button() { Name = "button_ok", Text = T(R.String.button_text_ok, "OK"), DialogResult = DialogResult.OK };
+            Button cancelButton = new Button() { Name = "button_cancel", Text = StringRes.GetString(R.String.button_text_cancel), DialogResult = DialogResult.Cancel };
+            Button okButton = new Button() { Name = "button_ok", Text = StringRes.GetString(R.String.button_text_ok), DialogResult = DialogResult.OK };
             buttons.Controls.Add(cancelButton);
             buttons.Controls.Add(okButton);
             Controls.Add(list_sensor);
             Controls.Add(buttons);
             AcceptButton = okButton;
             CancelButton = cancelButton;
-        }
-
-        private static string T(int id, string text)
-        {
-            string s = StringRes.isInitialized() ? StringRes.GetString(id) : null;
-            return s ?? text;
         }
 
         public object[] SensorSelectFlag

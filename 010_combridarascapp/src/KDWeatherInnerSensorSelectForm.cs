@@ -9,7 +9,7 @@ namespace com.bridara.scapp
             R.String.sensor_box_inner_sensor_airtemp_humidity_barometor,
             R.String.sensor_box_inner_sensor_windvane_windspeed,
             R.String.sensor_box_inner_sensor_light_uv
-        }, new string[] { "Air temperature / humidity / barometer", "Wind vane / wind speed", "Light / UV" })
+        })
         {
         }
     }

@@ -38,15 +38,9 @@ namespace com.bridara.scapp
             loadSetting();
         }
 
-        private static string T(int id, string text)
-        {
-            string s = StringRes.isInitialized() ? StringRes.GetString(id) : null;
-            return s ?? text;
-        }
-
         private void InitializeComponent()
         {
-            Text = T(R.String.measure_setting_form_title, "Measurement Setting");
+            Text = StringRes.GetString(R.String.measure_setting_form_title);
             FormBorderStyle = FormBorderStyle.FixedDialog;
             StartPosition = FormStartPosition.CenterParent;
             MaximizeBox = MinimizeBox = false;
@@ -55,41 +49,41 @@ namespace com.bridara.scapp
 
             TableLayoutPanel table = new TableLayoutPanel() { ColumnCount = 3, Padding = new Padding(8), AutoSize = true };
 
-            radio_auto = new RadioButton() { Name = "radio_auto", Text = T(R.String.measure_setting_form_data_collection_method_auto, "Automatic"), AutoSize = true };
-            radio_manual = new RadioButton() { Name = "radio_manual", Text = T(R.String.measure_setting_form_data_collection_method_manual, "Manual (event)"), AutoSize = true };
-            addRow(table, T(R.String.measure_setting_form_data_collection_method, "Data collection"), radio_auto, radio_manual);
+            radio_auto = new RadioButton() { Name = "radio_auto", Text = StringRes.GetString(R.String.measure_setting_form_data_collection_method_auto), AutoSize = true };
+            radio_manual = new RadioButton() { Name = "radio_manual", Text = StringRes.GetString(R.String.measure_setting_form_data_collection_method_manual), AutoSize = true };
+            addRow(table, StringRes.GetString(R.String.measure_setting_form_data_collection_method), radio_auto, radio_manual);
 
             numeric_interval = new NumericUpDown() { Name = "numeric_interval", DecimalPlaces = 3, Minimum = 0.001m, Maximum = 100000m };
-            combo_intervalUnit = combo("combo_intervalUnit", T(R.String.measure_setting_form_unit_hz, "Hz"), T(R.String.measure_setting_form_unit_second, "sec"));
-            addRow(table, T(R.String.measure_setting_form_data_collecting_interval, "Interval"), numeric_interval, combo_intervalUnit);
+            combo_intervalUnit = combo("combo_intervalUnit", StringRes.GetString(R.String.measure_setting_form_unit_hz), StringRes.GetString(R.String.measure_setting_form_unit_second));
+            addRow(table, StringRes.GetString(R.String.measure_setting_form_data_collecting_interval), numeric_interval, combo_intervalUnit);
 
             numeric_time = new NumericUpDown() { Name = "numeric_time", Minimum = 1, Maximum = 2678400 };
-            combo_timeUnit = combo("combo_timeUnit", T(R.String.measure_setting_form_unit_second, "sec"), T(R.String.measure_setting_form_unit_minute, "min"),
-                T(R.String.measure_setting_form_unit_hour, "hour"), T(R.String.measure_setting_form_unit_day, "day"));
-            addRow(table, T(R.String.measure_setting_form_experiment_time, "Time"), numeric_time, combo_timeUnit);
+            combo_timeUnit = combo("combo_timeUnit", StringRes.GetString(R.String.measure_setting_form_unit_second), StringRes.GetString(R.String.measure_setting_form_unit_minute),
+                StringRes.GetString(R.String.measure_setting_form_unit_hour), StringRes.GetString(R.String.measure_setting_form_unit_day));
+            addRow(table, StringRes.GetString(R.String.measure_setting_form_experiment_time), numeric_time, combo_timeUnit);
 
             // Item order follows MEASURE_TOUCH_EVENT_OPTION: COUNT, CACHE_P (number), CACHE_H (text).
-            combo_eventOption = combo("combo_eventOption", T(R.String.measure_setting_form_autoinc, "Auto increment"),
-                T(R.String.measure_setting_form_userinput, "User number"), T(R.String.measure_setting_form_usertext, "User text"));
+            combo_eventOption = combo("combo_eventOption", StringRes.GetString(R.String.measure_setting_form_autoinc),
+                StringRes.GetString(R.String.measure_setting_form_userinput), StringRes.GetString(R.String.measure_setting_form_usertext));
             text_xTitle = new TextBox() { Name = "text_xTitle" };
-            addRow(table, T(R.String.measure_setting_form_experiment_event, "Event"), combo_eventOption, text_xTitle);
+            addRow(table, StringRes.GetString(R.String.measure_setting_form_experiment_event), combo_eventOption, text_xTitle);
 
-            check_abs = new CheckBox() { Name = "check_abs", Text = T(R.String.measure_setting_form_abs, "Absolute value"), AutoSize = true };
-            check_dateTime = new CheckBox() { Name = "check_dateTime", Text = T(R.String.measure_setting_form_x_axis_format, "Date/time X axis"), AutoSize = true };
+            check_abs = new CheckBox() { Name = "check_abs", Text = StringRes.GetString(R.String.measure_setting_form_abs), AutoSize = true };
+            check_dateTime = new CheckBox() { Name = "check_dateTime", Text = StringRes.GetString(R.String.measure_setting_form_x_axis_format), AutoSize = true };
             addRow(table, "", check_abs, check_dateTime);
 
             // Item order follows ChartType: Line, Bar, XY.
-            combo_chartType = combo("combo_chartType", T(R.String.measure_setting_form_chart_type_line, "Line"),
-                T(R.String.measure_setting_form_chart_type_bar, "Bar"), T(R.String.measure_setting_form_chart_type_xy, "XY"));
+            combo_chartType = combo("combo_chartType", StringRes.GetString(R.String.measure_setting_form_chart_type_line),
+                StringRes.GetString(R.String.measure_setting_form_chart_type_bar), StringRes.GetString(R.String.measure_setting_form_chart_type_xy));
             combo_xAxis = combo("combo_xAxis");
-            addRow(table, T(R.String.measure_setting_form_chart_type, "Chart"), combo_chartType, combo_xAxis);
+            addRow(table, StringRes.GetString(R.String.measure_setting_form_chart_type), combo_chartType, combo_xAxis);
 
             label_dataCount = new Label() { Name = "label_dataCount", AutoSize = true };
             table.Controls.Add(label_dataCount);
             table.SetColumnSpan(label_dataCount, 3);
 
-            button_ok = new Button() { Name = "button_ok", Text = T(R.String.button_text_apply, "Apply") };
-            button_cancel = new Button() { Name = "button_cancel", Text = T(R.String.button_text_cancel, "Cancel"), DialogResult = DialogResult.Cancel };
+            button_ok = new Button() { Name = "button_ok", Text = StringRes.GetString(R.String.button_text_apply) };
+            button_cancel = new Button() { Name = "button_cancel", Text = StringRes.GetString(R.String.button_text_cancel), DialogResult = DialogResult.Cancel };
             addRow(table, "", button_ok, button_cancel);
 
             Controls.Add(table);
@@ -176,7 +170,7 @@ namespace com.bridara.scapp
             MeasureSetting tmp = new MeasureSetting();
             tmp.copyFrom(mSetting);
             readSampling(tmp);
-            label_dataCount.Text = string.Format("{0}: {1}", T(R.String.measure_setting_form_label_datacount, "Data count"),
+            label_dataCount.Text = string.Format("{0}: {1}", StringRes.GetString(R.String.measure_setting_form_label_datacount),
                 Math.Round(tmp.Sampling.getHz() * tmp.TimeSetting.getTotalTimeInSec()).ToString(CultureInfo.CurrentCulture));
         }
 
@@ -215,7 +209,7 @@ namespace com.bridara.scapp
             // More samples than one run can hold: the setting stays open for a change.
             if (MEASURE_EVENT_TYPE.BASEMEASURE == result.MeasureType && result.isOverflow())
             {
-                Toast.makeText(T(ResourceIds.String.toast_measure_setting_invalid, "Invalid measurement setting"), 3000, Toast.MsgType.ERROR).show();
+                Toast.makeText(StringRes.GetString(ResourceIds.String.toast_measure_setting_invalid), 3000, Toast.MsgType.ERROR).show();
                 return;
             }
 

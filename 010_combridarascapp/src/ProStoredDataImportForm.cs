@@ -23,7 +23,7 @@ namespace com.bridara.scapp
         {
             mSDK = sdk;
 
-            Text = T(R.String.pro_stored_data_import_form_title, "Stored Data");
+            Text = StringRes.GetString(R.String.pro_stored_data_import_form_title);
             FormBorderStyle = FormBorderStyle.FixedDialog;
             StartPosition = FormStartPosition.CenterParent;
             MaximizeBox = MinimizeBox = false;
@@ -35,10 +35,10 @@ namespace com.bridara.scapp
             list_bank.initText();
 
             FlowLayoutPanel buttons = new FlowLayoutPanel() { Dock = DockStyle.Bottom, Height = 36, FlowDirection = FlowDirection.RightToLeft };
-            button_exit = new Button() { Name = "button_exit", Text = T(R.String.button_text_exit, "Exit"), DialogResult = DialogResult.Cancel };
-            button_deleteAll = new Button() { Name = "button_deleteAll", Text = T(R.String.pro_stored_data_import_delete_all, "Delete all"), AutoSize = true };
-            button_delete = new Button() { Name = "button_delete", Text = T(R.String.pro_stored_data_import_delete, "Delete"), AutoSize = true };
-            button_import = new Button() { Name = "button_import", Text = T(R.String.pro_stored_data_import_import, "Import"), AutoSize = true };
+            button_exit = new Button() { Name = "button_exit", Text = StringRes.GetString(R.String.button_text_exit), DialogResult = DialogResult.Cancel };
+            button_deleteAll = new Button() { Name = "button_deleteAll", Text = StringRes.GetString(R.String.pro_stored_data_import_delete_all), AutoSize = true };
+            button_delete = new Button() { Name = "button_delete", Text = StringRes.GetString(R.String.pro_stored_data_import_delete), AutoSize = true };
+            button_import = new Button() { Name = "button_import", Text = StringRes.GetString(R.String.pro_stored_data_import_import), AutoSize = true };
             buttons.Controls.AddRange(new Control[] { button_exit, button_deleteAll, button_delete, button_import });
             Controls.Add(list_bank);
             Controls.Add(buttons);
@@ -59,12 +59,6 @@ namespace com.bridara.scapp
                 mSDK.removeDeviceStateListener(this);
                 mSDK.removeDataListener(this);
             };
-        }
-
-        private static string T(int id, string text)
-        {
-            string s = StringRes.isInitialized() ? StringRes.GetString(id) : null;
-            return s ?? text;
         }
 
         private void send(int cmd, object[] param)

@@ -28,13 +28,13 @@ namespace com.bridara.scapp
             TableLayoutPanel table = new TableLayoutPanel() { ColumnCount = 2, AutoSize = true, Padding = new Padding(8) };
             text_server = new TextBox() { Name = "text_server", Width = 200, Text = serverId ?? string.Empty };
             text_client = new TextBox() { Name = "text_client", Width = 200, Text = clientId ?? string.Empty };
-            table.Controls.Add(new Label() { Text = T(ResourceIds.String.report_share_server_id, "Server ID"), AutoSize = true, Anchor = AnchorStyles.Left });
+            table.Controls.Add(new Label() { Text = StringRes.GetString(ResourceIds.String.report_share_server_id), AutoSize = true, Anchor = AnchorStyles.Left });
             table.Controls.Add(text_server);
-            table.Controls.Add(new Label() { Text = T(ResourceIds.String.report_share_client_id, "Client ID"), AutoSize = true, Anchor = AnchorStyles.Left });
+            table.Controls.Add(new Label() { Text = StringRes.GetString(ResourceIds.String.report_share_client_id), AutoSize = true, Anchor = AnchorStyles.Left });
             table.Controls.Add(text_client);
 
-            Button okButton = new Button() { Name = "button_ok", Text = T(R.String.button_text_ok, "OK"), DialogResult = DialogResult.OK };
-            Button cancelButton = new Button() { Name = "button_cancel", Text = T(R.String.button_text_cancel, "Cancel"), DialogResult = DialogResult.Cancel };
+            Button okButton = new Button() { Name = "button_ok", Text = StringRes.GetString(R.String.button_text_ok), DialogResult = DialogResult.OK };
+            Button cancelButton = new Button() { Name = "button_cancel", Text = StringRes.GetString(R.String.button_text_cancel), DialogResult = DialogResult.Cancel };
             table.Controls.Add(okButton);
             table.Controls.Add(cancelButton);
             AcceptButton = okButton;
@@ -42,10 +42,5 @@ namespace com.bridara.scapp
             Controls.Add(table);
         }
 
-        private static string T(int id, string text)
-        {
-            string s = StringRes.isInitialized() ? StringRes.GetString(id) : null;
-            return s ?? text;
-        }
     }
 }

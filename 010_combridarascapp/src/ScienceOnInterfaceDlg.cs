@@ -34,11 +34,11 @@ namespace com.bridara.scapp
             MaximizeBox = MinimizeBox = false;
             ClientSize = new Size(300, 260);
 
-            label_state = new Label() { Name = "label_state", Dock = DockStyle.Top, Height = 24, Text = T(R.String.bluetooth_searching, "Searching...") };
+            label_state = new Label() { Name = "label_state", Dock = DockStyle.Top, Height = 24, Text = StringRes.GetString(R.String.bluetooth_searching) };
             list_port = new ListBox() { Name = "list_port", Dock = DockStyle.Fill };
             FlowLayoutPanel buttons = new FlowLayoutPanel() { Dock = DockStyle.Bottom, Height = 36, FlowDirection = FlowDirection.RightToLeft };
-            Button exitButton = new Button() { Name = "button_exit", Text = T(R.String.button_text_exit, "Exit"), DialogResult = DialogResult.Cancel };
-            Button sendButton = new Button() { Name = "button_send", Text = T(R.String.button_text_connect, "Connect") };
+            Button exitButton = new Button() { Name = "button_exit", Text = StringRes.GetString(R.String.button_text_exit), DialogResult = DialogResult.Cancel };
+            Button sendButton = new Button() { Name = "button_send", Text = StringRes.GetString(R.String.button_text_connect) };
             sendButton.Click += button_send_Click;
             buttons.Controls.Add(exitButton);
             buttons.Controls.Add(sendButton);
@@ -50,14 +50,8 @@ namespace com.bridara.scapp
             Load += (s, e) =>
             {
                 list_port.Items.AddRange(SerialPort.GetPortNames());
-                label_state.Text = T(R.String.bluetooth_search_complete, "Search complete");
+                label_state.Text = StringRes.GetString(R.String.bluetooth_search_complete);
             };
-        }
-
-        private static string T(int id, string text)
-        {
-            string s = StringRes.isInitialized() ? StringRes.GetString(id) : null;
-            return s ?? text;
         }
 
         private void button_send_Click(object sender, EventArgs e)

@@ -16,7 +16,7 @@ namespace com.bridara.scapp
             R.String.sensor_box_inner_sensor_uv,
             R.String.sensor_box_inner_sensor_heartrate,
             R.String.sensor_box_inner_sensor_gps
-        }, new string[] { "Air temperature", "Humidity", "Barometer", "3-axis acceleration", "Geomagnetism", "Color", "Light", "UV", "Heart rate", "GPS" })
+        })
         {
         }
     }

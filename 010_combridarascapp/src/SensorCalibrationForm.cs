@@ -29,7 +29,7 @@ namespace com.bridara.scapp
             mChannel = channel;
             mShowAbsValue = showAbsValue;
 
-            Text = T(R.String.sensor_calibration_formtitle, "Sensor Calibration");
+            Text = StringRes.GetString(R.String.sensor_calibration_formtitle);
             FormBorderStyle = FormBorderStyle.FixedDialog;
             StartPosition = FormStartPosition.CenterParent;
             MaximizeBox = MinimizeBox = false;
@@ -37,12 +37,12 @@ namespace com.bridara.scapp
             AutoSizeMode = AutoSizeMode.GrowAndShrink;
 
             TableLayoutPanel table = new TableLayoutPanel() { ColumnCount = 2, AutoSize = true, Padding = new Padding(8) };
-            table.Controls.Add(new Label() { Text = T(R.String.sensor_calibration_sensor_name, "Sensor"), AutoSize = true });
+            table.Controls.Add(new Label() { Text = StringRes.GetString(R.String.sensor_calibration_sensor_name), AutoSize = true });
             table.Controls.Add(new Label() { Text = sensorInfo.getName(), AutoSize = true });
-            table.Controls.Add(new Label() { Text = T(R.String.sensor_calibration_current_value, "Current value"), AutoSize = true });
+            table.Controls.Add(new Label() { Text = StringRes.GetString(R.String.sensor_calibration_current_value), AutoSize = true });
             label_value = new Label() { Name = "label_value", AutoSize = true };
             table.Controls.Add(label_value);
-            Label subtitle = new Label() { Text = T(R.String.sensor_calibration_subtitle, "Enter the reference value and store each point."), AutoSize = true };
+            Label subtitle = new Label() { Text = StringRes.GetString(R.String.sensor_calibration_subtitle), AutoSize = true };
             table.Controls.Add(subtitle);
             table.SetColumnSpan(subtitle, 2);
 
@@ -56,18 +56,18 @@ namespace com.bridara.scapp
             {
                 int pointIndex = i;
                 TextBox valueBox = new TextBox() { Name = "text_point" + i, Text = (null != points && i < points.Length) ? points[i].ToString(CultureInfo.CurrentCulture) : string.Empty };
-                Button pointButton = new Button() { Name = "button_point" + i, Text = T(POINT_IDS[i], "Point " + (i + 1)), AutoSize = true };
+                Button pointButton = new Button() { Name = "button_point" + i, Text = StringRes.GetString(POINT_IDS[i]), AutoSize = true };
                 pointButton.Click += (s, e) => setPoint(pointIndex, valueBox.Text);
                 table.Controls.Add(valueBox);
                 table.Controls.Add(pointButton);
             }
 
-            table.Controls.Add(new Label() { Text = T(R.String.sensor_calibration_factory_reset, "Factory calibration"), AutoSize = true });
-            Button resetButton = new Button() { Name = "button_factory_reset", Text = T(R.String.sensor_calibration_button_factory_reset, "Reset"), AutoSize = true };
+            table.Controls.Add(new Label() { Text = StringRes.GetString(R.String.sensor_calibration_factory_reset), AutoSize = true });
+            Button resetButton = new Button() { Name = "button_factory_reset", Text = StringRes.GetString(R.String.sensor_calibration_button_factory_reset), AutoSize = true };
             resetButton.Click += button_factory_reset_Click;
             table.Controls.Add(resetButton);
 
-            Button exitButton = new Button() { Name = "button_exit", Text = T(R.String.button_text_exit, "Exit"), DialogResult = DialogResult.Cancel };
+            Button exitButton = new Button() { Name = "button_exit", Text = StringRes.GetString(R.String.button_text_exit), DialogResult = DialogResult.Cancel };
             table.Controls.Add(new Label());
             table.Controls.Add(exitButton);
             CancelButton = exitButton;
@@ -77,29 +77,23 @@ namespace com.bridara.scapp
             FormClosed += (s, e) => mSDK.removeDataListener(this);
         }
 
-        private static string T(int id, string text)
-        {
-            string s = StringRes.isInitialized() ? StringRes.GetString(id) : null;
-            return s ?? text;
-        }
-
         private void setPoint(int pointIndex, string valueText)
         {
             float value;
             bool ok = float.TryParse(valueText, NumberStyles.Float, CultureInfo.CurrentCulture, out value)
                       && mSDK.sensorControl_SetCalibration(mChannel, pointIndex, value);
             if (ok)
-                Toast.makeText(T(R.String.sensor_calibration_toast_calibration_success, "Calibration saved."), 3000, Toast.MsgType.SUCCESS).show();
+                Toast.makeText(StringRes.GetString(R.String.sensor_calibration_toast_calibration_success), 3000, Toast.MsgType.SUCCESS).show();
             else
-                Toast.makeText(T(R.String.sensor_calibration_toast_calibration_fail, "Calibration failed."), 3000, Toast.MsgType.ERROR).show();
+                Toast.makeText(StringRes.GetString(R.String.sensor_calibration_toast_calibration_fail), 3000, Toast.MsgType.ERROR).show();
         }
 
         private void button_factory_reset_Click(object sender, EventArgs e)
         {
             if (mSDK.sensorControl_ResetCalibration(mChannel))
-                Toast.makeText(T(R.String.sensor_calibration_toast_factory_reset_success, "Factory calibration restored."), 3000, Toast.MsgType.SUCCESS).show();
+                Toast.makeText(StringRes.GetString(R.String.sensor_calibration_toast_factory_reset_success), 3000, Toast.MsgType.SUCCESS).show();
             else
-                Toast.makeText(T(R.String.sensor_calibration_toast_factory_reset_fail, "Factory reset failed."), 3000, Toast.MsgType.ERROR).show();
+                Toast.makeText(StringRes.GetString(R.String.sensor_calibration_toast_factory_reset_fail), 3000, Toast.MsgType.ERROR).show();
         }
 
         public void onReadSnapshotValue(SensorDInfo[] retSensorValues)

@@ -26,7 +26,7 @@ namespace com.bridara.scapp
             mChannel = channel;
             mSensorInfo = sensorInfo;
 
-            Text = T(R.String.sensor_setup_title, "Sensor Setup") + " - " + sensorInfo.getName();
+            Text = StringRes.GetString(R.String.sensor_setup_title) + " - " + sensorInfo.getName();
             FormBorderStyle = FormBorderStyle.FixedDialog;
             StartPosition = FormStartPosition.CenterParent;
             MaximizeBox = MinimizeBox = false;
@@ -34,7 +34,7 @@ namespace com.bridara.scapp
             AutoSizeMode = AutoSizeMode.GrowAndShrink;
 
             TableLayoutPanel table = new TableLayoutPanel() { ColumnCount = 2, AutoSize = true, Padding = new Padding(8) };
-            Label title = new Label() { Text = T(R.String.sensor_setup_sensor_unit_title, "Unit / range"), AutoSize = true };
+            Label title = new Label() { Text = StringRes.GetString(R.String.sensor_setup_sensor_unit_title), AutoSize = true };
             table.Controls.Add(title);
             table.SetColumnSpan(title, 2);
 
@@ -43,7 +43,7 @@ namespace com.bridara.scapp
             for (int u = 0; u < unitCount; u++)
             {
                 SensorUnitDInfo unit = sensorInfo.getUnit(u);
-                string unitTitle = (u < UNIT_IDS.Length ? T(UNIT_IDS[u], "Unit " + (u + 1)) : "Unit " + (u + 1)) + " (" + unit.unit_abbreviation + ")";
+                string unitTitle = (u < UNIT_IDS.Length ? StringRes.GetString(UNIT_IDS[u]) : "Unit " + (u + 1)) + " (" + unit.unit_abbreviation + ")";
                 ComboBox box = new ComboBox() { Name = "combo_range" + u, DropDownStyle = ComboBoxStyle.DropDownList, Width = 220 };
                 foreach (UnitRange range in unit.Ranges) box.Items.Add(range);
                 if (unit.SelectedRangeIndex < box.Items.Count) box.SelectedIndex = unit.SelectedRangeIndex;
@@ -53,20 +53,14 @@ namespace com.bridara.scapp
                 table.Controls.Add(box);
             }
 
-            Button applyButton = new Button() { Name = "button_apply", Text = T(R.String.button_text_apply, "Apply") };
-            Button cancelButton = new Button() { Name = "button_cancel", Text = T(R.String.button_text_cancel, "Cancel"), DialogResult = DialogResult.Cancel };
+            Button applyButton = new Button() { Name = "button_apply", Text = StringRes.GetString(R.String.button_text_apply) };
+            Button cancelButton = new Button() { Name = "button_cancel", Text = StringRes.GetString(R.String.button_text_cancel), DialogResult = DialogResult.Cancel };
             applyButton.Click += button_apply_Click;
             table.Controls.Add(applyButton);
             table.Controls.Add(cancelButton);
             AcceptButton = applyButton;
             CancelButton = cancelButton;
             Controls.Add(table);
-        }
-
-        private static string T(int id, string text)
-        {
-            string s = StringRes.isInitialized() ? StringRes.GetString(id) : null;
-            return s ?? text;
         }
 
         private void button_apply_Click(object sender, EventArgs e)

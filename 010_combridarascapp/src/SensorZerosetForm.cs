@@ -25,7 +25,7 @@ namespace com.bridara.scapp
             mChannel = channel;
             mShowAbsValue = showAbsValue;
 
-            Text = T(R.String.sensor_zeroset_title, "Zero Set") + " - " + sensorInfo.getName();
+            Text = StringRes.GetString(R.String.sensor_zeroset_title) + " - " + sensorInfo.getName();
             FormBorderStyle = FormBorderStyle.FixedDialog;
             StartPosition = FormStartPosition.CenterParent;
             MaximizeBox = MinimizeBox = false;
@@ -33,9 +33,9 @@ namespace com.bridara.scapp
 
             label_value = new Label() { Name = "label_value", Dock = DockStyle.Top, Height = 60, TextAlign = ContentAlignment.MiddleCenter, Font = new Font(Font.FontFamily, 16f) };
             FlowLayoutPanel buttons = new FlowLayoutPanel() { Dock = DockStyle.Bottom, Height = 40, FlowDirection = FlowDirection.RightToLeft };
-            button_exit = new Button() { Name = "button_exit", Text = T(R.String.button_text_exit, "Exit"), DialogResult = DialogResult.Cancel };
-            button_reset = new Button() { Name = "button_reset", Text = T(R.String.button_text_reset, "Reset") };
-            button_zero = new Button() { Name = "button_zero", Text = T(R.String.button_text_set_zero, "Set Zero") };
+            button_exit = new Button() { Name = "button_exit", Text = StringRes.GetString(R.String.button_text_exit), DialogResult = DialogResult.Cancel };
+            button_reset = new Button() { Name = "button_reset", Text = StringRes.GetString(R.String.button_text_reset) };
+            button_zero = new Button() { Name = "button_zero", Text = StringRes.GetString(R.String.button_text_set_zero) };
             buttons.Controls.AddRange(new Control[] { button_exit, button_reset, button_zero });
             Controls.Add(label_value);
             Controls.Add(buttons);
@@ -47,12 +47,6 @@ namespace com.bridara.scapp
             // Live value from the snapshots while the dialog is open.
             Load += (s, e) => mSDK.addDataListener(this);
             FormClosed += (s, e) => mSDK.removeDataListener(this);
-        }
-
-        private static string T(int id, string text)
-        {
-            string s = StringRes.isInitialized() ? StringRes.GetString(id) : null;
-            return s ?? text;
         }
 
         public void onReadSnapshotValue(SensorDInfo[] retSensorValues)

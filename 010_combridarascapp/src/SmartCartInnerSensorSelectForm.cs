@@ -11,7 +11,7 @@ namespace com.bridara.scapp
             R.String.smartcart_inner_sensor_triacc,
             R.String.smartcart_inner_sensor_angular_velocity,
             R.String.smartcart_inner_sensor_force_100
-        }, new string[] { "Distance / speed", "Force (10 N)", "3-axis acceleration", "Angular velocity", "Force (100 N)" })
+        })
         {
         }
     }
