@@ -36,8 +36,8 @@ namespace Tests
         private readonly string mInput = Path.Combine(Path.GetTempPath(), "main_qusb_" + Guid.NewGuid().ToString("N") + ".txt");
         private readonly TextWriter mOut = Console.Out, mErr = Console.Error;
         private readonly string mManual = Path.Combine(AppDirs.getInstance().APP_DATA__MANUAL.FullName, "9001_1");
-        private readonly string mDir = Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), "main_files_" + Guid.NewGuid().ToString("N"))).FullName;
-        private Thread mThread;
+        internal readonly string mDir = Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), "main_files_" + Guid.NewGuid().ToString("N"))).FullName;
+        internal Thread mThread;
         private DateTime mStarted;
         internal MainForm mForm;
 

@@ -1,11 +1,13 @@
 using System;
 using System.CodeDom.Compiler;
+using System.Diagnostics;
 using System.IO;
 using System.Net;
 using System.Net.Sockets;
 using System.Reflection;
 using System.Windows.Forms;
 using com.bridara.common;
+using com.bridara.scapp.uicommon;
 using com.bridara.scapp.updater;
 using stubs.FileServer;
 using Xunit;
@@ -69,6 +71,51 @@ namespace Tests
             using (FileStream big = File.Create(Path.Combine(mFolder, "update", mPrefix + "big.exe"))) big.SetLength(4L << 30);
             Assert.Equal(new[] { "Download cancelled|The update download was cancelled." },
                 run(() => new UpdaterForm(mInfoUrl, mPrefix + "big.exe"), form => field<Button>(form, "mBtn_Cancel").PerformClick()));
+        }
+    }
+
+    /// <summary>The main program's update check against the update-info server on this machine.</summary>
+    [Collection("SMBLSDK")]
+    public class MainUpdateCheckTests : IDisposable
+    {
+        private readonly MainProgramTests m = new MainProgramTests();
+
+        public void Dispose()
+        {
+            m.Dispose();
+        }
+
+        [Fact]
+        public void AnOfferedUpdateClosesTheMainProgramAndStartsTheUpdaterWhichDownloadsIt()
+        {
+            string name = Guid.NewGuid().ToString("N") + "Setup.exe", served = Directory.CreateDirectory(Path.Combine(m.mDir, "sharp")).FullName;
+            File.WriteAllText(Path.Combine(served, "update_info.txt"), "<LastVersion>9.9.9.9</LastVersion><FileName>" + name + "</FileName><ReleaseDate>2026-12-01</ReleaseDate>");
+            File.WriteAllText(Path.Combine(served, name), "update");
+            string downloaded = Path.Combine(Path.GetTempPath(), name);
+            var server = new FileServer(80, m.mDir, "update.scapp.example");
+            server.start();
+            try
+            {
+                m.start(null, false);
+                MainProgramTests.click(m.dialog<InputDialog>(), "button_yes");
+                Assert.True(m.mThread.Join(30000), "the main program did not close for the update");
+                Console.SetOut(TextWriter.Null);   // the server logs each request; the program closed its log
+                MainProgramTests.waitFor(() => File.Exists(downloaded) && File.ReadAllText(downloaded) == "update", 30000);
+            }
+            finally
+            {
+                server.stop();
+                // The updater then waits for this process, which holds the main program: end it.
+                foreach (string process in Directory.GetDirectories("/proc"))
+                {
+                    try
+                    {
+                        if (File.ReadAllText(Path.Combine(process, "cmdline")).Contains(name)) Process.GetProcessById(int.Parse(Path.GetFileName(process))).Kill();
+                    }
+                    catch (Exception) { }
+                }
+                File.Delete(downloaded);
+            }
         }
     }
 }

@@ -237,7 +237,14 @@ namespace com.bridara.scapp
 
         private void btnMenu_Print_Click(object sender, EventArgs e)
         {
-            webBrowser.ShowPrintPreviewDialog();
+            try
+            {
+                webBrowser.ShowPrintPreviewDialog();
+            }
+            catch (NotImplementedException ex) // Mono's WebBrowser has no print preview
+            {
+                Log.e(TAG, ex.Message);
+            }
         }
 
         protected override void Dispose(bool disposing)

@@ -503,7 +503,7 @@ namespace com.bridara.scapp
 
                         Process process = new Process();
                         ProcessStartInfo startInfo = new ProcessStartInfo();
-                        startInfo.FileName = Program.APP_DIR.APP_INSTALL.FullName + "\\" + "Updater.exe";
+                        startInfo.FileName = Path.Combine(Program.APP_DIR.APP_INSTALL.FullName, "Updater.exe");
                         // Both arguments are wrapped in double quotes, with embedded quotes
                         // removed, so a value containing spaces stays a single argument.
                         startInfo.Arguments = "\"" + updateInfoFileURL.Replace("\"", "") + "\" \"" + updateFileName.Replace("\"", "") + "\"";
@@ -2718,7 +2718,7 @@ namespace com.bridara.scapp
                     {
                         this.mSDK.closeDevice();
                         ProcessStartInfo startInfo = new ProcessStartInfo();
-                        startInfo.FileName = Program.APP_DIR.APP_INSTALL.FullName + "\\" + "InterfaceFirmwareUpdate.exe";
+                        startInfo.FileName = Path.Combine(Program.APP_DIR.APP_INSTALL.FullName, "InterfaceFirmwareUpdate.exe");
                         startInfo.Arguments = firmware_device;
                         Process.Start(startInfo);
                     }

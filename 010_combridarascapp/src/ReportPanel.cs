@@ -238,7 +238,7 @@ namespace com.bridara.scapp
                     var i = 0;
                     while (true)
                     {
-                        resultFilePath = string.Format("{0}\\report_attach_{1}.png", Program.APP_DIR.APP_DATA__TEMP.FullName, i);
+                        resultFilePath = new FileInfo(string.Format("{0}\\report_attach_{1}.png", Program.APP_DIR.APP_DATA__TEMP.FullName, i)).FullName;
                         if (File.Exists(resultFilePath) == false)
                         {
                             break;
@@ -357,6 +357,7 @@ namespace com.bridara.scapp
             const string postfix = "})()";
             // Wraps the script in a function expression so callers can use "return"; a null or
             // undefined result comes back as null, anything else as its ToString().
+            if (this.webBrowser.Document == null) return null; // no engine (Mono): no document
             var ret = this.webBrowser.Document.InvokeScript("eval", new string[] { (prefix + script + postfix) });
             if (ret != null)
             {
@@ -416,7 +417,14 @@ namespace com.bridara.scapp
             }
 
             // The restoring thread starts after the preview dialog call returns.
-            webBrowser.ShowPrintPreviewDialog();
+            try
+            {
+                webBrowser.ShowPrintPreviewDialog();
+            }
+            catch (NotImplementedException ex) // Mono's WebBrowser has no print preview
+            {
+                Log.e(TAG, ex.Message);
+            }
             var t = new System.Threading.Thread(onPrintTemplateClosed);
             t.Start();
         }
