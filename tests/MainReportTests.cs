@@ -126,6 +126,21 @@ namespace Tests
                 new XmlSerializer(typeof(ContentDescriptorList)).Serialize(w, list);
         }
 
+        [Fact]
+        public void WithoutAnInstalledManualTheTemplateButtonsOpenNothing()
+        {
+            m.start(null);
+            tab("tabBtn_Report");
+            var panel = field(m.mForm, "centerPanel_ReportView");
+            // clicked inside Invoke, so an exception of the handler reaches the test
+            Assert.Null(m.ui(() =>
+            {
+                ((Button)field(panel, "button_openTemplate")).PerformClick();
+                ((Button)field(panel, "button_openTourReport")).PerformClick();
+                return m.mForm.mProject.mReportPath;
+            }));
+        }
+
         private ReportPanel openTemplate()
         {
             tab("tabBtn_Report");

@@ -461,6 +461,7 @@ namespace com.bridara.scapp
 
         private void button_openTemplate_Click(object sender, EventArgs e)
         {
+            if (ApplicationSetting.MANUAL_DIR == null) return; // no manual installed
             var reportTemplatePath = Path.Combine(ApplicationSetting.MANUAL_DIR.FullName, REPORT_SIMPLE_PATH);
             // Strips the APP_DATA prefix and prepends "..", which relies on the template lying
             // under APP_DATA. With APP_DATA C:\data and template
@@ -472,6 +473,7 @@ namespace com.bridara.scapp
 
         private void button_openTourReport_Click(object sender, EventArgs e)
         {
+            if (ApplicationSetting.MANUAL_DIR == null) return; // no manual installed
             var reportTemplatePath = Path.Combine(ApplicationSetting.MANUAL_DIR.FullName, REPORT_TOUR_PATH);
             var relatedTemplatePath = @".." + reportTemplatePath.Substring(Program.APP_DIR.APP_DATA.FullName.Length);
             this.open(relatedTemplatePath);
