@@ -326,6 +326,22 @@ namespace Tests
         }
 
         [Fact]
+        public void NewProjectAsksToSaveAChangedOneCancelKeepsItYesSavesFirst()
+        {
+            measure();
+            fileMenu(MainForm.FileMenuIdx.NewProject);
+            click(dialog<InputDialog>(), "button_cancel");
+            waitFor(() => ui(() => !Application.OpenForms.OfType<InputDialog>().Any()));
+            Assert.Single(charts());
+
+            string scp = Path.Combine(mDir, "kept.scp");
+            fileMenu(MainForm.FileMenuIdx.NewProject);
+            click(dialog<InputDialog>(), "button_yes");
+            fileDialog(scp);
+            waitFor(() => File.Exists(scp) && ui(() => mForm.mProject.mViewList.Count == 0 && charts().Count == 0));
+        }
+
+        [Fact]
         public void FileSaveAsAndExportCsv()
         {
             measure();
