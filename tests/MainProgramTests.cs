@@ -7,6 +7,7 @@ using System.Reflection;
 using System.Text.RegularExpressions;
 using System.Threading;
 using System.Windows.Forms;
+using com.bridara.common;
 using com.bridara.scapp;
 using com.bridara.scapp.chart;
 using com.bridara.scapp.common;
@@ -404,6 +405,12 @@ namespace Tests
                 click(dlg, "button_apply");
                 waitFor(() => prefs.language == "ko");
                 Assert.Contains(">ko<", File.ReadAllText(Path.Combine(AppDirs.getInstance().APP_DATA.FullName, "preferences.xml")));
+
+                // the next start uses it
+                mForm.BeginInvoke(new MethodInvoker(mForm.Close));
+                Assert.True(mThread.Join(30000));
+                start(null);
+                Assert.Equal(SupportLanguage.KOREAN, SupportLanguage.DefaultLanguage);
             }
             finally
             {
