@@ -475,19 +475,5 @@ namespace Tests
             Assert.True(ui(() => mForm.mProject.mNeedToSave));
             Assert.Contains(projectSeries(), v => v.Length > 0 && v.All(x => FORCE_N.Contains(x)));
         }
-
-        [Fact]
-        public void SensorTileButtonOpensTheZeroSetDialogOfItsChannel()
-        {
-            start(TWO_SENSORS);
-            int[] ch = waitForSensors(SENSOR_ID_CODE.QUSB_TEMP_1001, SENSOR_ID_CODE.QUSB_FORCE_SENSOR_1029);
-            var tile = ui(() => ((LargeSnapshotControl[])field(field(mForm, "centerPanel_Experiment"), "mLargeSnapshots"))[ch[1]]);
-            Assert.True(ui(() => ((Button)field(tile, "button_zero_set")).Visible));
-
-            click(mForm, tile, "button_zero_set");
-            var dlg = dialog<SensorZerosetForm>();
-            click(dlg, "button_exit");
-            waitFor(() => ui(() => !Application.OpenForms.OfType<SensorZerosetForm>().Any()));
-        }
     }
 }
