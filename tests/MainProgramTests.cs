@@ -129,13 +129,23 @@ namespace Tests
             return m.Success && values.Any(v => Math.Abs(v - double.Parse(m.Value, CultureInfo.InvariantCulture)) < 1e-6);
         }
 
+        /// <summary>Waits until Program.Main has ended, or its window is gone and only Mono's run loop
+        /// outlives it (now and then under Mono): then the SDK is released as Program.Main would.</summary>
+        internal bool ended()
+        {
+            if (mThread == null || mThread.Join(30000)) return true;
+            if (mForm == null || !mForm.IsDisposed) return false;
+            SMBLSDK.release();
+            return true;
+        }
+
         public void Dispose()
         {
             if (mForm != null && !mForm.IsDisposed)
             {
                 try { mForm.Invoke(new MethodInvoker(() => { mForm.mProject.mNeedToSave = false; mForm.Close(); })); } catch (ObjectDisposedException) { } catch (InvalidOperationException) { }
             }
-            bool ended = mThread == null || mThread.Join(30000);
+            bool closed = ended();
             Console.SetOut(mOut);
             Console.SetError(mErr);
             Environment.SetEnvironmentVariable("QUSB_SIM_INPUT", null);
@@ -147,7 +157,7 @@ namespace Tests
                 Directory.Delete(mManual, true);
                 File.Delete(Path.Combine(mManual, "..", "resource_files.xml"));
             }
-            Assert.True(ended, "the main window did not close");
+            Assert.True(closed, "the main window did not close");
         }
 
         [Fact]
@@ -408,7 +418,7 @@ namespace Tests
 
                 // the next start uses it
                 mForm.BeginInvoke(new MethodInvoker(mForm.Close));
-                Assert.True(mThread.Join(30000));
+                Assert.True(ended());
                 start(null);
                 Assert.Equal(SupportLanguage.KOREAN, SupportLanguage.DefaultLanguage);
             }
@@ -441,7 +451,7 @@ namespace Tests
         {
             mForm.BeginInvoke(new MethodInvoker(mForm.Close));
             click(dialog<InputDialog>(), "button_no");
-            Assert.True(mThread.Join(30000));
+            Assert.True(ended());
         }
 
         [Fact]

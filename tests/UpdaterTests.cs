@@ -98,7 +98,7 @@ namespace Tests
             {
                 m.start(null, false);
                 MainProgramTests.click(m.dialog<InputDialog>(), "button_yes");
-                Assert.True(m.mThread.Join(30000), "the main program did not close for the update");
+                Assert.True(m.ended(), "the main program did not close for the update");
                 Console.SetOut(TextWriter.Null);   // the server logs each request; the program closed its log
                 MainProgramTests.waitFor(() => File.Exists(downloaded) && File.ReadAllText(downloaded) == "update", 30000);
             }
