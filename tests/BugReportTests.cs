@@ -89,11 +89,9 @@ namespace Tests
             com.bridara.common.Diagnostics.GenericExceptionHandler(new InvalidOperationException(mark));
 
             string[] args = null;
-            Assert.True(waitFor(() => (args = Directory.GetDirectories("/proc").Select(p =>
-            {
-                try { return File.ReadAllText(Path.Combine(p, "cmdline")).Split('\0'); } catch (Exception) { return new string[0]; }
-            }).FirstOrDefault(a => a.Length > 3 && a[1].EndsWith("BugReport.exe") && File.Exists(a[4]) && File.ReadAllText(a[4]).Contains(mark))) != null, 10000));
-            foreach (Process p in Process.GetProcesses().Where(p => { try { return File.ReadAllText("/proc/" + p.Id + "/cmdline").Contains(args[4]); } catch (Exception) { return false; } })) p.Kill();
+            Assert.True(waitFor(() => (args = commandLines().Values.FirstOrDefault(a =>
+                a.Length > 3 && a[1].EndsWith("BugReport.exe") && File.Exists(a[4]) && File.ReadAllText(a[4]).Contains(mark))) != null, 10000));
+            kill(args[4]);
             foreach (string file in new[] { args[3], args[4] }) File.Delete(file);
             // type, screenshot (or -), exception file, project (-), log file (or -)
             Assert.Equal(new[] { "InvalidOperationException", "-" }, new[] { args[2], args[5] });

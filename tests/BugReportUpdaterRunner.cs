@@ -1,6 +1,8 @@
 using System;
 using System.Collections.Concurrent;
 using System.Collections.Generic;
+using System.Diagnostics;
+using System.IO;
 using System.Linq;
 using System.Reflection;
 using System.Threading;
@@ -103,6 +105,28 @@ namespace Tests
         public static T field<T>(object owner, string name)
         {
             return (T)owner.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(owner);
+        }
+
+        /// <summary>The arguments (split at NUL) of this machine's processes, by process id.</summary>
+        public static Dictionary<int, string[]> commandLines()
+        {
+            var lines = new Dictionary<int, string[]>();
+            foreach (string dir in Directory.GetDirectories("/proc"))
+            {
+                int id;
+                if (!int.TryParse(Path.GetFileName(dir), out id)) continue;
+                try { lines[id] = File.ReadAllText(Path.Combine(dir, "cmdline")).Split('\0'); } catch (Exception) { }   // ended meanwhile
+            }
+            return lines;
+        }
+
+        /// <summary>Ends the processes with an argument that contains the text.</summary>
+        public static void kill(string text)
+        {
+            foreach (var p in commandLines().Where(p => p.Value.Any(a => a.Contains(text))))
+            {
+                try { Process.GetProcessById(p.Key).Kill(); } catch (Exception) { }
+            }
         }
 
         public static bool waitFor(Func<bool> condition, int timeoutMs)

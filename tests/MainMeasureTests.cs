@@ -14,13 +14,12 @@ namespace Tests
     [Collection("SMBLSDK")]
     public class MainMeasureTests : IDisposable
     {
-        private const string TWO_SENSORS = "1 QUSB_TEMP-1001-V003 20.5 21 21.5\n2 QUSB_FORCE-1029-V001 250 500 750\n";
         private readonly MainProgramTests m = new MainProgramTests();
         public void Dispose() { m.Dispose(); }
 
         private void connect()
         {
-            m.start(TWO_SENSORS);
+            m.start(P.TWO_SENSORS);
             m.waitForSensors(SENSOR_ID_CODE.QUSB_TEMP_1001, SENSOR_ID_CODE.QUSB_FORCE_SENSOR_1029);
         }
 

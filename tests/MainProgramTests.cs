@@ -30,7 +30,7 @@ namespace Tests
     public class MainProgramTests : IDisposable
     {
         // temperature sends degrees C, force sends counts (0.01 N each)
-        private const string TWO_SENSORS = "1 QUSB_TEMP-1001-V003 20.5 21 21.5\n2 QUSB_FORCE-1029-V001 250 500 750\n";
+        internal const string TWO_SENSORS = "1 QUSB_TEMP-1001-V003 20.5 21 21.5\n2 QUSB_FORCE-1029-V001 250 500 750\n";
         private static readonly double[] TEMP_C = { 20.5, 21, 21.5 };
         private static readonly double[] FORCE_N = { 2.5, 5, 7.5 };
 
@@ -122,7 +122,7 @@ namespace Tests
             return lines;
         }
 
-        private static bool shows(string text, double[] values)
+        internal static bool shows(string text, double[] values)
         {
             if (text == null) return false;
             Match m = Regex.Match(text, @"-?\d+(\.\d+)?");

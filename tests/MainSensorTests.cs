@@ -1,8 +1,6 @@
 using System;
-using System.Globalization;
 using System.Linq;
 using System.Reflection;
-using System.Text.RegularExpressions;
 using System.Windows.Forms;
 using com.bridara.common;
 using com.bridara.scapp;
@@ -18,7 +16,6 @@ namespace Tests
     [Collection("SMBLSDK")]
     public class MainSensorTests : IDisposable
     {
-        private const string TWO_SENSORS = "1 QUSB_TEMP-1001-V003 20.5 21 21.5\n2 QUSB_FORCE-1029-V001 250 500 750\n";
         private readonly MainProgramTests m = new MainProgramTests();
         public void Dispose() { m.Dispose(); }
 
@@ -39,8 +36,7 @@ namespace Tests
         /// <summary>The number the tile shows is one of values.</summary>
         private bool shows(int channel, params double[] values)
         {
-            Match n = Regex.Match(m.tileText(channel) ?? "", @"-?\d+(\.\d+)?");
-            return n.Success && values.Any(v => Math.Abs(v - double.Parse(n.Value, CultureInfo.InvariantCulture)) < 1e-6);
+            return MainProgramTests.shows(m.tileText(channel), values);
         }
 
         /// <summary>Clicks the dialog's button of that Name without waiting.</summary>

@@ -1,6 +1,5 @@
 using System;
 using System.CodeDom.Compiler;
-using System.Diagnostics;
 using System.IO;
 using System.Net;
 using System.Net.Sockets;
@@ -106,14 +105,7 @@ namespace Tests
             {
                 server.stop();
                 // The updater then waits for this process, which holds the main program: end it.
-                foreach (string process in Directory.GetDirectories("/proc"))
-                {
-                    try
-                    {
-                        if (File.ReadAllText(Path.Combine(process, "cmdline")).Contains(name)) Process.GetProcessById(int.Parse(Path.GetFileName(process))).Kill();
-                    }
-                    catch (Exception) { }
-                }
+                kill(name);
                 File.Delete(downloaded);
             }
         }
