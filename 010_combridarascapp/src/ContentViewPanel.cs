@@ -237,14 +237,7 @@ namespace com.bridara.scapp
 
         private void btnMenu_Print_Click(object sender, EventArgs e)
         {
-            try
-            {
-                webBrowser.ShowPrintPreviewDialog();
-            }
-            catch (NotImplementedException ex) // Mono's WebBrowser has no print preview
-            {
-                Log.e(TAG, ex.Message);
-            }
+            webBrowser.ShowPrintPreviewDialog();
         }
 
         protected override void Dispose(bool disposing)

@@ -417,14 +417,7 @@ namespace com.bridara.scapp
             }
 
             // The restoring thread starts after the preview dialog call returns.
-            try
-            {
-                webBrowser.ShowPrintPreviewDialog();
-            }
-            catch (NotImplementedException ex) // Mono's WebBrowser has no print preview
-            {
-                Log.e(TAG, ex.Message);
-            }
+            webBrowser.ShowPrintPreviewDialog();
             var t = new System.Threading.Thread(onPrintTemplateClosed);
             t.Start();
         }

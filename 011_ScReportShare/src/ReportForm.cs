@@ -91,14 +91,7 @@ namespace ScReportShare
                 mPrintFooterOld = null;
             }
             
-            try
-            {
-                this.webBrowser.ShowPrintPreviewDialog();
-            }
-            catch (NotImplementedException e2)
-            {   //Mono의 WebBrowser에는 인쇄 미리보기가 없음
-                Log.e(TAG, e2.Message);
-            }
+            this.webBrowser.ShowPrintPreviewDialog();
 
             Thread closeThread = new Thread(onPrintTemplateClosed);
             closeThread.Start();

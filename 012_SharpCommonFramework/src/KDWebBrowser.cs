@@ -61,6 +61,19 @@ namespace SharpCommonFramework
         #endregion
 
         private const string TAG = "KDWebBrowser";
+
+        /// <summary>Mono's WebBrowser has no print preview: that is logged, not thrown.</summary>
+        public new void ShowPrintPreviewDialog()
+        {
+            try
+            {
+                base.ShowPrintPreviewDialog();
+            }
+            catch (NotImplementedException e)
+            {
+                Log.e(TAG, e.Message);
+            }
+        }
         private ScriptInterface mScriptInterface;
         private bool mDocumentLoaded;
 
