@@ -242,7 +242,9 @@ namespace Tests
             int[] ch = waitForSensors(SENSOR_ID_CODE.QUSB_TEMP_1001, SENSOR_ID_CODE.QUSB_FORCE_SENSOR_1029);
 
             click(mForm, "btnMenu_Connect");
-            click(dialog<SharpCommonFramework.InterfaceInfoForm>(), "button_disconnect");
+            var connected = dialog<SharpCommonFramework.InterfaceInfoForm>();
+            waitFor(() => ui(() => ((Label)field(connected, "label_connectDeviceName")).Text) == "QuickUSB(QUSB)");
+            click(connected, "button_disconnect");
             waitFor(() => ui(() => mForm.mState == AppState.Disconn && mForm.mSensorInfos == null));
             Assert.Null(tileText(ch[0]));
 

@@ -89,7 +89,7 @@ namespace Tests
             mSdk = SMBLSDK.getInstance();
             mSdk.addDeviceStateListener(mListener);
             mSdk.addDataListener(mListener);
-            Assert.Equal(0, mSdk.openDevice(new USBConnection[0], DEVICE_TYPE.SmBLSDK_TEST));
+            Assert.Equal(0, mSdk.openDevice(new USBConnection[0], DEVICE_TYPE.QuickUSB));
             waitFor(() => channels().All(c => c >= 0));
             return channels();
         }

@@ -71,7 +71,7 @@ namespace InterfaceFirmwareUpdate
             comboBox_interface.Items.Add(DEVICE_TYPE.FreeLinker.ToString());
             comboBox_interface.Items.Add(DEVICE_TYPE.SmartLinker.ToString());
             comboBox_interface.Items.Add(DEVICE_TYPE.SensorBox.ToString());
-            comboBox_interface.Items.Add(DEVICE_TYPE.SMART_CART.ToString());
+            comboBox_interface.Items.Add(DEVICE_TYPE.SmartCart.ToString());
             comboBox_interface.Items.Add(DEVICE_TYPE.KDWeather.ToString());
 
             
@@ -203,7 +203,7 @@ namespace InterfaceFirmwareUpdate
                 case 4: type = DEVICE_TYPE.FreeLinker; break;
                 case 5: type = DEVICE_TYPE.SmartLinker; break;
                 case 6: type = DEVICE_TYPE.SensorBox; break;
-                case 7: type = DEVICE_TYPE.SMART_CART; break;
+                case 7: type = DEVICE_TYPE.SmartCart; break;
                 case 8: type = DEVICE_TYPE.KDWeather; break;
 
                 default:
@@ -277,12 +277,12 @@ namespace InterfaceFirmwareUpdate
                     break;
                 case DEVICE_TYPE.SmartLinker:
                 case DEVICE_TYPE.SensorBox:
-                case DEVICE_TYPE.SMART_CART:
+                case DEVICE_TYPE.SmartCart:
                 case DEVICE_TYPE.KDWeather:
                     {
                         // These models are opened over USB first, and the image is then sent
                         // through the open device.
-                        SerialPortConnection conn = new SerialPortConnection(intPort, DEVICE_CONN_TYPE.USB);
+                        SerialPortConnection conn = new SerialPortConnection(intPort, DEVICE_CONN_TYPE.USB_VIRTUAL_COM);
                         int rv = sdk.openDevice(new SerialPortConnection[] { conn }, type);
                         if (rv != ErrorCode.SUCCESS) 
                         {
@@ -292,7 +292,7 @@ namespace InterfaceFirmwareUpdate
 
                         // Recorded only on this path. The restart page builds its reconnect from
                         // mPObj.mDeviceInfo.
-                        mPObj.mDeviceInfo = new DeviceInfo(type.ToString(), intPort, type, DEVICE_CONN_TYPE.USB, string.Empty, 0, null, SENSOR_ID_CODE.SC_UNKNOWN);
+                        mPObj.mDeviceInfo = new DeviceInfo(type.ToString(), intPort, type, DEVICE_CONN_TYPE.USB_VIRTUAL_COM, string.Empty, 0, null, SENSOR_ID_CODE.SC_UNKNOWN);
 
                         if (type == DEVICE_TYPE.SmartLinker)
                         {
@@ -302,7 +302,7 @@ namespace InterfaceFirmwareUpdate
                         {
                             sdk.firmwareUpdate_SMBL(Resources.smartlinker2_frimware_a, Resources.smartlinker2_frimware_b);
                         }
-                        else if (type == DEVICE_TYPE.SMART_CART)
+                        else if (type == DEVICE_TYPE.SmartCart)
                         {
                             // Single-image models pass an empty second image.
                             sdk.firmwareUpdate_SMBL(Resources.smart_cart_firmware, new byte[0]);

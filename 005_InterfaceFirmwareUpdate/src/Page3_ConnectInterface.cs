@@ -137,7 +137,7 @@ namespace InterfaceFirmwareUpdate
                 }
                 else
                 {
-                    if (DEVICE_CONN_TYPE.USB == info.ConnectType)
+                    if (DEVICE_CONN_TYPE.USB_VIRTUAL_COM == info.ConnectType)
                     {
                         label_error_msg.Text = StringRes.get(686380960);
                     }

@@ -215,7 +215,7 @@ namespace com.bridara.scsdk
             }
 
             // Max 인터페이스와 Free Linker 펌웨어는 CHECK_INTERFACE_TYPE에 대한 응답이 같으므로 구분자가 되는 명령을 하나 더 주고 받는다.
-            if (DEVICE_TYPE.FreeLinker == mDeviceType && DEVICE_TYPE.NA == mConfigureFreeLinkerOrMax)
+            if (DEVICE_TYPE.FreeLinker == mDeviceType && DEVICE_TYPE.Unknown == mConfigureFreeLinkerOrMax)
             {
                 result = writeCommandWaitAck(MBLMessage.CHECK_INTERFACE_TYPE_2, waitTimeout, out ret);
 
@@ -2383,7 +2383,7 @@ namespace com.bridara.scsdk
                             mParent.mDeviceType = DEVICE_TYPE.Max3;
                         }
 
-                        if (mParent.mDeviceType != DEVICE_TYPE.NA)
+                        if (mParent.mDeviceType != DEVICE_TYPE.Unknown)
                         {
                             notifyAck(mParent.mSync_LastCommand);
                             return true;

@@ -160,7 +160,7 @@ namespace com.bridara.scsdk
                 // these checks matters. A date above none of them leaves mDeviceType unchanged.
                 if (BRILEZA_VERSION_THRESHOLD < this.mFirmwareDate.Value)
                 {
-                    mDeviceType = DEVICE_TYPE.BrileZa;
+                    mDeviceType = DEVICE_TYPE.KDWeather;
                 }
                 else if (SMARTCART_VERSION_THRESHOLD < this.mFirmwareDate.Value)
                 {
@@ -248,7 +248,7 @@ namespace com.bridara.scsdk
                     blockSize = 2048;
                     binary = binary1;
                     break;
-                case DEVICE_TYPE.BrileZa:
+                case DEVICE_TYPE.KDWeather:
                     blockSize = 256;
                     binary = binary1;
                     break;

@@ -806,7 +806,7 @@ namespace com.bridara.scsdk {
         WIRELESS_HEARTRATE_129      = 100040,
         WIRELESS_DROPCOUNT_130      = 100041,
         /// <summary>
-        /// SMART_CART sits apart from the rest at 101001.
+        /// WIRELESS_SMART_CART sits apart from the rest at 101001.
         /// </summary>
         WIRELESS_SMART_CART         = 101001,
     };
@@ -827,13 +827,6 @@ namespace com.bridara.scsdk {
 	Wireless	   = 11,
 	SmartCart	   = 12,
 	KDWeather	   = 13,
-	// the same devices under the names other files use
-	NA = Unknown, UNKNOWN = Unknown, DEVICE_TYPE_NONE = Unknown, BrileZa = KDWeather, DEVICE_TYPE_WEATHER = KDWeather,
-	DEVICE_TYPE_QUBE = QuickUSB, SmBLSDK_TEST = QuickUSB, DEVICE_TYPE_SB_SENSOR = FreeLinker, DEVICE_TYPE_ASK_SENSOR = FreeLinker2,
-	DEVICE_TYPE_SMART_LINKER = SmartLinker, DEVICE_TYPE_SMART_SSB = SensorBox, SENSOR_BOX = SensorBox,
-	DEVICE_TYPE_SMART_CART = SmartCart, SMART_CART = SmartCart, DEVICE_TYPE_WIRELESS_SENSOR = Wireless, WL_SENSOR = Wireless,
-	SCIENCE_SHARP_PRO = ScPro, SCIENCE_SHARBASIC = ScLite, SCIENCE_SHARP_V1 = FreeLinker, SCIENCE_SHARP_V2 = FreeLinker2,
-	KDhandgrip = Max, WIO_V1 = Max3, NIGHT_OWL = SmartLinker, SCIENCE_INHALATION_TYPE2 = InternalDevice,
 	// a device type and a connection that no interface of this SDK reports
 	DEVICE_TYPE_PHD = 14,
 }
@@ -848,8 +841,6 @@ namespace com.bridara.scsdk {
 	TCPIP			=4,
 	ZIGBEE			=5,
 	IRDA			=6,
-	USB = USB_VIRTUAL_COM, DEVICE_CONN_TYPE_SERIAL = USB_VIRTUAL_COM, DEVICE_CONN_TYPE_WLSERIAL = USB_VIRTUAL_COM,
-	DEVICE_CONN_TYPE_USB = QUSB, DEVICE_CONN_TYPE_BLUETOOTH = BLUETOOTH,
 	DEVICE_CONN_M2SERIAL = 7,
 }
 

@@ -1864,22 +1864,22 @@ namespace com.bridara.scapp
 
         #region GUI: 센서보드 내부센서 선택창
         /// <summary>
-        /// This works only while connected to a SENSOR_BOX, SMART_CART or KDWeather device.
+        /// This works only while connected to a SensorBox, SmartCart or KDWeather device.
         /// Otherwise it just refreshes the buttons, which hides this one. All three send special
         /// command 4096 with the flag chosen in their dialog.
         /// </summary>
         private void buttonInnerSensor_Click(object sender, EventArgs e)
         {
-            DEVICE_TYPE mode = (0 < mConnectedDevice.Length ? mConnectedDevice[0].DeviceType : DEVICE_TYPE.UNKNOWN);
+            DEVICE_TYPE mode = (0 < mConnectedDevice.Length ? mConnectedDevice[0].DeviceType : DEVICE_TYPE.Unknown);
 
             Boolean isConnected = (AppState.Conn == mState || AppState.Run == mState || AppState.EventRun == mState);
-            if (false == isConnected || (DEVICE_TYPE.SENSOR_BOX != mode && DEVICE_TYPE.SMART_CART != mode && DEVICE_TYPE.KDWeather != mode))
+            if (false == isConnected || (DEVICE_TYPE.SensorBox != mode && DEVICE_TYPE.SmartCart != mode && DEVICE_TYPE.KDWeather != mode))
             {
                 uiUpdate_menuButtonsAndLayout();
                 return;
             }
 
-            if (DEVICE_TYPE.SENSOR_BOX == mode)
+            if (DEVICE_TYPE.SensorBox == mode)
             {
                 // 전원을 끄고, 새로운 설정으로 켠다.
                 SensorBoxInnerSensorSelectForm dlg = new SensorBoxInnerSensorSelectForm();
@@ -1889,7 +1889,7 @@ namespace com.bridara.scapp
                     this.mSDK.doSpecialCommand(4096, dlg.SensorSelectFlag);
                 }
             }
-            if (DEVICE_TYPE.SMART_CART == mode)
+            if (DEVICE_TYPE.SmartCart == mode)
             {
                 // 전원을 끄고, 새로운 설정으로 켠다.
                 SmartCartInnerSensorSelectForm dlg = new SmartCartInnerSensorSelectForm();
@@ -1918,10 +1918,10 @@ namespace com.bridara.scapp
         /// </summary>
         private void buttonProDataImport_Click(object sender, EventArgs e)
         {
-            DEVICE_TYPE mode = (0 < mConnectedDevice.Length ? mConnectedDevice[0].DeviceType : DEVICE_TYPE.UNKNOWN);
+            DEVICE_TYPE mode = (0 < mConnectedDevice.Length ? mConnectedDevice[0].DeviceType : DEVICE_TYPE.Unknown);
 
             Boolean isConnected = (AppState.Conn == mState || AppState.Run == mState || AppState.EventRun == mState);
-            if (false == isConnected || (DEVICE_TYPE.SCIENCE_SHARP_PRO != mode))
+            if (false == isConnected || (DEVICE_TYPE.ScPro != mode))
             {
                 uiUpdate_menuButtonsAndLayout();
                 return;
@@ -1976,16 +1976,16 @@ namespace com.bridara.scapp
 
                             switch (first.DeviceType)
                             {
-                                case DEVICE_TYPE.SCIENCE_SHARP_V1:
-                                case DEVICE_TYPE.KDhandgrip:
-                                case DEVICE_TYPE.WIO_V1:
-                                case DEVICE_TYPE.NIGHT_OWL:
-                                case DEVICE_TYPE.SCIENCE_SHARP_V2:
-                                case DEVICE_TYPE.SCIENCE_SHARBASIC:
-                                case DEVICE_TYPE.SENSOR_BOX:
-                                case DEVICE_TYPE.SCIENCE_SHARP_PRO:
-                                case DEVICE_TYPE.SCIENCE_INHALATION_TYPE2:
-                                case DEVICE_TYPE.SMART_CART:
+                                case DEVICE_TYPE.FreeLinker:
+                                case DEVICE_TYPE.Max:
+                                case DEVICE_TYPE.Max3:
+                                case DEVICE_TYPE.SmartLinker:
+                                case DEVICE_TYPE.FreeLinker2:
+                                case DEVICE_TYPE.ScLite:
+                                case DEVICE_TYPE.SensorBox:
+                                case DEVICE_TYPE.ScPro:
+                                case DEVICE_TYPE.InternalDevice:
+                                case DEVICE_TYPE.SmartCart:
                                 case DEVICE_TYPE.KDWeather:
                                     {
                                         // Single-port devices are opened over the serial port of
@@ -2012,10 +2012,10 @@ namespace com.bridara.scapp
                                         }
                                         break;
                                     }
-                                case DEVICE_TYPE.WL_SENSOR:
+                                case DEVICE_TYPE.Wireless:
                                     {
                                         // The first device and the rest of the list are opened
-                                        // together. Entries that are not WL_SENSOR leave a null
+                                        // together. Entries that are not Wireless leave a null
                                         // slot in wrapper.
                                         DeviceInfo[] connectDevices = new DeviceInfo[deviceList.Count + 1];
                                         // 처음 연결된거와, 이후에 발견된 장치 목록들을 합치고.
@@ -2028,7 +2028,7 @@ namespace com.bridara.scapp
                                         // 마지막에 센서보드 동글 추가
                                         for(int i = 0; i < connectDevices.Length; i++)
                                         {
-                                            if(DEVICE_TYPE.WL_SENSOR == connectDevices[i].DeviceType)
+                                            if(DEVICE_TYPE.Wireless == connectDevices[i].DeviceType)
                                             {
                                                 wrapper[i] = new SerialPortConnection(connectDevices[i].Port, connectDevices[i].ConnectType);
                                             }
@@ -2051,9 +2051,9 @@ namespace com.bridara.scapp
                                         }
                                     }
                                     break;
-                                case DEVICE_TYPE.SmBLSDK_TEST:
+                                case DEVICE_TYPE.QuickUSB:
                                     {
-                                        int ret = this.mSDK.openDevice(new USBConnection[0], DEVICE_TYPE.SmBLSDK_TEST);
+                                        int ret = this.mSDK.openDevice(new USBConnection[0], DEVICE_TYPE.QuickUSB);
                                         if (0 == ret)
                                         {
                                             this.stopAsyncUsbConnect();
@@ -2170,12 +2170,12 @@ namespace com.bridara.scapp
             this.panel_MeasureProgress.Visible = AppState.Run == mState;
 
             // 내부 인터페이스 센서
-            DEVICE_TYPE mode = (0 < mConnectedDevice.Length ? mConnectedDevice[0].DeviceType : DEVICE_TYPE.UNKNOWN);
-            this.btnMenu_BuiltIn.Visible = (isConnected && (DEVICE_TYPE.SENSOR_BOX == mode || DEVICE_TYPE.SMART_CART == mode || DEVICE_TYPE.KDWeather == mode));
+            DEVICE_TYPE mode = (0 < mConnectedDevice.Length ? mConnectedDevice[0].DeviceType : DEVICE_TYPE.Unknown);
+            this.btnMenu_BuiltIn.Visible = (isConnected && (DEVICE_TYPE.SensorBox == mode || DEVICE_TYPE.SmartCart == mode || DEVICE_TYPE.KDWeather == mode));
             this.btnMenu_BuiltIn.Enabled = isNotifying;
 
             // 저장하는 센서 데이타 가져오기
-            this.btnMenu_ProDataImport.Visible = (isConnected && DEVICE_TYPE.SCIENCE_SHARP_PRO == mode);
+            this.btnMenu_ProDataImport.Visible = (isConnected && DEVICE_TYPE.ScPro == mode);
             this.btnMenu_ProDataImport.Enabled = (isNotifying && false == isExperimenting && AppState.AppFinished != mState);
 
             this.panel_RightTopMenu.ResumeLayout(true);
@@ -2636,36 +2636,36 @@ namespace com.bridara.scapp
             bool needupdate = false;
             string firmware_device = "";
 
-            // SCIENCE_SHARP_V1 never asks for an update, and types not listed return false.
+            // FreeLinker never asks for an update, and types not listed return false.
             switch (this.mConnectedDevice[0].DeviceType)
             {
-                case DEVICE_TYPE.KDhandgrip:
+                case DEVICE_TYPE.Max:
                     needupdate = (firmwareVer < 193);
                     break;
-                case DEVICE_TYPE.WIO_V1:
+                case DEVICE_TYPE.Max3:
                     needupdate = (firmwareVer < 420220530);
                     break;
-                case DEVICE_TYPE.SCIENCE_SHARP_V2:
+                case DEVICE_TYPE.FreeLinker2:
                     needupdate = (firmwareVer < 162);
                     break;
-                case DEVICE_TYPE.NIGHT_OWL:
+                case DEVICE_TYPE.SmartLinker:
                     needupdate = (firmwareVer < 169);
                     break;
-                case DEVICE_TYPE.SCIENCE_SHARBASIC:
+                case DEVICE_TYPE.ScLite:
                     needupdate = (firmwareVer < 20160203);
                     break;
-                case DEVICE_TYPE.SENSOR_BOX:
+                case DEVICE_TYPE.SensorBox:
                     needupdate = (firmwareVer < 220160203);
                     break;
-                case DEVICE_TYPE.SCIENCE_SHARP_PRO:
+                case DEVICE_TYPE.ScPro:
                     needupdate = (firmwareVer < 242);
                     break;
-                case DEVICE_TYPE.SCIENCE_INHALATION_TYPE2:
+                case DEVICE_TYPE.InternalDevice:
                     needupdate = (firmwareVer < 169);
                     break;
-                case DEVICE_TYPE.SmBLSDK_TEST:
+                case DEVICE_TYPE.QuickUSB:
                     return false;
-                case DEVICE_TYPE.SMART_CART:
+                case DEVICE_TYPE.SmartCart:
                     needupdate = (firmwareVer < 620230829);
                     break;
                 case DEVICE_TYPE.KDWeather:
@@ -2673,10 +2673,10 @@ namespace com.bridara.scapp
                     break;
                 // Wireless sensors are checked only when not on USB. The minimum version is looked
                 // up from the first six characters of the device name, lowercased.
-                case DEVICE_TYPE.WL_SENSOR:
+                case DEVICE_TYPE.Wireless:
                     {
                         // 연결된 센서보드에 따라서 무선 센서의 버젼을 가져온다.
-                        if (DEVICE_CONN_TYPE.USB == this.mConnectedDevice[0].ConnectType)
+                        if (DEVICE_CONN_TYPE.USB_VIRTUAL_COM == this.mConnectedDevice[0].ConnectType)
                         {
                             return false;
                         }
@@ -2697,7 +2697,7 @@ namespace com.bridara.scapp
                         }
                     }
                     break;
-                case DEVICE_TYPE.SCIENCE_SHARP_V1:
+                case DEVICE_TYPE.FreeLinker:
                     break;
                 default:
                     return false;

@@ -40,26 +40,26 @@ namespace com.bridara.scapp
                                 this.mSensorInfos = null;
 
                                 ConnectionWrapper[] connectWrappers;
-                                DEVICE_TYPE mode = DEVICE_TYPE.UNKNOWN;
+                                DEVICE_TYPE mode = DEVICE_TYPE.Unknown;
 
                                 DeviceInfo[] selected = infoForm.SelectDeviceInfo;
 
                                 // Test devices take no ports. A wireless selection opens every
-                                // WL_SENSOR entry together. Any other type opens the serial port
+                                // Wireless entry together. Any other type opens the serial port
                                 // of the first selected device.
-                                if (DEVICE_TYPE.SmBLSDK_TEST == selected[0].DeviceType)
+                                if (DEVICE_TYPE.QuickUSB == selected[0].DeviceType)
                                 {
                                     connectWrappers = new USBConnection[0];
-                                    mode = DEVICE_TYPE.SmBLSDK_TEST;
+                                    mode = DEVICE_TYPE.QuickUSB;
                                 }
-                                else if (DEVICE_TYPE.WL_SENSOR == selected[0].DeviceType)
+                                else if (DEVICE_TYPE.Wireless == selected[0].DeviceType)
                                 {
                                     connectWrappers = new SerialPortConnection[selected.Length];
-                                    mode = DEVICE_TYPE.WL_SENSOR;
+                                    mode = DEVICE_TYPE.Wireless;
 
                                     for (int i = 0; i < selected.Length; i++)
                                     {
-                                        if (DEVICE_TYPE.WL_SENSOR == selected[i].DeviceType)
+                                        if (DEVICE_TYPE.Wireless == selected[i].DeviceType)
                                         {
                                             connectWrappers[i] = new SerialPortConnection(selected[i].Port, selected[i].ConnectType);
                                         }
@@ -139,7 +139,7 @@ namespace com.bridara.scapp
             {
                 Log.d("MainForm", "showDialogAsync_MeasureSettingForm minfo:" + minfo.ConnectType);
 
-                if (DEVICE_CONN_TYPE.USB == minfo.ConnectType)
+                if (DEVICE_CONN_TYPE.USB_VIRTUAL_COM == minfo.ConnectType)
                 {
                     sampling_base = 100;
                     break;

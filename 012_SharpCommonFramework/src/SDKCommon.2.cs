@@ -88,7 +88,7 @@ namespace SharpCommonFramework
                     // in as the display text.
                     if (interfaceInfo.Length == 0)
                         interfaceInfo = ((DEVICE_TYPE)type).ToString();
-                    deviceInfo = new DeviceInfo(interfaceInfo, result.Port, (DEVICE_TYPE)type, DEVICE_CONN_TYPE.USB, "(USB)", result.DriverVersion, null);
+                    deviceInfo = new DeviceInfo(interfaceInfo, result.Port, (DEVICE_TYPE)type, DEVICE_CONN_TYPE.USB_VIRTUAL_COM, "(USB)", result.DriverVersion, null);
                     return true;
                 }
                 continue;
@@ -106,7 +106,7 @@ namespace SharpCommonFramework
                 {
                     if (interfaceInfo.Length == 0)
                         interfaceInfo = ((DEVICE_TYPE)type).ToString();
-                    deviceInfo = new DeviceInfo(interfaceInfo, result.Port, (DEVICE_TYPE)type, DEVICE_CONN_TYPE.USB, "(USB)", result.DriverVersion, null);
+                    deviceInfo = new DeviceInfo(interfaceInfo, result.Port, (DEVICE_TYPE)type, DEVICE_CONN_TYPE.USB_VIRTUAL_COM, "(USB)", result.DriverVersion, null);
                     return true;
                 }
                 continue;
@@ -135,7 +135,7 @@ namespace SharpCommonFramework
             foreach (ScanResult result in scanResultList)
             {
                 Log.d(TAG, "Try COM" + result.Port);
-                SerialPortConnection connection = new SerialPortConnection(result.Port, DEVICE_CONN_TYPE.USB);
+                SerialPortConnection connection = new SerialPortConnection(result.Port, DEVICE_CONN_TYPE.USB_VIRTUAL_COM);
                 string interfaceInfo;
                 DEVICE_TYPE? type = sdk.checkDeviceType(connection, false, true, out interfaceInfo);
                 // DEVICE_SMBL_NULL is filtered here, although findUsbInterface does not filter it.
@@ -144,21 +144,21 @@ namespace SharpCommonFramework
                     if (interfaceInfo.Length == 0)
                         interfaceInfo = ((DEVICE_TYPE)type).ToString();
 
-                    deviceList.Add(new DeviceInfo(interfaceInfo, result.Port, (DEVICE_TYPE)type, DEVICE_CONN_TYPE.USB, "(USB)", result.DriverVersion, null));
+                    deviceList.Add(new DeviceInfo(interfaceInfo, result.Port, (DEVICE_TYPE)type, DEVICE_CONN_TYPE.USB_VIRTUAL_COM, "(USB)", result.DriverVersion, null));
                     continue;
                 }
             }
             foreach (ScanResult result in tmpList)
             {
                 Log.d(TAG, "Try COM" + result.Port);
-                SerialPortConnection connection = new SerialPortConnection(result.Port, DEVICE_CONN_TYPE.USB);
+                SerialPortConnection connection = new SerialPortConnection(result.Port, DEVICE_CONN_TYPE.USB_VIRTUAL_COM);
                 string interfaceInfo;
                 DEVICE_TYPE? type = sdk.checkDeviceType(connection, true, false, out interfaceInfo);
                 if (type != null && type != DEVICE_TYPE.DEVICE_SMBL_NULL)
                 {
                     if (interfaceInfo.Length == 0)
                         interfaceInfo = ((DEVICE_TYPE)type).ToString();
-                    deviceList.Add(new DeviceInfo(interfaceInfo, result.Port, (DEVICE_TYPE)type, DEVICE_CONN_TYPE.USB, "(USB)", result.DriverVersion, null));
+                    deviceList.Add(new DeviceInfo(interfaceInfo, result.Port, (DEVICE_TYPE)type, DEVICE_CONN_TYPE.USB_VIRTUAL_COM, "(USB)", result.DriverVersion, null));
                     continue;
                 }
             }

@@ -297,7 +297,7 @@ namespace SharpCommonFramework
 
 				SENSOR_ID_CODE subVersion;
 				string strDeviceName = string.Empty;
-				SerialPortConnection connection = new SerialPortConnection(res.Port, DEVICE_CONN_TYPE.DEVICE_CONN_TYPE_SERIAL);
+				SerialPortConnection connection = new SerialPortConnection(res.Port, DEVICE_CONN_TYPE.USB_VIRTUAL_COM);
 
 				// SMBL ports are always probed with (false, true) and MBL ports with (true,
 				// false). Each flag pair stays tied to its own port list.
@@ -307,7 +307,7 @@ namespace SharpCommonFramework
 					// An empty reported name falls back to the enum name of the type.
 					if (strDeviceName.Length == 0)
 						strDeviceName = type.ToString();
-					deviceInfo = new DeviceInfo(strDeviceName, res.Port, (DEVICE_TYPE)type, DEVICE_CONN_TYPE.DEVICE_CONN_TYPE_WLSERIAL, "(USB)", res.DriverVersion, null, subVersion);
+					deviceInfo = new DeviceInfo(strDeviceName, res.Port, (DEVICE_TYPE)type, DEVICE_CONN_TYPE.USB_VIRTUAL_COM, "(USB)", res.DriverVersion, null, subVersion);
 					return true;
 				}
 			}
@@ -320,13 +320,13 @@ namespace SharpCommonFramework
 
 				SENSOR_ID_CODE subVersion;
 				string strDeviceName = string.Empty;
-				SerialPortConnection connection = new SerialPortConnection(res.Port, DEVICE_CONN_TYPE.DEVICE_CONN_TYPE_SERIAL);
+				SerialPortConnection connection = new SerialPortConnection(res.Port, DEVICE_CONN_TYPE.USB_VIRTUAL_COM);
 				DEVICE_TYPE? type = msdk.checkDeviceType(connection, true, false, out strDeviceName, out subVersion);
 				if (type != null)
 				{
 					if (strDeviceName.Length == 0)
 						strDeviceName = type.ToString();
-					deviceInfo = new DeviceInfo(strDeviceName, res.Port, (DEVICE_TYPE)type, DEVICE_CONN_TYPE.DEVICE_CONN_TYPE_WLSERIAL, "(USB)", res.DriverVersion, null, subVersion);
+					deviceInfo = new DeviceInfo(strDeviceName, res.Port, (DEVICE_TYPE)type, DEVICE_CONN_TYPE.USB_VIRTUAL_COM, "(USB)", res.DriverVersion, null, subVersion);
 					return true;
 				}
 			}
@@ -382,7 +382,7 @@ namespace SharpCommonFramework
 				// entry.
 				if (!isdevicesearched(deviceList, 0))
 				{
-					deviceList.Add(new DeviceInfo(DEVICE_TYPE.DEVICE_TYPE_QUBE.ToString(), 0, DEVICE_TYPE.DEVICE_TYPE_QUBE, DEVICE_CONN_TYPE.DEVICE_CONN_TYPE_USB, "(QUSB)", 0, foundDevices));
+					deviceList.Add(new DeviceInfo(DEVICE_TYPE.QuickUSB.ToString(), 0, DEVICE_TYPE.QuickUSB, DEVICE_CONN_TYPE.QUSB, "(QUSB)", 0, foundDevices));
 					found = true;
 				}
 			}
@@ -404,13 +404,13 @@ namespace SharpCommonFramework
 				{
 					SENSOR_ID_CODE subVersion = default(SENSOR_ID_CODE);
 					string strDeviceName = string.Empty;
-					SerialPortConnection connection = new SerialPortConnection(res.Port, DEVICE_CONN_TYPE.DEVICE_CONN_TYPE_WLSERIAL);
+					SerialPortConnection connection = new SerialPortConnection(res.Port, DEVICE_CONN_TYPE.USB_VIRTUAL_COM);
 					DEVICE_TYPE? type = sdk.checkDeviceType(connection, false, true, out strDeviceName, out subVersion);
-					if (type != null && type != DEVICE_TYPE.DEVICE_TYPE_NONE)
+					if (type != null && type != DEVICE_TYPE.Unknown)
 					{
 						if (strDeviceName.Length == 0)
 							strDeviceName = type.ToString();
-						deviceList.Add(new DeviceInfo(strDeviceName, res.Port, (DEVICE_TYPE)type, DEVICE_CONN_TYPE.DEVICE_CONN_TYPE_WLSERIAL, "(USB)", res.DriverVersion, null, subVersion));
+						deviceList.Add(new DeviceInfo(strDeviceName, res.Port, (DEVICE_TYPE)type, DEVICE_CONN_TYPE.USB_VIRTUAL_COM, "(USB)", res.DriverVersion, null, subVersion));
 						found = true;
 					}
 				}
@@ -433,13 +433,13 @@ namespace SharpCommonFramework
 				{
 					SENSOR_ID_CODE subVersion;
 					string strDeviceName = string.Empty;
-					SerialPortConnection connection = new SerialPortConnection(res.Port, DEVICE_CONN_TYPE.DEVICE_CONN_TYPE_WLSERIAL);
+					SerialPortConnection connection = new SerialPortConnection(res.Port, DEVICE_CONN_TYPE.USB_VIRTUAL_COM);
 					DEVICE_TYPE? type = sdk.checkDeviceType(connection, true, false, out strDeviceName, out subVersion);
-					if (type != null && type != DEVICE_TYPE.DEVICE_TYPE_NONE)
+					if (type != null && type != DEVICE_TYPE.Unknown)
 					{
 						if (strDeviceName.Length == 0)
 							strDeviceName = type.ToString();
-						deviceList.Add(new DeviceInfo(strDeviceName, res.Port, (DEVICE_TYPE)type, DEVICE_CONN_TYPE.DEVICE_CONN_TYPE_WLSERIAL, "(USB)", res.DriverVersion, null, subVersion));
+						deviceList.Add(new DeviceInfo(strDeviceName, res.Port, (DEVICE_TYPE)type, DEVICE_CONN_TYPE.USB_VIRTUAL_COM, "(USB)", res.DriverVersion, null, subVersion));
 						found = true;
 					}
 				}
@@ -466,13 +466,13 @@ namespace SharpCommonFramework
 				{
 					SENSOR_ID_CODE subVersion;
 					string strDeviceName = string.Empty;
-					SerialPortConnection connection = new SerialPortConnection(res.Port, DEVICE_CONN_TYPE.DEVICE_CONN_TYPE_WLSERIAL);
+					SerialPortConnection connection = new SerialPortConnection(res.Port, DEVICE_CONN_TYPE.USB_VIRTUAL_COM);
 					DEVICE_TYPE? type = sdk.checkDeviceType(connection, false, true, out strDeviceName, out subVersion);
-					if (type != null && type != DEVICE_TYPE.DEVICE_TYPE_NONE)
+					if (type != null && type != DEVICE_TYPE.Unknown)
 					{
 						if (strDeviceName.Length == 0)
 							strDeviceName = type.ToString();
-						deviceList.Add(new DeviceInfo(strDeviceName, res.Port, (DEVICE_TYPE)type, DEVICE_CONN_TYPE.DEVICE_CONN_TYPE_WLSERIAL, "(USB)", res.DriverVersion, null, subVersion));
+						deviceList.Add(new DeviceInfo(strDeviceName, res.Port, (DEVICE_TYPE)type, DEVICE_CONN_TYPE.USB_VIRTUAL_COM, "(USB)", res.DriverVersion, null, subVersion));
 						found = true;
 					}
 				}
@@ -487,13 +487,13 @@ namespace SharpCommonFramework
 				{
 					SENSOR_ID_CODE subVersion;
 					string strDeviceName = string.Empty;
-					SerialPortConnection connection = new SerialPortConnection(res.Port, DEVICE_CONN_TYPE.DEVICE_CONN_TYPE_WLSERIAL);
+					SerialPortConnection connection = new SerialPortConnection(res.Port, DEVICE_CONN_TYPE.USB_VIRTUAL_COM);
 					DEVICE_TYPE? type = sdk.checkDeviceType(connection, true, false, out strDeviceName, out subVersion);
-					if (type != null && type != DEVICE_TYPE.DEVICE_TYPE_NONE)
+					if (type != null && type != DEVICE_TYPE.Unknown)
 					{
 						if (strDeviceName.Length == 0)
 							strDeviceName = type.ToString();
-						deviceList.Add(new DeviceInfo(strDeviceName, res.Port, (DEVICE_TYPE)type, DEVICE_CONN_TYPE.DEVICE_CONN_TYPE_WLSERIAL, "(USB)", res.DriverVersion, null, subVersion));
+						deviceList.Add(new DeviceInfo(strDeviceName, res.Port, (DEVICE_TYPE)type, DEVICE_CONN_TYPE.USB_VIRTUAL_COM, "(USB)", res.DriverVersion, null, subVersion));
 						found = true;
 					}
 				}
@@ -516,40 +516,40 @@ namespace SharpCommonFramework
 			// Smart Linker
 			if (name.Contains(BLUETOOTH_NAME_SMART_LINKER))
 			{
-				return DEVICE_TYPE.DEVICE_TYPE_SMART_LINKER;
+				return DEVICE_TYPE.SmartLinker;
 			}
 			// Smart Sensor Box
 			else if (name.Contains(BLUETOOTH_NAME_SMART_SENSOR_BOX))
 			{
-				return DEVICE_TYPE.DEVICE_TYPE_SMART_SSB;
+				return DEVICE_TYPE.SensorBox;
 			}
 			// Science Cube (바뀐 버전)
 			else if (name.Contains(BLUETOOTH_NAME_SCIENCE_CUBE) || name.Contains(BLUETOOTH_NAME_FREE_LINKER_1))
 			{
-				return DEVICE_TYPE.DEVICE_TYPE_SB_SENSOR;
+				return DEVICE_TYPE.FreeLinker;
 			}
 			// Free Linker 2
 			else if (name.Contains(BLUETOOTH_NAME_FREE_LINKER_2))
 			{
-				return DEVICE_TYPE.DEVICE_TYPE_ASK_SENSOR;
+				return DEVICE_TYPE.FreeLinker2;
 			}
 			// Wireless Sensor
 			else if (name.Contains(BLUETOOTH_NAME_WIRELESS))
 			{
-				return DEVICE_TYPE.DEVICE_TYPE_WIRELESS_SENSOR;
+				return DEVICE_TYPE.Wireless;
 			}
 			// Smart Cart
 			else if (name.Contains(BLUETOOTH_NAME_SMARTCART))
 			{
-				return DEVICE_TYPE.DEVICE_TYPE_SMART_CART;
+				return DEVICE_TYPE.SmartCart;
 			} // 계전영살이 추가 (계절)
 			else if (name.Contains(BLUETOOTH_NAME_KDWEATHER))
 			{
-				return DEVICE_TYPE.DEVICE_TYPE_WEATHER;
+				return DEVICE_TYPE.KDWeather;
 			}
 
 			// 기타
-			return DEVICE_TYPE.DEVICE_TYPE_NONE;
+			return DEVICE_TYPE.Unknown;
 		}
 
 		/// <summary>
@@ -577,55 +577,55 @@ namespace SharpCommonFramework
 					{
 						deviceMACList.Add(device.DeviceAddress.ToString());
 						deviceNameList.Add(device.DeviceName);
-						deviceTypeList.Add(DEVICE_TYPE.DEVICE_TYPE_SMART_LINKER);
+						deviceTypeList.Add(DEVICE_TYPE.SmartLinker);
 					}
 					// Smart Sensor Box
 					else if (device.DeviceName.Contains(BLUETOOTH_NAME_SMART_SENSOR_BOX))
 					{
 						deviceMACList.Add(device.DeviceAddress.ToString());
 						deviceNameList.Add(device.DeviceName);
-						deviceTypeList.Add(DEVICE_TYPE.DEVICE_TYPE_SMART_SSB);
+						deviceTypeList.Add(DEVICE_TYPE.SensorBox);
 					}
 					// Smart Cart
 					else if (device.DeviceName.Contains(BLUETOOTH_NAME_SMARTCART))
 					{
 						deviceMACList.Add(device.DeviceAddress.ToString());
 						deviceNameList.Add(device.DeviceName);
-						deviceTypeList.Add(DEVICE_TYPE.DEVICE_TYPE_SMART_CART);
-						// A SmartCart is listed twice with the same MAC, once as SMART_CART and
+						deviceTypeList.Add(DEVICE_TYPE.SmartCart);
+						// A SmartCart is listed twice with the same MAC, once as SmartCart and
 						// once as WIRELESS_SENSOR. Its COM port therefore appears under both
 						// device types.
 						deviceMACList.Add(device.DeviceAddress.ToString());
 						deviceNameList.Add(device.DeviceName);
-						deviceTypeList.Add(DEVICE_TYPE.DEVICE_TYPE_WIRELESS_SENSOR);
+						deviceTypeList.Add(DEVICE_TYPE.Wireless);
 					}
 					// Science Cube (바뀐 버전)
 					else if (device.DeviceName.Contains(BLUETOOTH_NAME_SCIENCE_CUBE) || device.DeviceName.Contains(BLUETOOTH_NAME_FREE_LINKER_1))
 					{
 						deviceMACList.Add(device.DeviceAddress.ToString());
 						deviceNameList.Add(device.DeviceName);
-						deviceTypeList.Add(DEVICE_TYPE.DEVICE_TYPE_SB_SENSOR);
+						deviceTypeList.Add(DEVICE_TYPE.FreeLinker);
 					}
 					// Free Linker 2
 					else if (device.DeviceName.Contains(BLUETOOTH_NAME_FREE_LINKER_2))
 					{
 						deviceMACList.Add(device.DeviceAddress.ToString());
 						deviceNameList.Add(device.DeviceName);
-						deviceTypeList.Add(DEVICE_TYPE.DEVICE_TYPE_ASK_SENSOR);
+						deviceTypeList.Add(DEVICE_TYPE.FreeLinker2);
 					}
 					// Wireless Sensor
 					else if (device.DeviceName.Contains(BLUETOOTH_NAME_WIRELESS))
 					{
 						deviceMACList.Add(device.DeviceAddress.ToString());
 						deviceNameList.Add(device.DeviceName);
-						deviceTypeList.Add(DEVICE_TYPE.DEVICE_TYPE_WIRELESS_SENSOR);
+						deviceTypeList.Add(DEVICE_TYPE.Wireless);
 					}
 					// 계절영살이 추가 (계절)
 					else if (device.DeviceName.Contains(BLUETOOTH_NAME_KDWEATHER))
 					{
 						deviceMACList.Add(device.DeviceAddress.ToString());
 						deviceNameList.Add(device.DeviceName);
-						deviceTypeList.Add(DEVICE_TYPE.DEVICE_TYPE_WEATHER);
+						deviceTypeList.Add(DEVICE_TYPE.KDWeather);
 					}
 
 					Log.d(TAG, device.DeviceName + " / " + device.DeviceAddress.ToString());
@@ -696,7 +696,7 @@ namespace SharpCommonFramework
 								{
 									found = true;
 									string strDeviceName = name;
-									deviceList.Add(new DeviceInfo(strDeviceName, port, type, DEVICE_CONN_TYPE.DEVICE_CONN_TYPE_BLUETOOTH, mac, 0, null));
+									deviceList.Add(new DeviceInfo(strDeviceName, port, type, DEVICE_CONN_TYPE.BLUETOOTH, mac, 0, null));
 									Log.d(TAG, strDeviceName);
 								}
 							}
