@@ -35,19 +35,11 @@ namespace Tests
             return (ImageListBox)field(field(m.mForm, "centerPanel_Experiment"), "imageListView_thumb");
         }
 
-        /// <summary>Left clicks on a row of the chart list, as the button messages reach its window procedure.</summary>
+        /// <summary>Left clicks on a row of the chart list with the mouse.</summary>
         private void clickThumb(int row, int clicks)
         {
-            run(() =>
-            {
-                ImageListBox list = thumbs();
-                Rectangle r = list.GetItemRectangle(row);
-                IntPtr at = (IntPtr)(((r.Y + 5) << 16) | (r.X + 5));
-                MethodInfo wndProc = typeof(ImageListBox).GetMethod("WndProc", BindingFlags.Instance | BindingFlags.NonPublic);
-                for (int i = 0; i < clicks; i++)
-                    foreach (int msg in new[] { 0x201, 0x202 })
-                        wndProc.Invoke(list, new object[] { Message.Create(list.Handle, msg, IntPtr.Zero, at) });
-            });
+            Rectangle r = m.ui(() => thumbs().GetItemRectangle(row));
+            m.mouseClick(thumbs(), new Point(r.X + 5, r.Y + 5), clicks);
         }
 
         private bool shown(ExperimentView view)
@@ -106,6 +98,10 @@ namespace Tests
             clickThumb(0, 2);
             waitFor(() => shown(first) && !shown(second));
             Assert.Equal(new[] { 0 }, m.ui(() => thumbs().SelectedIndices.Cast<int>().ToArray()));
+
+            // the list still takes single clicks after a double click
+            clickThumb(1, 1);
+            waitFor(() => shown(first) && shown(second));
         }
 
         [Fact]

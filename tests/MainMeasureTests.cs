@@ -102,6 +102,20 @@ namespace Tests
         }
 
         [Fact]
+        public void StopAndEventAppearInTheMainWindowAndTakeMouseClicks()
+        {
+            connect();
+            eventSettings(MEASURE_TOUCH_EVENT_OPTION.COUNT);
+            Button button = m.mForm.btnMenu_EventMeasure;
+            m.mouseClick(button, new System.Drawing.Point(button.Width / 2, button.Height / 2));
+            P.waitFor(() => m.projectSeries().Count(v => v.Length == 1) == 3);
+
+            button = m.mForm.btnMenu_MeasureStop;
+            m.mouseClick(button, new System.Drawing.Point(button.Width / 2, button.Height / 2));
+            P.waitFor(() => m.ui(() => m.mForm.mState) == AppState.Conn);
+        }
+
+        [Fact]
         public void EventButtonAddsAPointAtTheNumberOrTextAskedFor()
         {
             connect();

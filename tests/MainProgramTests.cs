@@ -1,9 +1,11 @@
 using System;
 using System.Collections.Generic;
+using System.Drawing;
 using System.Globalization;
 using System.IO;
 using System.Linq;
 using System.Reflection;
+using System.Runtime.InteropServices;
 using System.Text.RegularExpressions;
 using System.Threading;
 using System.Windows.Forms;
@@ -233,6 +235,26 @@ namespace Tests
             Button b = null;
             waitFor(() => (bool)form.Invoke(new Func<bool>(() => (b = (Button)field(owner, button)).CanSelect)));
             form.BeginInvoke(new MethodInvoker(b.PerformClick));
+        }
+
+        [DllImport("libX11.so.6")] private static extern IntPtr XOpenDisplay(string name);
+        [DllImport("libX11.so.6")] private static extern int XCloseDisplay(IntPtr display);
+        [DllImport("libXtst.so.6")] private static extern int XTestFakeMotionEvent(IntPtr display, int screen, int x, int y, ulong delay);
+        [DllImport("libXtst.so.6")] private static extern int XTestFakeButtonEvent(IntPtr display, uint button, bool press, ulong delay);
+
+        /// <summary>Left clicks (twice: a double click) at a point of the control through the X server, as a
+        /// user's mouse does: the click reaches whatever window is shown there.</summary>
+        internal void mouseClick(Control c, Point at, int clicks = 1)
+        {
+            Point p = ui(() => c.PointToScreen(at));
+            IntPtr display = XOpenDisplay(null);
+            XTestFakeMotionEvent(display, -1, p.X, p.Y, 0);
+            for (int i = 0; i < clicks; i++)
+            {
+                XTestFakeButtonEvent(display, 1, true, 0);
+                XTestFakeButtonEvent(display, 1, false, 0);
+            }
+            XCloseDisplay(display);
         }
 
         [Fact]

@@ -52,7 +52,7 @@ namespace com.bridara.scapp.uicommon
 				return;
 			}
 			
-			Graphics g = this.CreateGraphics();
+			Graphics g = Graphics.FromHwnd(IntPtr.Zero);
 			
 			SizeF size = g.MeasureString(Text, Font);
 			// Example: text measuring 40.4 wide gives 40 + 5 + 5 = 50; a 32-wide image gives 36,

@@ -36,6 +36,7 @@ namespace com.bridara.scapp.uicommon
         
         private const int WM_LBUTTONDOWN = 0x0201;
         private const int WM_LBUTTONUP = 0x0202;
+        private const int WM_LBUTTONDBLCLK = 0x0203;
         /// <summary>
         /// A second release on the same item within this many milliseconds counts as a double
         /// click. This value is also the timer interval.
@@ -243,8 +244,9 @@ namespace com.bridara.scapp.uicommon
                 {
                     // A press on an item is swallowed so the base list does not change the
                     // selection; only the index is kept. A press outside any item goes to the
-                    // base.
+                    // base. The second press of a double click arrives as WM_LBUTTONDBLCLK.
                     case WM_LBUTTONDOWN:
+                    case WM_LBUTTONDBLCLK:
                         {
                             Point mp = getMousePoint(m.LParam.ToInt32());
                             int index = IndexFromPoint(mp);
