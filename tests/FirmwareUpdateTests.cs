@@ -146,6 +146,31 @@ namespace Tests
             Assert.Null(SMBLSDK.getInstance());
         }
 
+        /// <summary>The page the sliding host shows once its slide has ended.</summary>
+        private Pages shownPage()
+        {
+            Thread.Sleep(1000);
+            return (Pages)ui(() => find<SlidingTabHost>("tabHost_Sliding").Controls.Cast<Control>().ToList().FindIndex(c => c.Left == 0));
+        }
+
+        [Fact]
+        public void WirelessSensorModeGoesStraightToTheConnectPageAndBackReturnsThere()
+        {
+            start();
+            ui(() => { typeof(FirmwareUpdateForm).GetField("iswlsensor", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(mForm, true); return 0; });
+            click("button_next", Pages.ConnectInterfacePage);
+            Assert.Equal(Pages.ConnectInterfacePage, shownPage());
+
+            mForm.BeginInvoke((MethodInvoker)find<Button>("button_back").PerformClick);
+            Assert.Equal(Pages.ConnectInterfacePage, shownPage());
+            Assert.Equal(Pages.ConnectInterfacePage, page());
+            waitFor(() => ui(() => find<Button>("button_search").Enabled && find<Button>("button_back").Enabled));
+
+            clickCancel();
+            answer("Yes");
+            Assert.True(mThread.Join(15000), "Program.Main did not return");
+        }
+
         [Fact]
         public void ConnectPageSearchListsTheInterfacesOfTheChosenModelThatTheSdkFinds()
         {

@@ -291,13 +291,14 @@ namespace InterfaceFirmwareUpdate
             // so the order of pages in initPages and of labels in initNaviLabels must follow the
             // Pages enum order.
             mCurrentHandler = mPageHandler[index];
-            mCurrentHandler.init(mProgressObj, this, iswlsensor);
 
             foreach (var label in mNaviLabels)
             {
                 label.Checked = false;
             }
             mNaviLabels[index].Checked = true;
+            // init comes last: a page may navigate on from it (wireless mode skips the model page).
+            mCurrentHandler.init(mProgressObj, this, iswlsensor);
         }
 
         private void calculateTopPanelPos()

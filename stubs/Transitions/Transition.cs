@@ -48,6 +48,8 @@ namespace Transitions
         }
 
         private const int STEP_INTERVAL = 15;
+        // the transitions that run now: a newer one takes over the properties it moves from them
+        private static readonly List<Transition> sRunning = new List<Transition>();
 
         private readonly ITransitionType mType;
         private readonly List<Item> mItems = new List<Item>();
@@ -73,6 +75,12 @@ namespace Transitions
         {
             foreach (Item item in mItems)
                 item.Start = Convert.ToDouble(item.Property.GetValue(item.Target, null));
+            lock (sRunning)
+            {
+                foreach (Transition older in sRunning)
+                    older.mItems.RemoveAll(o => mItems.Exists(i => i.Target == o.Target && i.Property == o.Property));
+                sRunning.Add(this);
+            }
             mTimer = new Timer();
             mTimer.Interval = STEP_INTERVAL;
             mTimer.Tick += onTick;
@@ -91,6 +99,7 @@ namespace Transitions
                 mTimer.Stop();
                 mTimer.Dispose();
                 mWatch.Stop();
+                lock (sRunning) sRunning.Remove(this);
             }
         }
 
