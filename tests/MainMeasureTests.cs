@@ -106,12 +106,10 @@ namespace Tests
         {
             connect();
             eventSettings(MEASURE_TOUCH_EVENT_OPTION.COUNT);
-            Button button = m.mForm.btnMenu_EventMeasure;
-            m.mouseClick(button, new System.Drawing.Point(button.Width / 2, button.Height / 2));
+            m.mouseClick(m.mForm.btnMenu_EventMeasure);
             P.waitFor(() => m.projectSeries().Count(v => v.Length == 1) == 3);
 
-            button = m.mForm.btnMenu_MeasureStop;
-            m.mouseClick(button, new System.Drawing.Point(button.Width / 2, button.Height / 2));
+            m.mouseClick(m.mForm.btnMenu_MeasureStop);
             P.waitFor(() => m.ui(() => m.mForm.mState) == AppState.Conn);
         }
 

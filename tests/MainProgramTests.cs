@@ -242,11 +242,11 @@ namespace Tests
         [DllImport("libXtst.so.6")] private static extern int XTestFakeMotionEvent(IntPtr display, int screen, int x, int y, ulong delay);
         [DllImport("libXtst.so.6")] private static extern int XTestFakeButtonEvent(IntPtr display, uint button, bool press, ulong delay);
 
-        /// <summary>Left clicks (twice: a double click) at a point of the control through the X server, as a
-        /// user's mouse does: the click reaches whatever window is shown there.</summary>
-        internal void mouseClick(Control c, Point at, int clicks = 1)
+        /// <summary>Left clicks (twice: a double click) at a point of the control (its middle when none is
+        /// given) through the X server, as a user's mouse does: the click reaches whatever window is shown there.</summary>
+        internal void mouseClick(Control c, Point? at = null, int clicks = 1)
         {
-            Point p = ui(() => c.PointToScreen(at));
+            Point p = ui(() => c.PointToScreen(at ?? new Point(c.Width / 2, c.Height / 2)));
             IntPtr display = XOpenDisplay(null);
             XTestFakeMotionEvent(display, -1, p.X, p.Y, 0);
             for (int i = 0; i < clicks; i++)
