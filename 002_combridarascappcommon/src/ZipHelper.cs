@@ -105,7 +105,7 @@ namespace com.bridara.scapp.common
                 }
                 catch 
                 {
-                    return false;
+                    throw;
                 }
             }
 
