@@ -586,7 +586,7 @@ namespace WirelessCommlib
         internal bool getTime(ref DateTime time)
         {
             // This reads mParam directly, so it is meant for packets parsed with parameters.
-            if (!mParam.ContainsKey(PREFIX_DATE) || !mParam.ContainsKey(PREFIX_TIME))
+            if (null == mParam || !mParam.ContainsKey(PREFIX_DATE) || !mParam.ContainsKey(PREFIX_TIME))
             {
                 return false;
             }
