@@ -162,36 +162,43 @@ namespace WirelessCommlib
 		public bool Write(Packet packet, Packet.COMMAND ackcmd, int waitMillisecond, out Packet received)
 		{
 			byte[] pkt_buf = packet.getBuffer();
+			// The wait slot is locked before the bytes are sent, so a reply cannot be pulsed
+			// before the Wait begins.
+			SyncObject syncObj = (waitMillisecond > 0) ? getSyncObj(ackcmd) : null;
+			if (null != syncObj)
+				Monitor.Enter(syncObj);
 			try
 			{
-				mSerialPort.Write(pkt_buf, 0, pkt_buf.Length);
-			}
-			catch (TimeoutException exception)
-			{
-				received = null;
-				return false;
-			}
-			System.Diagnostics.Debug.WriteLine(String.Format("Msg Send : {0}/{1}", System.DateTime.Now.ToString(), packet.ToString()));
-			
-			/* wait for receiving ack command */
-			if (waitMillisecond <= 0)
-			{
-				received = null;
-				return true;
-			}
+				try
+				{
+					mSerialPort.Write(pkt_buf, 0, pkt_buf.Length);
+				}
+				catch (TimeoutException exception)
+				{
+					received = null;
+					return false;
+				}
+				System.Diagnostics.Debug.WriteLine(String.Format("Msg Send : {0}/{1}", System.DateTime.Now.ToString(), packet.ToString()));
+				
+				/* wait for receiving ack command */
+				if (waitMillisecond <= 0)
+				{
+					received = null;
+					return true;
+				}
 
-			// Waiting starts only after the bytes are sent, so a reply pulsed before the Wait
-			// begins is missed and the call times out.
-			SyncObject syncObj = getSyncObj(ackcmd);
-			bool retval = false;
-			lock (syncObj)
-			{
+				bool retval = false;
 				// Monitor.Wait returns false on timeout; only a Pulse from the read thread makes
 				// this true.
 				retval = Monitor.Wait(syncObj, waitMillisecond);
 				received = retval ? syncObj.mPacketReceived : null;
+				return retval;
 			}
-			return retval;
+			finally
+			{
+				if (null != syncObj)
+					Monitor.Exit(syncObj);
+			}
 		}
 
 		/// <summary>
@@ -256,7 +263,6 @@ namespace WirelessCommlib
 			retbuf[6] = (byte) (retval);
 			retbuf[7] = (byte)((retval) >> 8);
 
-			mSerialPort.Write(retbuf, 0, (int)retbuf.Length);
 			try
 			{
 				mSerialPort.Write(retbuf, 0, (int)retbuf.LongLength);
