@@ -206,7 +206,7 @@ namespace WirelessCommlib
                     // If a stray "}" comes before "{", end_index < start_index makes Substring
                     // throw, and the catch discards through that "}".
                     end_index = msgreceive.IndexOf("}");
-                    if (start_index >= 0 && end_index > 0)
+                    if (start_index >= 0 && end_index >= 0)
                     {
                         String msg = msgreceive.Substring(start_index, end_index - start_index + 1);
                         System.Diagnostics.Debug.WriteLine(" receved msg =" + msg);
@@ -227,7 +227,7 @@ namespace WirelessCommlib
             {
                 // On a malformed frame, skip past its closing brace so the loop does not hit the
                 // same text forever.
-                if (end_index > 0)
+                if (end_index >= 0)
                 {
                     msgreceive = msgreceive.Substring(end_index + 1);
                 }
