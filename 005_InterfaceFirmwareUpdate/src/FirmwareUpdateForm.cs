@@ -292,11 +292,14 @@ namespace InterfaceFirmwareUpdate
             // Pages enum order.
             mCurrentHandler = mPageHandler[index];
 
-            foreach (var label in mNaviLabels)
+            if (mNaviLabels != null)
             {
-                label.Checked = false;
+                foreach (var label in mNaviLabels)
+                {
+                    label.Checked = false;
+                }
+                mNaviLabels[index].Checked = true;
             }
-            mNaviLabels[index].Checked = true;
             // init comes last: a page may navigate on from it (wireless mode skips the model page).
             mCurrentHandler.init(mProgressObj, this, iswlsensor);
         }
