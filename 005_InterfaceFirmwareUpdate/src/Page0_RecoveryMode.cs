@@ -287,6 +287,7 @@ namespace InterfaceFirmwareUpdate
                         if (rv != ErrorCode.SUCCESS) 
                         {
                             sdk.closeDevice();
+                            onDeviceUpdateResult(false, rv);
                             return; 
                         }
 
