@@ -99,6 +99,8 @@ namespace InterfaceFirmwareUpdate
                 mConnectionCheckThread.Join();
             }
 
+            SMBLSDK.getInstance().removeDeviceStateListener(this);
+
             mNotifier.terminateAll(this);
         }
 
