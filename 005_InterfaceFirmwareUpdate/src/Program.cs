@@ -30,12 +30,15 @@ namespace InterfaceFirmwareUpdate
 			if (!Debugger.IsAttached)
 			{
 				FileStream file = getLogFile();
-				LOG_FILE_PATH = file.Name;
-				writer = new StreamWriter(file);
-				writer.AutoFlush = true;
+				if (file != null)
+				{
+					LOG_FILE_PATH = file.Name;
+					writer = new StreamWriter(file);
+					writer.AutoFlush = true;
 
-				Console.SetOut(writer);
-				Console.SetError(writer);
+					Console.SetOut(writer);
+					Console.SetError(writer);
+				}
 			}
 
 			Application.ThreadException += new ThreadExceptionEventHandler(Application_ThreadException);
@@ -87,7 +90,8 @@ namespace InterfaceFirmwareUpdate
 		}
 
 		/// <summary>
-		/// Names a per-day log file, adding a numeric suffix until one can be opened.
+		/// Names a per-day log file, adding a numeric suffix until one can be opened;
+		/// returns null when a file that does not yet exist cannot be opened either.
 		/// </summary>
 		static FileStream getLogFile()
 		{			
@@ -95,10 +99,9 @@ namespace InterfaceFirmwareUpdate
 
 			while (true)
 			{
+				string fileName = null;
 				try
 				{
-					string fileName;
-
 					if (idx == 0)
 					{
 						fileName = String.Format("{0}/firmware_updater_log_{1}.txt",
@@ -119,7 +122,11 @@ namespace InterfaceFirmwareUpdate
 										
 					return file;
 				}
-				catch { }
+				catch
+				{
+					if (!File.Exists(fileName))
+						return null;
+				}
 
 				idx++;
 			}
