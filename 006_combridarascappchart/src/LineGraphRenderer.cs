@@ -95,6 +95,9 @@ namespace com.bridara.scapp.chart
 
                     mIsInBox = mQuadrantX == 0 && mQuadrantY == 0;
 
+                    mYMin = y;
+                    mYMax = y;
+
                     mIsNull = false;
                 }
 
@@ -164,7 +167,7 @@ namespace com.bridara.scapp.chart
 							/// Used to skip points that add nothing on screen: with the same
 							/// column, a Y inside the tracked min and max range is treated as a
 							/// duplicate. When the point widens the range it is kept and the range
-							/// grows. The check compares mY, not the incoming y.
+							/// grows. The check compares the incoming y.
 							/// </summary>
 							public bool isEqual(int x, int y)
 							{
@@ -174,14 +177,14 @@ namespace com.bridara.scapp.chart
 
 								if(this.mX == x)
 								{
-									if(this.mYMax < this.mY)
+									if(this.mYMax < y)
 									{
-										this.mYMax = this.mY;
+										this.mYMax = y;
 										return false;
 									}
-									if(this.mYMin > this.mY)
+									if(this.mYMin > y)
 									{
-										this.mYMin = this.mY;
+										this.mYMin = y;
 										return false;
 									}
 									
@@ -1007,8 +1010,8 @@ namespace com.bridara.scapp.chart
 								if (index + 10 < (cData.getXData().Data.getCount()) - 1 )
 								  iEnd = index + 10;
 								
-								xIter = cData.getXData().Data.iterator(iStart,iEnd);
-								yIter = cData.Data.iterator(iStart,iEnd);
+								xIter = cData.getXData().Data.iterator(iStart,iEnd - iStart);
+								yIter = cData.Data.iterator(iStart,iEnd - iStart);
 							}
 							else
 							{
