@@ -64,8 +64,8 @@ namespace com.bridara.scsdk
                 }
                 else if (_time <= mKTypeCoEfficients_SensorValue_ByFactory[max_val_idx])
                 {
-                    temp_speed = 3600 / mKTypeCoEfficients_SensorValue_ByFactory[5];
-                    temp_intensity = mKTypeCoEfficients_ADCValue_ByFactory[5] / temp_speed;
+                    temp_speed = 3600 / mKTypeCoEfficients_SensorValue_ByFactory[max_val_idx];
+                    temp_intensity = mKTypeCoEfficients_ADCValue_ByFactory[max_val_idx] / temp_speed;
                 }
                 else
                 {
