@@ -328,7 +328,7 @@ namespace com.bridara.scsdk
                     case SENSOR_DATA_TYPE.SC_DTYPE_INT8:
                         for (int i = 0; (i) < accessUnitCount; ++i)
                         {
-                            this.mPreConvert_Datas[i] = ((byte)rawReadData[i]);
+                            this.mPreConvert_Datas[i] = ((sbyte)rawReadData[i]);
                         }
                         break;
                     case SENSOR_DATA_TYPE.SC_DTYPE_INT16:
