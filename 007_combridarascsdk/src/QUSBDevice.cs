@@ -233,6 +233,7 @@ namespace com.bridara.scsdk
                         if (!sensor.recognizeSensor())
                         {
                             Log.e(TAG, "recognizeSensor fail");
+                            sensor.disConnect();
                             mQUSBSensors[i] = null;
                             mSensorInfo[i] = null;
                             continue;
@@ -241,6 +242,7 @@ namespace com.bridara.scsdk
                         if (!sensor.setDigitalMode())
                         {
                             Log.e(TAG, "setDigitalMode fail");
+                            sensor.disConnect();
                             mQUSBSensors[i] = null;
                             mSensorInfo[i] = null;
                             continue;
@@ -255,6 +257,9 @@ namespace com.bridara.scsdk
                         mSensorInfo[i] = sensorDInfo;
                         continue;
                     }
+
+                    mQUSBSensors[i] = null;
+                    mSensorInfo[i] = null;
                 }
             }
 
@@ -338,7 +343,7 @@ namespace com.bridara.scsdk
                 SensorDInfoImpl info = mSensorInfo[i];
                 // Every photogate gets its setup command before any sensor starts, so if one fails
                 // nothing has been started yet.
-                if (info != null &&
+                if (info != null && mQUSBSensors[i] != null &&
                     (int)SENSOR_ID_CODE.QUSB_PHOTOGATE_1023 == (int)info.getSensorId())
                 {
                     info.clearPhotogateData();
