@@ -665,11 +665,13 @@ namespace com.bridara.scsdk
                     case REQUEST_ID_COMMAND:
                         if (Param == REQUEST_ID_READ_PARAM)
                         {
-                            // Uses the last four characters: "S1001" gives 1001 % 1000 = 1, so
+                            // Dash-separated IDs use the second part; otherwise the last four
+                            // characters: "S1001" gives 1001 % 1000 = 1, so
                             // 80001. A failed parse is logged and null is returned, as it is for
                             // other commands.
+                            string[] idParts = mData.Split(SENSOR_ID_DELIMITOR);
                             returnData = (SENSOR_ID_CODE)((int.Parse(
-                                mData.Substring(mData.Length - 4), CULTURE_US) % 1000) + 80000);
+                                (1 < idParts.Length) ? idParts[1] : mData.Substring(mData.Length - 4), CULTURE_US) % 1000) + 80000);
                         }
                         break;
                 }
