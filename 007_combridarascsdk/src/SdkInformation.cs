@@ -646,6 +646,7 @@ namespace com.bridara.scsdk
             ScSensorInfo info;
             foreach (ScScanInfo item in ScanList)
             {
+                if (item.DetectList == null) continue;
                 foreach (ScanDetectValue subitem in item.DetectList)
                 {
                     info = findSensorInfoBySensorID(subitem.sensorID);
