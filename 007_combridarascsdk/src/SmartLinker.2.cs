@@ -197,8 +197,8 @@ namespace com.bridara.scsdk
         }
         internal void firmwareUpdate(byte[] binary1, byte[] binary2)
         {
-            // -1 lifts the connection timeout for the whole update. It is set back to 100 only
-            // after the end command is acknowledged OK.
+            // -1 lifts the connection timeout for the whole update. It is set back to 100 when the
+            // update ends or stops after it has started.
             this.mConnection.setTimeout(-1);
             SMBLMessage command = SMBLMessage.createMessage(SMBLMessage.Cmd.MTSYNC_CMD_OSUPDATE_INIT_QUERY);
             CommandStatus errCode = CommandStatus.WAIT;
@@ -214,6 +214,7 @@ namespace com.bridara.scsdk
             {
                 return;
             }
+            DeviceState prevDeviceState = mDeviceState;
             mDeviceState = DeviceState.DEVICE_UPDATE;
             List<DeviceStateListener> arrayList = mSDK.getDeviceStateListenerClone();
             if (0 < arrayList.Count)
@@ -226,6 +227,11 @@ namespace com.bridara.scsdk
             if (this.mFirmwareSideFlag < 0)
             {
                 Log.e("kbm", "firmware update side  error...side=" + this.mFirmwareSideFlag);
+                foreach (DeviceStateListener current in arrayList)
+                {
+                    current.onDeviceUpdateResult(false, 512);
+                }
+                this.__firmwareUpdateAbort(prevDeviceState);
                 return;
             }
             int blockSize = 0;
@@ -321,6 +327,7 @@ namespace com.bridara.scsdk
                     // A block that fails after all retries aborts the update. No end command is
                     // sent, and listeners get a false result with code 512.
                     Log.e("kbm", "firmware download error...block=" + k);
+                    this.__firmwareUpdateAbort(prevDeviceState);
                     if (0 < arrayList.Count)
                     {
                         foreach (DeviceStateListener current in arrayList)
@@ -353,6 +360,7 @@ namespace com.bridara.scsdk
             if (CommandStatus.OK != errCode3)
             {
                 Log.e("kbm", "firmware update end error...");
+                this.__firmwareUpdateAbort(prevDeviceState);
                 if (0 < arrayList.Count)
                 {
                     foreach (DeviceStateListener current in arrayList)
@@ -377,6 +385,13 @@ namespace com.bridara.scsdk
                 mSDK.onFirmwareUpdateEnd();
                 this.mConnection.setTimeout(100);
             }
+        }
+
+        private void __firmwareUpdateAbort(DeviceState prevDeviceState)
+        {
+            mDeviceState = prevDeviceState;
+            mSDK.setIsFirmwareUpdating(false);
+            this.mConnection.setTimeout(100);
         }
 
         public override void setMeasureSetting(double measureIntervalSec, int measureTimeSec)
