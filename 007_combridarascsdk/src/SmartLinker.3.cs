@@ -731,10 +731,10 @@ namespace com.bridara.scsdk
                             double gain_1_1, aa2_1, bb2_1, offset_1_1, offset_1_2, gain_1_2;
                             double aa3_1, bb3_1;
 
-                            if (a2_1 == double.NaN || b2_1 == double.NaN ||
-                                a3_1 == double.NaN || b3_1 == double.NaN || aa_2 == double.NaN ||
-                                bb_2 == double.NaN || gain_2 == double.NaN ||
-                                aa2_2 == double.NaN || bb2_2 == double.NaN)
+                            if (double.IsNaN(a2_1) || double.IsNaN(b2_1) ||
+                                double.IsNaN(a3_1) || double.IsNaN(b3_1) || double.IsNaN(aa_2) ||
+                                double.IsNaN(bb_2) || double.IsNaN(gain_2) ||
+                                double.IsNaN(aa2_2) || double.IsNaN(bb2_2))
                                 return false;
 
                             // A zero user gain rejects the calibration.
