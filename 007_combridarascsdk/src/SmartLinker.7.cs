@@ -59,8 +59,8 @@ namespace com.bridara.scsdk
                 }
                 else if (per_sec_cnt <= _mKTypeCoEfficients_SensorValue_ByFactory[position])
                 {
-                    tr = 3600 / _mKTypeCoEfficients_SensorValue_ByFactory[5];
-                    cal_value1 = _mKTypeCoEfficients_ADCValue_ByFactory[5] / tr;
+                    tr = 3600 / _mKTypeCoEfficients_SensorValue_ByFactory[position];
+                    cal_value1 = _mKTypeCoEfficients_ADCValue_ByFactory[position] / tr;
                 }
                 else
                 {
