@@ -50,7 +50,9 @@ namespace com.bridara.scsdk
 			{
 				if (connWrapper[i] != null)
 				{
-					mWirelessSensor[i] = new WirelessSensor(connWrapper[i], i, onDisconnectedSensor);
+					WirelessSensor created = null;
+					created = new WirelessSensor(connWrapper[i], i, idx => onSensorDisconnected(created));
+					mWirelessSensor[i] = created;
 					mConnectStateList[i] = mWirelessSensor[i].getConnectStatusChanged();
 				}
 			}
@@ -84,6 +86,15 @@ namespace com.bridara.scsdk
 			Log.d(TAG, "onDisconnected Sensor, " + index + "번째 센서가 끊겼습니다.");
 		}
 
+		private void onSensorDisconnected(WirelessSensor sensor)
+		{
+			int current = Array.IndexOf(mWirelessSensor, sensor);
+			if (current >= 0)
+			{
+				onDisconnectedSensor(current);
+			}
+		}
+
 		public void clearsortWLSensor()
 		{
 			int i;
@@ -106,8 +117,12 @@ namespace com.bridara.scsdk
 				if (mWirelessSensor[j] != null)
 				{
 					tmpSensors[index] = mWirelessSensor[j];
-					tmpConnectStateList[index] = mConnectStateList[j];
+					tmpConnectStateList[index] |= mConnectStateList[j];
 					index++;
+				}
+				else if (mConnectStateList[j])
+				{
+					tmpConnectStateList[j] = true;
 				}
 			}
 			mWirelessSensor = tmpSensors;
@@ -265,13 +280,12 @@ namespace com.bridara.scsdk
 
 				mUpdateConnecter.Close();
 
-				mUpdateThread.Abort();
-				mUpdateThread.Interrupt();
 				mUpdateThread = null;
 			}
 			else
 			{
 				Log.e("kbm", "firmware update end error...");
+				mUpdateConnecter.Close();
 				if (0 < copyListener.Count)
 				{
 					foreach (DeviceStateListener listener in copyListener)
@@ -711,8 +725,8 @@ namespace com.bridara.scsdk
 
 		public override bool setCurrentValueAsZero(int channel, bool setAsZero)
 		{
-			// The channel must hold a sensor. A sensor without info returns false.
-			SensorDInfoImpl sensorInfo = mWirelessSensor[channel].mSensorInfo;
+			// An empty channel or a sensor without info returns false.
+			SensorDInfoImpl sensorInfo = mWirelessSensor[channel] == null ? null : mWirelessSensor[channel].mSensorInfo;
 			if (sensorInfo == null || !sensorInfo.canZeroSet())
 			{
 				return false;
@@ -722,7 +736,7 @@ namespace com.bridara.scsdk
 
 		public override bool setCurrentValueAsCustomSet(int channel, bool isSetCustomValue, double value)
 		{
-			SensorDInfoImpl sensorInfo = mWirelessSensor[channel].mSensorInfo;
+			SensorDInfoImpl sensorInfo = mWirelessSensor[channel] == null ? null : mWirelessSensor[channel].mSensorInfo;
 			if (sensorInfo == null || !sensorInfo.canZeroSet())
 			{
 				return false;
@@ -732,7 +746,7 @@ namespace com.bridara.scsdk
 
 		public override bool setRange(int channel, int unitIndex, int rangeIndex)
 		{
-			SensorDInfoImpl sensorInfo = mWirelessSensor[channel].mSensorInfo;
+			SensorDInfoImpl sensorInfo = mWirelessSensor[channel] == null ? null : mWirelessSensor[channel].mSensorInfo;
 			if (sensorInfo == null || sensorInfo.canRangeChange() == false)
 			{
 				return false;
