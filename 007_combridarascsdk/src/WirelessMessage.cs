@@ -241,9 +241,11 @@ namespace com.bridara.scsdk
                 case Command.REQ_READ_FIRMWARE_VERSION:
                 case Command.REQ_WRITE_REG:
                 case Command.REQ_RESET_USER_CALIBRATION:
-                    // Requests only go from this side to the sensor, so receiving one throws
-                    // instead of returning null.
-                    throw new ArgumentException("센서쪽에서 Req Command가 올 일이 뭐가 있는지???");
+                case Command.REQ_USER_SENSOR_SETUP:
+                    // Requests only go from this side to the sensor, so receiving one is logged
+                    // and rejected with null.
+                    Log.e(TAG, "센서쪽에서 Req Command가 올 일이 뭐가 있는지???");
+                    return null;
 
                 case Command.ACK_MEASURE:
                 case Command.ACK_NAME:
