@@ -910,7 +910,7 @@ namespace com.bridara.scsdk
                 return mSensorOriginName;
             }
             CommandStatus status = writeCmdAndWaitAck(new WirelessMessage(WirelessMessage.Command.REQ_NAME), WirelessMessage.Command.ACK_NAME, DEFAULT_TIMEOUT, "recognizeSensor - get name");
-            if (status == CommandStatus.OK)
+            if (status == CommandStatus.OK && mSensorOriginName != null)
             {
                 Log.d(TAG, "getOriginName 고유아뒤: "+mSensorOriginName);
                 return mSensorOriginName;
