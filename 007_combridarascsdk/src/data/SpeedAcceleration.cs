@@ -55,8 +55,8 @@ namespace com.bridara.scsdk.data
                 this.speed_averege_num = 3;
             }
 
-            // Speed divides by this span, e.g. the default 5 × 0.333 = 1.665 s.
-            this.time_interval_for_speed = this.speed_width_num * this.time_interval;
+            // Speed divides by the spacing of the two windows, e.g. the default 2 × 0.333 = 0.666 s.
+            this.time_interval_for_speed = ((this.speed_width_num - this.speed_averege_num) / 2) * 2 * this.time_interval;
         }
 
         public bool add_distance_meter(double data, double[] retspeeds)
