@@ -10,8 +10,8 @@ namespace com.bridara.scsdk
     {
         internal void firmwareUpdate(byte[] binary1, byte[] binary2)
         {
-            // The connection timeout is -1 while the update runs. It is set back to 100 only after
-            // the end command succeeds.
+            // The connection timeout is -1 while the update runs. It is set back to 100 when the
+            // update ends or stops after it has started.
             this.mConnection.setTimeout(-1);
             SMBLMessage sMBLMessage = SMBLMessage.createMessage(
                 SMBLMessage.Cmd.MTSYNC_CMD_OSUPDATE_INIT_QUERY, null, 0, 0);
@@ -36,6 +36,7 @@ namespace com.bridara.scsdk
                 return;
             }
 
+            DeviceState prevDeviceState = this.mDeviceState;
             this.mDeviceState = DeviceState.DEVICE_UPDATE;
             List<DeviceStateListener> listenrClone = this.mSDK.getDeviceStateListenerClone();
             if (0 < listenrClone.Count)
@@ -51,6 +52,11 @@ namespace com.bridara.scsdk
             if (this.mFirmwareSideFlag < 0)
             {
                 Log.e("fwupdate", "firmware update side  error...side=" + this.mFirmwareSideFlag);
+                foreach (DeviceStateListener listener in listenrClone)
+                {
+                    listener.onDeviceUpdateResult(false, 512);
+                }
+                this.__firmwareUpdateAbort(prevDeviceState);
                 return;
             }
 
@@ -135,6 +141,7 @@ namespace com.bridara.scsdk
                             listener.onDeviceUpdateResult(false, 512);
                         }
                     }
+                    this.__firmwareUpdateAbort(prevDeviceState);
                     return;
                 }
 
@@ -184,6 +191,7 @@ namespace com.bridara.scsdk
                         listener.onDeviceUpdateResult(false, 512);
                     }
                 }
+                this.__firmwareUpdateAbort(prevDeviceState);
                 return;
             }
             Log.i("fwupdate", "firmware update end OK...");
@@ -194,9 +202,16 @@ namespace com.bridara.scsdk
                     listener.onDeviceUpdateResult(true, 0);
                 }
             }
-            // The SDK updating flag is cleared only on the success path.
+            // On success the SDK updating flag is cleared and the update end is reported.
             this.mSDK.setIsFirmwareUpdating(false);
             this.mSDK.onFirmwareUpdateEnd();
+            this.mConnection.setTimeout(100);
+        }
+
+        private void __firmwareUpdateAbort(DeviceState prevDeviceState)
+        {
+            this.mDeviceState = prevDeviceState;
+            this.mSDK.setIsFirmwareUpdating(false);
             this.mConnection.setTimeout(100);
         }
 
