@@ -93,11 +93,11 @@ namespace com.bridara.scapp.uicommon
 				Point point;
 				if (mGradientIsVertical)
 				{
-					point = new Point(0, Height);
+					point = new Point(0, Height > 0 ? Height : 1);
 				}
 				else
 				{
-					point = new Point(Width, 0);
+					point = new Point(Width > 0 ? Width : 1, 0);
 				}
 				
 				// Example: a vertical panel 200 high gets a brush from (0,0) to (0,200), start
