@@ -56,8 +56,8 @@ namespace com.bridara.scapp.uicommon
         public ImageListBox()
         {
             mImageSize = new Size(64, 64);
-            updateItemHeight();
             this.InitializeComponent();
+            updateItemHeight();
             this.TextImageRelation = TextImageRelation.ImageBeforeText;
             // With fixed owner drawing, every row is ItemHeight tall and is painted by OnDrawItem.
             this.DrawMode = DrawMode.OwnerDrawFixed;
@@ -217,7 +217,8 @@ namespace com.bridara.scapp.uicommon
             // A drag starts when the pointer leaves while a press on an item is pending. The
             // pending state is cleared before DoDragDrop, which blocks until the drop ends, so the
             // later release is not taken as a click.
-            if (mDragFormatId != null && 0 <= mMouseDownIndex)
+            if (mDragFormatId != null && 0 <= mMouseDownIndex
+                && (Control.MouseButtons & MouseButtons.Left) == MouseButtons.Left)
             {
                 ImageListBoxItem item = Items[mMouseDownIndex] as ImageListBoxItem;
                 if (item != null)
