@@ -29,6 +29,7 @@ namespace com.bridara.scapp.uicommon
 			Appearance = Appearance.Button; //this is the key change
 			BackColor = Color.Transparent;
 			
+			FlatStyle = FlatStyle.Flat;
 			FlatAppearance.BorderSize = 0;
 			FlatAppearance.MouseDownBackColor = Color.Transparent;
 			FlatAppearance.MouseOverBackColor = Color.Transparent;
