@@ -386,11 +386,13 @@ namespace com.bridara.scapp.uicommon
 						{
 							switch (this.mButtons)
 							{
+								case InputDialogButtons.OK:
 								case InputDialogButtons.OKCancel:
 									this.DialogResult = DialogResult.OK;
 									break;
 
 								case InputDialogButtons.YesNo:
+								case InputDialogButtons.YesNoCancel:
 								case InputDialogButtons.YesNoIgnore:
 									this.DialogResult = DialogResult.Yes;
 									break;

@@ -8,7 +8,7 @@ namespace com.bridara.scapp.uicommon
         OK,
         OKOnly = OK, OneButton = OK,
         OKCancel,
-        // NoButton: Enter gives OK only with this set, and its caller waits for OK.
+        // NoButton: Enter gives OK with this set, and its caller waits for OK.
         OK_Cancle = OKCancel, OKNo = OKCancel, TYPE1 = OKCancel, NoButton = OKCancel,
         YesNo,
         IgnoreCancel,
