@@ -100,7 +100,7 @@ namespace com.bridara.scapp.model
         private string getImageAsBase64Encoding()
         {
             // Every serialization reopens the file from mValue and re-encodes it as PNG.
-            Image image = this.ImageValue;
+            using (Image image = this.ImageValue)
             using (MemoryStream ms = new MemoryStream()) {
                 image.Save(ms, System.Drawing.Imaging.ImageFormat.Png);
                 byte[] nonEncodeData = ms.ToArray();
@@ -129,12 +129,13 @@ namespace com.bridara.scapp.model
                 // 이미지 내보내고
                 byte [] decode = Convert.FromBase64String(this.mValue);
 
-                // The image is saved after the stream that produced it has been closed.
+                // The image is saved before the stream that produced it is closed.
                 MemoryStream ms = new MemoryStream(decode);
                 Image image = Image.FromStream(ms);
-                ms.Close();
 
                 image.Save(fileName, System.Drawing.Imaging.ImageFormat.Png);
+                image.Dispose();
+                ms.Close();
 
                 // [ mValue ] 값이 [ Base64 인코딩 된 문자열 ] 에서 [ 이미지 저장 경로 ] 로 바뀌었다
                 this.mValue = fileName;
