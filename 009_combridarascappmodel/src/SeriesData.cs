@@ -291,12 +291,12 @@ namespace com.bridara.scapp.model {
 			if (other.mId == this.mId) {
 				return;
 			}
-			// Adds only values not already present, compared as stored relative values; min, max
-			// and trend flags are not updated, and the other series' offset is ignored.
-			IEnumerator<double> iter = other.mDatas.iterator();
+			// Adds only values not already present, compared after converting to this series'
+			// offset; push_back keeps min, max and trend flags current.
+			IEnumerator<double> iter = other.iterator();
 			while(iter.MoveNext()) {
-				if(!this.mDatas.contains(iter.Current)) {
-					this.mDatas.push_back(iter.Current);
+				if(!this.mDatas.contains(iter.Current - this.mStartOffset)) {
+					this.push_back(iter.Current);
 				}
 			}
 		}
@@ -307,10 +307,13 @@ namespace com.bridara.scapp.model {
 		/// </summary>
 		/// <param name="other"></param>
 		public override void append(AbstractSeriesData other) {
-			// other must be a SeriesData or the cast throws. Values are copied raw without offset
-			// adjustment, and min, max and trend flags are left unchanged.
-			double[] otherData = ((SeriesData)other).mDatas.toArray();
-			this.mDatas.push_back(otherData);
+			// other must be a SeriesData or the cast throws. Values are converted to this series'
+			// offset, and push_back keeps min, max and trend flags current.
+			SeriesData otherSeries = (SeriesData)other;
+			double[] otherData = otherSeries.mDatas.toArray();
+			foreach (double d in otherData) {
+				this.push_back(d + otherSeries.mStartOffset);
+			}
 		}
 
 		private void calculateMinMax() {
