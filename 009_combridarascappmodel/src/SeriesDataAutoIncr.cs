@@ -243,7 +243,7 @@ namespace com.bridara.scapp.model {
 					bound = min();
 					if (value <= bound) {
 						realValue = bound;
-						index = 0;
+						index = this.mIncr < 0 ? this.mCount - 1 : 0;
 						return true;
 					}
 					bound = max();
@@ -263,7 +263,7 @@ namespace com.bridara.scapp.model {
 					bound = max();
 					if (bound <= value) {
 						realValue = bound;
-						index = this.mCount - 1;
+						index = this.mIncr < 0 ? 0 : this.mCount - 1;
 						return true;
 					}
 					break;
@@ -271,21 +271,28 @@ namespace com.bridara.scapp.model {
 					bound = min();
 					if (value <= bound) {
 						realValue = bound;
-						index = 0;
+						index = this.mIncr < 0 ? this.mCount - 1 : 0;
 						return true;
 					}
 					bound = max();
 					if (bound <= value) {
 						realValue = bound;
-						index = this.mCount - 1;
+						index = this.mIncr < 0 ? 0 : this.mCount - 1;
 						return true;
 					}
 					break;
 			}
-			// Rounding picks the nearest step regardless of option, so for GreaterThan or LessThan
-			// the result can land on the wrong side of value. Example: offset 0, incr 1, value 2.4
-			// gives index 2 and 2.0 even with GreaterThan.
-			index = (int) Math.Round((value - this.mStartOffset) / this.mIncr);
+			// GreaterThan takes the step at or above value, LessThan the step at or below it, and
+			// otherwise the nearest step is used. Example: offset 0, incr 1, value 2.4 gives
+			// index 3 and 3.0 with GreaterThan.
+			double pos = (value - this.mStartOffset) / this.mIncr;
+			if (option == ApproximateOption.GreaterThan) {
+				index = (int) (this.mIncr > 0 ? Math.Ceiling(pos) : Math.Floor(pos));
+			} else if (option == ApproximateOption.LessThan) {
+				index = (int) (this.mIncr > 0 ? Math.Floor(pos) : Math.Ceiling(pos));
+			} else {
+				index = (int) Math.Round(pos);
+			}
 			realValue = get(index);
 			return true;
 		}
