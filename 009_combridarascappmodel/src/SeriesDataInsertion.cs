@@ -113,7 +113,7 @@ namespace com.bridara.scapp.model
 		public override double min()
 		{
 			if (0 < mDatas.Count)
-				return mMin;
+				return mMin + mStartOffset;
 			else
 				return 0;
 		}
@@ -121,7 +121,7 @@ namespace com.bridara.scapp.model
 		public override double max()
 		{
 			if (0 < mDatas.Count)
-				return mMax;
+				return mMax + mStartOffset;
 			else
 				return 0;
 		}
