@@ -187,7 +187,7 @@ namespace com.bridara.scapp.model {
 						realValue = 0;
 						index = 0;
 						return true;
-					} else if (getCount() < value) {
+					} else if (getCount() - 1 < value) {
 						realValue = -1;
 						index = -1;
 						return false;
@@ -198,7 +198,7 @@ namespace com.bridara.scapp.model {
 						realValue = -1;
 						index = -1;
 						return false;
-					} else if (this.getCount() <= value) {
+					} else if (this.getCount() - 1 <= value) {
 						realValue = index = this.getCount() - 1;
 						return true;
 					}
@@ -208,7 +208,7 @@ namespace com.bridara.scapp.model {
 						realValue = 0;
 						index = 0;
 						return true;
-					} else if (this.getCount() <= value) {
+					} else if (this.getCount() - 1 <= value) {
 						realValue = index = this.getCount() - 1;
 						return true;
 					}
