@@ -203,10 +203,10 @@ namespace com.bridara.scapp
                 String toRemove = Program.APP_DIR.APP_DATA__CONTENT.FullName;
                 if (url.Contains(toRemove))
                 {
-                    // Drops as many characters as the content folder path has. For example,
+                    // Drops everything up to and including the content folder path. For example,
                     // "C:\app\content\lab1\sharpreport.html" with folder "C:\app\content" becomes
                     // "\lab1\sharpreport.html".
-                    url = url.Substring(toRemove.Length);
+                    url = url.Substring(url.IndexOf(toRemove, StringComparison.Ordinal) + toRemove.Length);
                 } else {
                     // This returns without setting Cancel, so a report link outside the content
                     // folder is loaded like an ordinary page.
