@@ -1316,6 +1316,9 @@ namespace com.bridara.scapp
                                 case DialogResult.OK:
                                     mTmpCacheManager.clearCache();
                                     this.onProjectAdded(newProject);
+                                    // The charts were rebuilt, so the previous run's chart is gone
+                                    // and the next start always creates a new view.
+                                    DeleteLastexp();
                                     mTmpCacheManager.setProject(mProject);
                                     Toast.makeText(string.Format(StringRes.GetString(-1770841627), newProject.getName()), 7000, Toast.MsgType.SUCCESS).show();
                                     break;
