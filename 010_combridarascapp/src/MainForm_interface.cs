@@ -350,7 +350,7 @@ namespace com.bridara.scapp
                         {
                             lock (mSyncObject)
                             {
-                                Monitor.Wait(mSyncObject);
+                                if (mToast == null) Monitor.Wait(mSyncObject);
                             }
                         }
                     }
