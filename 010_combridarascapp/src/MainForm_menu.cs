@@ -96,9 +96,11 @@ namespace com.bridara.scapp
                             }
                             catch (Exception ex)
                             {
-                                // An exception here is only logged, and no CONNECT_DEVICE is
-                                // posted.
+                                // An exception here is logged and reported as a failed
+                                // CONNECT_DEVICE.
                                 Log.e(TAG, ex.ToString());
+                                UserCmd failCmd = new UserCmd(UserCmd.Type.CONNECT_DEVICE, new Object[] { -1, String.Empty });
+                                this.callAsyncMainMessageHandler(failCmd);
                             }
                         });
 
