@@ -161,10 +161,10 @@ namespace com.bridara.scapp
             if (resourceFiles.Exists)
             {
                 ContentDescriptorList contentsList = ContentDescriptorList.deserialize(resourceFiles);
-                if (contentsList != null)
+                if (contentsList != null && contentsList.getElementByLocale(manualLanguage).Count > 0)
                 {
-                    // Takes the first descriptor for the manual locale; an empty match throws
-                    // here, before the main window opens.
+                    // Takes the first descriptor for the manual locale; the block is skipped
+                    // when no descriptor matches.
                     ContentDescriptor manualDesc = contentsList.getElementByLocale(manualLanguage)[0];
                     DirectoryInfo manualDir = manualDesc.getUnpackDirectory(ContentDescriptor.Type.Manual);
 
