@@ -186,14 +186,16 @@ namespace com.bridara.scapp {
 		
 
 		/// <summary>
-		/// Writes the chosen language code and saves it, but only for indexes 1 to 8. Index 0 and
-		/// -1 save nothing. The new language takes effect only after a restart.
+		/// Writes the chosen language code and saves it, but only for indexes 0 to 8. Index -1
+		/// saves nothing. The new language takes effect only after a restart.
 		/// </summary>
 		private void button_apply_Click(object sender, EventArgs e) {
 
 			switch (this.comboBox_language.SelectedIndex) {
 				case 0:
-					// 현재 설정 유지
+					// 중국어
+					this.preferences.language = "zh";
+					this.preferences.save();
 					break;
 				case 1:
 					// English
@@ -261,13 +263,13 @@ namespace com.bridara.scapp {
 
 
 		/// <summary>
-		/// Choosing index 0 puts the selection back on the stored language. Setting SelectedIndex
-		/// raises this event again, and the nonzero index then skips the switch, so it does not
+		/// A cleared selection (index -1) is put back on the stored language. Setting SelectedIndex
+		/// raises this event again, and the new index then skips the switch, so it does not
 		/// loop.
 		/// </summary>
 		private void comboBox_language_SelectedIndexChanged(object sender, EventArgs e) {
 			// 현재 설정 유지
-			if (this.comboBox_language.SelectedIndex == 0) {
+			if (this.comboBox_language.SelectedIndex == -1) {
 				//	언어 현재 설정에 맞게 초기화
 				switch (this.preferences.language) {
 					case "en":
@@ -295,7 +297,7 @@ namespace com.bridara.scapp {
 						this.comboBox_language.SelectedIndex = 8;
 						break;
 					case "zh":
-						this.comboBox_language.SelectedIndex = 9;
+						this.comboBox_language.SelectedIndex = 0;
 						break;
 					default:
 						this.comboBox_language.SelectedIndex = 0;
