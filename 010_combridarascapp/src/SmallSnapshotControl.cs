@@ -74,6 +74,10 @@ namespace com.bridara.scapp
         protected override void OnPaint(PaintEventArgs e)
         {
             base.OnPaint(e);
+            if (mBackgroundBrush == null)
+            {
+                mBackgroundBrush = new SolidBrush(this.BackColor);
+            }
             e.Graphics.FillRectangle(mBackgroundBrush, e.ClipRectangle);
         }
         protected override void OnBackColorChanged(EventArgs e)
