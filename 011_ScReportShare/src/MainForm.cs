@@ -131,6 +131,10 @@ namespace ScReportShare
 			FileInfo contentZipFile = new FileInfo (reportFullPath);
 			if (!contentZipFile.Exists) {
 				if (DialogResult.Yes == MessageBox.Show(StringRes.get (-1940104757),StringRes.get (1288049828),MessageBoxButtons.YesNo)) {
+					if (mRemoteContentList == null) {
+						Log.e (TAG, "Remote content list is not available");
+						return;
+					}
 					ContentDescriptor content = mRemoteContentList.get (project.mContentID);
 					startContentDownload (content);
 				}
@@ -152,7 +156,7 @@ namespace ScReportShare
 				return;
 			}
 			try {
-				File.Copy (sourceFilePath, dialog.FileName);
+				File.Copy (sourceFilePath, dialog.FileName, true);
 			} catch (Exception excep) {
 				Log.e (TAG, excep.ToString ());
 			}
@@ -285,6 +289,7 @@ namespace ScReportShare
 				mLocalServer.Start ();
 			} catch (Exception e) {
 				Log.i ("Send", e.ToString ());
+				return ERR_CANT_CONNECT_LOCAL;
 			}
 			mLocalServerRun = true;
 
@@ -395,6 +400,7 @@ namespace ScReportShare
 					Log.i ("serverThread_proc", "AcceptTcpClient");
 					TcpClient client = mLocalServer.AcceptTcpClient();
 					Thread thread = new Thread (new ParameterizedThreadStart (localConnectThread));
+					thread.IsBackground = true;
 					thread.Start (client);
 				} catch (SocketException se) {
 					SocketError errorCode = se.SocketErrorCode;
@@ -446,6 +452,8 @@ namespace ScReportShare
 					}
 				}
 			}
+			clientStream.Close ();
+			client.Close ();
 			Log.i ("localConnectThread", "Connection Closed");
 		}
 		
@@ -554,6 +562,10 @@ namespace ScReportShare
 
 		void ContentDownloadCompleted (object sender, AsyncCompletedEventArgs e)
 		{
+			if (e.Cancelled || e.Error != null) {
+				Log.e (TAG, e.Error != null ? e.Error.ToString () : "Content download cancelled");
+				return;
+			}
 			ContentDescriptor content = e.UserState as ContentDescriptor;
 			if (content != null) {
 				mLocalContentList.add (content);
