@@ -167,12 +167,12 @@ namespace SharpCommonFramework
             { 
                 using (MemoryStream memoryStream = new MemoryStream()) 
                 { 
-                    StreamWriter streamWriter = new StreamWriter(memoryStream, Encoding.ASCII); 
+                    StreamWriter streamWriter = new StreamWriter(memoryStream, new UTF8Encoding(false)); 
                     XmlSerializer xmlSerializer = new XmlSerializer(typeof(BasicEventSetting)); 
                     xmlSerializer.Serialize(streamWriter, this); 
-                    //decode ascii code 
+                    //decode utf-8 code 
                     streamWriter.Flush(); 
-                    return Encoding.ASCII.GetString(memoryStream.GetBuffer(), 0, (Int32)memoryStream.Length); 
+                    return Encoding.UTF8.GetString(memoryStream.GetBuffer(), 0, (Int32)memoryStream.Length); 
                 } 
             } 
             catch (Exception e) 
@@ -293,8 +293,10 @@ namespace SharpCommonFramework
             bool result = false;
             // The prefix must occur, as parseString checks. These Substring calls sit outside the
             // try, so the text needs at least 28 characters from the prefix on or this method
-            // throws.
+            // returns false.
             int index = decodeUrl.IndexOf(LINK_PREFIX);
+            if (decodeUrl.Length - index < LINK_HEADER_LENGTH)
+                return false;
             mLinkHeader = decodeUrl.Substring(index, LINK_HEADER_LENGTH);
             string values = decodeUrl.Substring(index + LINK_HEADER_LENGTH);
 
