@@ -231,6 +231,7 @@ namespace SharpCommonFramework {
 
 
 		private void addDevicesToLiseBox(List<DeviceInfo> deviceList) {
+			lock (deviceList)
 			foreach (DeviceInfo d in deviceList) {
 				bool d_isSelected = false;
 
@@ -238,7 +239,7 @@ namespace SharpCommonFramework {
 				if (0 < mConnectedDeviceInfo.Length) {
 					bool isEqual = false;
 					foreach (DeviceInfo m in mConnectedDeviceInfo) {
-						if (m.Equals(d)) {
+						if ((m != null) && m.Equals(d)) {
 							isEqual = true;
 							d_isSelected = true;
 							break;
@@ -428,6 +429,7 @@ namespace SharpCommonFramework {
 				// resets, so a full cycle takes five search steps, or 50 ticks.
 				if (ivtcount < 10) { return; } else { ivtcount = 0; }
 				bool isfind = false;
+				lock (deviceList)
 				switch (stepcount) {
 					case 0:
 					// deviceList is the same list object as the form's mSearchedDeviceList, so the
