@@ -302,7 +302,7 @@ namespace SharpCommonFramework
 				// SMBL ports are always probed with (false, true) and MBL ports with (true,
 				// false). Each flag pair stays tied to its own port list.
 				DEVICE_TYPE? type = msdk.checkDeviceType(connection, false, true, out strDeviceName, out subVersion);
-				if (type != null)
+				if (type != null && type != DEVICE_TYPE.Unknown)
 				{
 					// An empty reported name falls back to the enum name of the type.
 					if (strDeviceName.Length == 0)
@@ -322,7 +322,7 @@ namespace SharpCommonFramework
 				string strDeviceName = string.Empty;
 				SerialPortConnection connection = new SerialPortConnection(res.Port, DEVICE_CONN_TYPE.USB_VIRTUAL_COM);
 				DEVICE_TYPE? type = msdk.checkDeviceType(connection, true, false, out strDeviceName, out subVersion);
-				if (type != null)
+				if (type != null && type != DEVICE_TYPE.Unknown)
 				{
 					if (strDeviceName.Length == 0)
 						strDeviceName = type.ToString();
