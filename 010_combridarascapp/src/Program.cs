@@ -32,10 +32,10 @@ namespace com.bridara.scapp
             // log init
             StreamWriter writer = null;
             // Under a debugger, console output stays in the IDE; otherwise stdout and stderr both
-            // go to the dated log file.
-            if (!System.Diagnostics.Debugger.IsAttached)
+            // go to the dated log file, when one can be opened.
+            FileStream logFile = System.Diagnostics.Debugger.IsAttached ? null : getLogFile();
+            if (logFile != null)
             {
-                FileStream logFile = getLogFile();
                 LOG_FILE_PATH = logFile.Name;
                 writer = new StreamWriter(logFile);
                 // AutoFlush keeps the log current if the process ends through Environment.Exit,
@@ -227,9 +227,9 @@ namespace com.bridara.scapp
 
             while (true)
             {
+                string filepath = null;
                 try
                 {
-                    string filepath;
                     if (index == 0)
                     {
                         filepath = String.Format("{0}/log_{1}.txt", APP_DIR.APP_DATA__LOGS.FullName, DateTime.Now.ToString(DATE_FORMAT));
@@ -242,12 +242,14 @@ namespace com.bridara.scapp
                     // Append mode reuses today's file across restarts; FileShare.Read lets viewers
                     // read it while open. If opening fails (file locked by another running
                     // instance, for example), the loop tries log_<date>_1.txt, log_<date>_2.txt
-                    // and so on. The loop never ends while every attempt keeps failing.
+                    // and so on. A name that cannot be opened and does not exist yet gives null.
                     FileStream bCreatedLogFile = new FileStream(filepath, FileMode.Append, FileAccess.Write, FileShare.Read);
                     return bCreatedLogFile;
                 }
                 catch
                 {
+                    if (!File.Exists(filepath))
+                        return null;
                 }
                 index++;
             }

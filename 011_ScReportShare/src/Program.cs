@@ -37,10 +37,11 @@ namespace ScReportShare
 			System.IO.StreamWriter writer = null;
 			
 			// debug 모드가 아니면 로그를 남기도록 함. 
-			if(!Debugger.IsAttached)
+			FileStream logFile = Debugger.IsAttached ? null : getLogFile();
+			if(logFile != null)
 			{
 				// make log file and add output redirect.
-				writer = new System.IO.StreamWriter(getLogFile());
+				writer = new System.IO.StreamWriter(logFile);
                 // AutoFlush sends every line to disk at once. The crash handlers end the process
                 // with Environment.Exit, so the Flush at shutdown is never reached, and buffered
                 // output would otherwise be lost.
@@ -150,7 +151,8 @@ namespace ScReportShare
 
 		/// <summary>
 		/// Opens today's log for appending, e.g. log_ScReportShare_&lt;date&gt;.txt. If that open
-		/// throws (for instance another instance holds it for writing), it tries _1, _2 and so on.
+		/// throws (for instance another instance holds it for writing), it tries _1, _2 and so on,
+		/// and gives null when a name that does not exist yet cannot be opened either.
 		/// </summary>
 		private static FileStream getLogFile()
 		{
@@ -158,9 +160,9 @@ namespace ScReportShare
 
 			while (true)
 			{
+				string log_filename = null;
 				try
 				{
-					string log_filename;
 					
 					if (i == 0)
 					{
@@ -179,6 +181,8 @@ namespace ScReportShare
 				}
 				catch
 				{
+					if (!File.Exists(log_filename))
+						return null;
 					i++;
 				}
 			}
