@@ -59,6 +59,10 @@ namespace Tests
             Assert.Equal("text of lesson/page.html", File.ReadAllText(Path.Combine(target.FullName, "lesson", "page.html")));
             Assert.False(File.Exists(Path.Combine(root.FullName, "escaped.txt")));
             Assert.Throws<ArgumentException>(() => ZipHelper.Decompress(new FileInfo(Path.Combine(root.FullName, "missing.zip")), target));
+            // A file where an entry's folder must go: the entry is not unpacked, and false says so.
+            DirectoryInfo blocked = Directory.CreateDirectory(Path.Combine(root.FullName, "blocked"));
+            File.WriteAllText(Path.Combine(blocked.FullName, "lesson"), "a file");
+            Assert.False(ZipHelper.Decompress(zip, blocked));
             root.Delete(true);
         }
 

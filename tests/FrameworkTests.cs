@@ -67,5 +67,13 @@ namespace Tests
             Assert.Equal(DEVICE_CONN_TYPE.QUSB, chosen.ConnectType);
             Assert.Equal(0, chosen.Port);
         }
+
+        [Fact]
+        public void ContentLinkCarriesItsEventTitleAndAShortOneIsNoLink()
+        {
+            SharpURL link = SharpURL.parseString(SharpURL.makeSharpURL(new BasicEventSetting { event_xtitle = "시간 Zeit" }));
+            Assert.Equal("시간 Zeit", link.mBasicEvent.event_xtitle);
+            Assert.Null(SharpURL.parseString(SharpURL.LINK_PREFIX + "2026"));
+        }
     }
 }

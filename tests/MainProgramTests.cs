@@ -445,6 +445,14 @@ namespace Tests
                 Assert.True(ended());
                 start(null);
                 Assert.Equal(SupportLanguage.KOREAN, SupportLanguage.DefaultLanguage);
+
+                // Chinese is the list's first item
+                fileMenu(MainForm.FileMenuIdx.ProgramPreferences);
+                dlg = dialog<ProgramPreferencesForm>();
+                dlg.Invoke(new MethodInvoker(() => ((ComboBox)field(dlg, "comboBox_language")).SelectedIndex = 0));
+                click(dlg, "button_apply");
+                waitFor(() => !ui(() => dlg.Visible), 5000);   // saved before it closes
+                Assert.Equal("zh", prefs.language);
             }
             finally
             {

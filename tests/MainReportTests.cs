@@ -115,20 +115,22 @@ namespace Tests
         }
 
         /// <summary>Installs a manual holding the report template, as Program.Main finds it.</summary>
-        private void installManual()
+        private void installManual(string language = "eng")
         {
             Directory.CreateDirectory(Path.Combine(mManual, "report_template"));
             File.WriteAllText(Path.Combine(mManual, "report_template", "reportsimple.htm"), "<html><body>report</body></html>");
             var list = new ContentDescriptorList { mList = new List<ContentDescriptor> { new ContentDescriptor {
-                mId = 9002, mSize = 1, mLanguage = "eng", mTitle = "Manual", mFileName = "manual.zip", mMD5HashValue = "0",
+                mId = 9002, mSize = 1, mLanguage = language, mTitle = "Manual", mFileName = "manual.zip", mMD5HashValue = "0",
                 mTagsSubject = new List<string>(), mTagsGrade = new List<string>(), mSensors = new List<string>() } } };
-            using (var w = new StreamWriter(Path.Combine(mManual, "..", "resource_files.xml")))
-                new XmlSerializer(typeof(ContentDescriptorList)).Serialize(w, list);
+            // written as the program writes it, so a list it loaded before is replaced too
+            list.mFile = new FileInfo(Path.Combine(AppDirs.getInstance().APP_DATA__MANUAL.FullName, "resource_files.xml"));
+            ContentDescriptorList.serialize(list);
         }
 
         [Fact]
         public void WithoutAnInstalledManualTheTemplateButtonsOpenNothing()
         {
+            installManual("kor");   // listed for another language only: the program still starts
             m.start(null);
             tab("tabBtn_Report");
             var panel = field(m.mForm, "centerPanel_ReportView");

@@ -106,6 +106,12 @@ namespace Tests
                 string file = field<List<string>>(form, "mSCPFilePath")[0];
                 Assert.StartsWith(ScReportShare.Program.APP_DIR.APP_DATA__TEMP.FullName, file);
                 Assert.Equal("hello", load(file).getReportParameter("K1").mValue);
+
+                // Its content is missing and no content list came: Open asks, and yes opens nothing.
+                Assert.True(waitFor(() => field<object>(form, "mRemoteListDownloadThread") == null, 10000));
+                form.Invoke(new Action(() => field<ListBox>(form, "listBox_report").SelectedIndex = 0));
+                form.EndInvoke(menu(form, "menuItemOpen_Click"));   // an exception of the handler comes out here
+                Assert.Null(field<ReportForm>(form, "mSaveReporForm"));
             });
         }
 
@@ -180,10 +186,11 @@ namespace Tests
                     menu(form, "menuItemOpen_Click");
                     Assert.True(waitFor(() => field<ReportForm>(form, "mSaveReporForm") != first, 5000), "No new window");
 
-                    // Save elsewhere, then delete from the list.
+                    // Save elsewhere, over an older file as the dialog asked, then delete from the list.
+                    File.WriteAllText(saved, "older");
                     mFilePath = saved;
                     menu(form, "menuItemSave_Click");
-                    Assert.True(waitFor(() => File.Exists(saved), 10000), "Not saved");
+                    Assert.True(waitFor(() => new FileInfo(saved).Length > 5, 10000), "Not saved");
                     Assert.Equal("opened", load(saved).getReportParameter("K1").mValue);
                     menu(form, "menuItemDelete_Click");
                     Assert.True(waitFor(() => items(form).Length == 0, 5000));
@@ -280,11 +287,12 @@ namespace Tests
             return (string[])form.Invoke(new Func<string[]>(() => field<ListBox>(form, "listBox_report").Items.Cast<string>().ToArray()));
         }
 
-        private static void menu(ShareForm form, string handler)
+        private static IAsyncResult menu(ShareForm form, string handler)
         {
             MethodInfo m = typeof(ShareForm).GetMethod(handler, BindingFlags.NonPublic | BindingFlags.Instance);
-            form.BeginInvoke(new Action(() => m.Invoke(form, new object[] { null, EventArgs.Empty })));
+            IAsyncResult clicked = form.BeginInvoke(new Action(() => m.Invoke(form, new object[] { null, EventArgs.Empty })));
             form.Invoke(new Action(() => { })); // after the handler, or inside the dialog it opened
+            return clicked;
         }
 
         private void withShareForm(bool internet, Action<ShareForm> body)
@@ -338,8 +346,15 @@ namespace Tests
                             else if (open.GetType().Name == "DialogForm")
                             {
                                 object dialog = field<object>(open, "owner");
-                                field<ComboBox>(dialog, "fileNameComboBox").Text = mFilePath;
-                                field<Button>(dialog, "openSaveButton").PerformClick();
+                                ComboBox name = field<ComboBox>(dialog, "fileNameComboBox");
+                                if (name.Text == mFilePath) continue;   // picked: its overwrite question is open
+                                name.Text = mFilePath;
+                                // after this tick, so that a later one answers the overwrite question
+                                open.BeginInvoke(new Action(field<Button>(dialog, "openSaveButton").PerformClick));
+                            }
+                            else if (open.AcceptButton is Button accept)
+                            {
+                                accept.PerformClick();   // a message box's first button: yes, or OK to overwrite
                             }
                             else
                             {

@@ -3,6 +3,7 @@ using System.Diagnostics;
 using System.Drawing;
 using System.Globalization;
 using System.IO;
+using System.Reflection;
 using System.Threading;
 using System.Windows.Forms;
 using com.bridara.common;
@@ -74,6 +75,16 @@ namespace Tests
             });
             Assert.Equal(DialogResult.OK, result);
             Assert.Equal("first \nsecond", memo.TextValue);
+
+            // Enter in the box accepts valid input as the set's OK or Yes.
+            foreach (InputDialogButtons set in new[] { InputDialogButtons.OK, InputDialogButtons.YesNoCancel })
+            {
+                InputDialog name = new InputDialog("Name", InputType.Text, null, set, "Kim");
+                result = runDialog(name, () => typeof(Control).GetMethod("OnKeyPress", BindingFlags.NonPublic | BindingFlags.Instance)
+                    .Invoke(find<TextBox>(name, "textBox_input"), new object[] { new KeyPressEventArgs('\r') }));
+                Assert.Equal(set == InputDialogButtons.OK ? DialogResult.OK : DialogResult.Yes, result);
+                Assert.Equal("Kim", name.TextValue);
+            }
         }
 
         [Fact]
