@@ -229,7 +229,7 @@ namespace com.bridara.scsdk
                 Log.e("kbm", "firmware update side  error...side=" + this.mFirmwareSideFlag);
                 foreach (DeviceStateListener current in arrayList)
                 {
-                    current.onDeviceUpdateResult(false, 512);
+                    current.onDeviceUpdateResult(false, SMBLErrorCode.CODE_SMARTBUILDER_FIRMWARE_UPDATE_FAIL);
                 }
                 this.__firmwareUpdateAbort(prevDeviceState);
                 return;
@@ -281,11 +281,11 @@ namespace com.bridara.scsdk
 
             // Each write packet is an 8-byte header (block index, block size) followed by one
             // block. That is 2056 bytes for 2048-byte blocks or 264 for 256-byte blocks.
-            int num3 = 8 + blockSize;
-            ByteBuffer byteBuffer = ByteBuffer.allocate(num3);
+            int packetSize = 8 + blockSize;
+            ByteBuffer byteBuffer = ByteBuffer.allocate(packetSize);
 
 
-            int num4 = 0;
+            int timeoutCount = 0;
             for (int k = 0; k < blockCount; k++)
             {
                 // The same buffer is reused for every block, so it has to be rewound before each
@@ -295,7 +295,7 @@ namespace com.bridara.scsdk
                 byteBuffer.putInt(blockSize);
                 byteBuffer.put(paddedBinary, k * blockSize, blockSize);
                 Log.i("kbm", "try firmware write // block=" + k);
-                SMBLMessage command2 = SMBLMessage.createMessage(SMBLMessage.Cmd.MTSYNC_CMD_OSUPDATE_WRITE_QUERY, byteBuffer.array(), 0, num3);
+                SMBLMessage command2 = SMBLMessage.createMessage(SMBLMessage.Cmd.MTSYNC_CMD_OSUPDATE_WRITE_QUERY, byteBuffer.array(), 0, packetSize);
                 CommandStatus errCode2 = CommandStatus.WAIT;
                 for (int l = 0; l < RETRY_COUNT_ON_MEASURE; l++)
                 {
@@ -307,7 +307,7 @@ namespace com.bridara.scsdk
                     }
                     // This counts timeouts over the whole update, not per block, and the running
                     // total is passed to every progress callback.
-                    num4++;
+                    timeoutCount++;
                     Log.e("kbm", "firmware download wait ack TIMEOUT!! ....block=" + k);
                 }
                 if (CommandStatus.OK == errCode2)
@@ -316,7 +316,7 @@ namespace com.bridara.scsdk
                     {
                         foreach (DeviceStateListener current in arrayList)
                         {
-                            current.onDeviceUpdateProgress(blockCount, k, num4);
+                            current.onDeviceUpdateProgress(blockCount, k, timeoutCount);
                         }
                         continue;
                     }
@@ -332,22 +332,22 @@ namespace com.bridara.scsdk
                     {
                         foreach (DeviceStateListener current in arrayList)
                         {
-                            current.onDeviceUpdateResult(false, 512);
+                            current.onDeviceUpdateResult(false, SMBLErrorCode.CODE_SMARTBUILDER_FIRMWARE_UPDATE_FAIL);
                         }
                         return;
                     }
                     return;
                 }
             }
-            num3 = 12;
-            ByteBuffer byteBuffer2 = ByteBuffer.allocate(num3);
+            packetSize = 12;
+            ByteBuffer byteBuffer2 = ByteBuffer.allocate(packetSize);
             // The end packet is 12 bytes: the next version index, the checksum and the unpadded
             // image length.
             byteBuffer2.putInt(this.mFirmwareVersionIdx + 1);
             byteBuffer2.putInt(checkSum);
             byteBuffer2.putInt(binSize);
             Log.i("kbm", "firmware end // mFirmwareVersionIdx=" + this.mFirmwareVersionIdx + ",checksum=" + checkSum + ",binsize=" + binSize);
-            SMBLMessage command3 = SMBLMessage.createMessage(SMBLMessage.Cmd.MTSYNC_CMD_OSUPDATE_END_QUERY, byteBuffer2.array(), 0, num3);
+            SMBLMessage command3 = SMBLMessage.createMessage(SMBLMessage.Cmd.MTSYNC_CMD_OSUPDATE_END_QUERY, byteBuffer2.array(), 0, packetSize);
             CommandStatus errCode3 = CommandStatus.WAIT;
             for (int n = 0; n < 5; n++)
             {
@@ -365,7 +365,7 @@ namespace com.bridara.scsdk
                 {
                     foreach (DeviceStateListener current in arrayList)
                     {
-                        current.onDeviceUpdateResult(false, 512);
+                        current.onDeviceUpdateResult(false, SMBLErrorCode.CODE_SMARTBUILDER_FIRMWARE_UPDATE_FAIL);
                     }
                     return;
                 }

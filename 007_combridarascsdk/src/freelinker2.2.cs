@@ -54,18 +54,18 @@ namespace com.bridara.scsdk
                 Log.e("fwupdate", "firmware update side  error...side=" + this.mFirmwareSideFlag);
                 foreach (DeviceStateListener listener in listenrClone)
                 {
-                    listener.onDeviceUpdateResult(false, 512);
+                    listener.onDeviceUpdateResult(false, SMBLErrorCode.CODE_SMARTBUILDER_FIRMWARE_UPDATE_FAIL);
                 }
                 this.__firmwareUpdateAbort(prevDeviceState);
                 return;
             }
 
-            DEVICE_TYPE dEVICE_TYPE = this.getType();
+            DEVICE_TYPE deviceType = this.getType();
 
             int blocksize = 0;
             int totalbinSize = 0;
             byte[] binarySour = null;
-            if (DEVICE_TYPE.FreeLinker2 == dEVICE_TYPE)
+            if (DEVICE_TYPE.FreeLinker2 == deviceType)
             {
                 blocksize = FREELINKER2_FIRMWARE_BIN_WRITE_BLOCK_SIZE;
                 binarySour = binary1;
@@ -77,8 +77,8 @@ namespace com.bridara.scsdk
             // The block count always adds one. Example with a block size of 256: a 1000-byte image
             // gives 1000/256 + 1 = 4 blocks (1024 bytes), and a 1024-byte image gives 5 blocks,
             // the last one pure padding.
-            int num4 = binarySour.Length / blocksize + 1;
-            binarySource = new byte[num4 * blocksize];
+            int blockCount = binarySour.Length / blocksize + 1;
+            binarySource = new byte[blockCount * blocksize];
 
             Array.Copy(binarySour, 0, binarySource, 0, binarySour.Length);
             // The padding after the image is filled with 0xFF up to the end of the last block.
@@ -87,18 +87,18 @@ namespace com.bridara.scsdk
             // The checksum is the sum of the unsigned bytes of the unpadded image only. Example:
             // bytes 0x01 and 0xFF sum to 256. The int sum stays in range for images below about 8
             // MB.
-            int num5 = 0;
+            int checkSum = 0;
             for (int j = 0; j < binarySour.Length; j++)
             {
-                num5 += (int)binarySour[j] & 255;
+                checkSum += (int)binarySour[j] & 255;
             }
 
             // Each write packet is a 4-byte block index, then a 4-byte block size, then the block
             // data, so the buffer holds 8 + blocksize bytes.
-            int num6 = 8 + blocksize;
-            ByteBuffer byteBuffer = ByteBuffer.allocate(num6);
-            int num7 = 0;
-            for (int k = 0; k < num4; k++)
+            int packetSize = 8 + blocksize;
+            ByteBuffer byteBuffer = ByteBuffer.allocate(packetSize);
+            int timeoutCount = 0;
+            for (int k = 0; k < blockCount; k++)
             {
                 byteBuffer.reset();
                 byteBuffer.putInt(k);
@@ -108,11 +108,11 @@ namespace com.bridara.scsdk
                 Log.i("fwupdate", "try firmware write // block=" + k);
 
                 SMBLMessage sMBLMessage2 = SMBLMessage.createMessage(
-                    SMBLMessage.Cmd.MTSYNC_CMD_OSUPDATE_WRITE_QUERY, byteBuffer.array(), 0, num6);
+                    SMBLMessage.Cmd.MTSYNC_CMD_OSUPDATE_WRITE_QUERY, byteBuffer.array(), 0, packetSize);
 
                 CommandStatus commandStatus2 = CommandStatus.WAIT;
                 // Each block gets up to 20 tries with a 20 ms ack wait, using its own sync object.
-                // num7 counts timeouts across all blocks and is never reset per block.
+                // timeoutCount counts timeouts across all blocks and is never reset per block.
                 for (int l = 0; l < 20; l++)
                 {
                     Log.i("fwupdate", "Send CheckSum = 0x" + sMBLMessage2.getCheckSum().ToString("X"));
@@ -125,7 +125,7 @@ namespace com.bridara.scsdk
                         break;
                     }
 
-                    num7++;
+                    timeoutCount++;
                     Log.e("fwupdate", "firmware download wait ack TIMEOUT!! ....block=" + k);
                 }
 
@@ -138,7 +138,7 @@ namespace com.bridara.scsdk
                     {
                         foreach (DeviceStateListener listener in listenrClone)
                         {
-                            listener.onDeviceUpdateResult(false, 512);
+                            listener.onDeviceUpdateResult(false, SMBLErrorCode.CODE_SMARTBUILDER_FIRMWARE_UPDATE_FAIL);
                         }
                     }
                     this.__firmwareUpdateAbort(prevDeviceState);
@@ -151,23 +151,23 @@ namespace com.bridara.scsdk
                     {
                         // Progress reports the total block count, the zero-based index of the
                         // block just acknowledged, and the running timeout count.
-                        listener.onDeviceUpdateProgress(num4, k, num7);
+                        listener.onDeviceUpdateProgress(blockCount, k, timeoutCount);
                     }
                 }
             }
 
             // The end payload is three ints: the next firmware version index (mFirmwareVersionIdx
             // + 1), the checksum and the unpadded image size. The padded length is not sent.
-            num6 = 12;
-            ByteBuffer byteBuffer2 = ByteBuffer.allocate(num6);
+            packetSize = 12;
+            ByteBuffer byteBuffer2 = ByteBuffer.allocate(packetSize);
             byteBuffer2.putInt(this.mFirmwareVersionIdx + 1);
-            byteBuffer2.putInt(num5);
+            byteBuffer2.putInt(checkSum);
             byteBuffer2.putInt(totalbinSize);
 
-            Log.i("fwupdate", "firmware end // mFirmwareVersionIdx=" + mFirmwareVersionIdx + ",checksum=" + num5 + ",binsize=" + totalbinSize);
+            Log.i("fwupdate", "firmware end // mFirmwareVersionIdx=" + mFirmwareVersionIdx + ",checksum=" + checkSum + ",binsize=" + totalbinSize);
 
             SMBLMessage sMBLMessage3 = SMBLMessage.createMessage(
-                SMBLMessage.Cmd.MTSYNC_CMD_OSUPDATE_END_QUERY, byteBuffer2.array(), 0, num6);
+                SMBLMessage.Cmd.MTSYNC_CMD_OSUPDATE_END_QUERY, byteBuffer2.array(), 0, packetSize);
 
             CommandStatus commandStatus3 = CommandStatus.WAIT;
 
@@ -188,7 +188,7 @@ namespace com.bridara.scsdk
                 {
                     foreach (DeviceStateListener listener in listenrClone)
                     {
-                        listener.onDeviceUpdateResult(false, 512);
+                        listener.onDeviceUpdateResult(false, SMBLErrorCode.CODE_SMARTBUILDER_FIRMWARE_UPDATE_FAIL);
                     }
                 }
                 this.__firmwareUpdateAbort(prevDeviceState);
