@@ -13,7 +13,7 @@ namespace com.bridara.scsdk
             // The connection timeout is -1 while the update runs. It is set back to 100 when the
             // update ends or stops after it has started.
             this.mConnection.setTimeout(-1);
-            SMBLMessage sMBLMessage = SMBLMessage.createMessage(
+            SMBLMessage command = SMBLMessage.createMessage(
                 SMBLMessage.Cmd.MTSYNC_CMD_OSUPDATE_INIT_QUERY, null, 0, 0);
 
             CommandStatus commandStatus = CommandStatus.WAIT;
@@ -22,7 +22,7 @@ namespace com.bridara.scsdk
             // other status ends the loop at once.
             for (int i = 0; i < 5; i++)
             {
-                commandStatus = this.writeCommandWaitAck(sMBLMessage, this.mWaitAckSyncObj, 800L);
+                commandStatus = this.writeCommandWaitAck(command, this.mWaitAckSyncObj, 800L);
                 if (CommandStatus.WAIT != commandStatus)
                 {
                     break;
@@ -107,7 +107,7 @@ namespace com.bridara.scsdk
 
                 Log.i("fwupdate", "try firmware write // block=" + k);
 
-                SMBLMessage sMBLMessage2 = SMBLMessage.createMessage(
+                SMBLMessage command2 = SMBLMessage.createMessage(
                     SMBLMessage.Cmd.MTSYNC_CMD_OSUPDATE_WRITE_QUERY, byteBuffer.array(), 0, packetSize);
 
                 CommandStatus commandStatus2 = CommandStatus.WAIT;
@@ -115,10 +115,10 @@ namespace com.bridara.scsdk
                 // timeoutCount counts timeouts across all blocks and is never reset per block.
                 for (int l = 0; l < 20; l++)
                 {
-                    Log.i("fwupdate", "Send CheckSum = 0x" + sMBLMessage2.getCheckSum().ToString("X"));
+                    Log.i("fwupdate", "Send CheckSum = 0x" + command2.getCheckSum().ToString("X"));
 
                     commandStatus2 = this.writeCommandWaitAck(
-                        sMBLMessage2, this.mWaitAckSyncObj_FirmwareUpdate, 20L);
+                        command2, this.mWaitAckSyncObj_FirmwareUpdate, 20L);
 
                     if (CommandStatus.WAIT != commandStatus2)
                     {
@@ -166,14 +166,14 @@ namespace com.bridara.scsdk
 
             Log.i("fwupdate", "firmware end // mFirmwareVersionIdx=" + mFirmwareVersionIdx + ",checksum=" + checkSum + ",binsize=" + totalbinSize);
 
-            SMBLMessage sMBLMessage3 = SMBLMessage.createMessage(
+            SMBLMessage command3 = SMBLMessage.createMessage(
                 SMBLMessage.Cmd.MTSYNC_CMD_OSUPDATE_END_QUERY, byteBuffer2.array(), 0, packetSize);
 
             CommandStatus commandStatus3 = CommandStatus.WAIT;
 
             for (int m = 0; m < 5; m++)
             {
-                commandStatus3 = this.writeCommandWaitAck(sMBLMessage3, this.mWaitAckSyncObj, 800L);
+                commandStatus3 = this.writeCommandWaitAck(command3, this.mWaitAckSyncObj, 800L);
 
                 if (CommandStatus.WAIT != commandStatus3)
                 {
@@ -316,13 +316,13 @@ namespace com.bridara.scsdk
 
             byte[] arg_50E_0 = this.mCmdMeasureStart_I2CDesc.serializeData();
 
-            SMBLMessage sMBLMessage = SMBLMessage.createMessage(
+            SMBLMessage command = SMBLMessage.createMessage(
                 SMBLMessage.Cmd.MTSYNC_CMD_RUN_QUERY, arg_50E_0, 0, arg_50E_0.Length);
 
             CommandStatus commandStatus = CommandStatus.WAIT;
             for (int k = 0; k < 5; k++)
             {
-                commandStatus = this.writeCommandWaitAck(sMBLMessage, this.mWaitAckSyncObj, 800L);
+                commandStatus = this.writeCommandWaitAck(command, this.mWaitAckSyncObj, 800L);
                 if (CommandStatus.WAIT != commandStatus)
                 { break; }
             }
@@ -378,13 +378,13 @@ namespace com.bridara.scsdk
 
         public override bool stopMeasure()
         {
-            SMBLMessage sMBLMessage = SMBLMessage.createMessage(
+            SMBLMessage command = SMBLMessage.createMessage(
                 SMBLMessage.Cmd.MTSYNC_CMD_STOP_QUERY, null, 0, 0);
 
             CommandStatus commandStatus = CommandStatus.WAIT;
             for (int qq = 0; qq < 5; qq++)
             {
-                commandStatus = this.writeCommandWaitAck(sMBLMessage, this.mWaitAckSyncObj, 800L);
+                commandStatus = this.writeCommandWaitAck(command, this.mWaitAckSyncObj, 800L);
                 if (CommandStatus.WAIT != commandStatus)
                 { break; }
             }

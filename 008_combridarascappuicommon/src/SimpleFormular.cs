@@ -180,7 +180,7 @@ namespace com.bridara.scapp.uicommon
             }
 
             // 닫힌 태그 중간의 문장.
-            String text2 = String.Empty;
+            String itemText = String.Empty;
 
             // 닫히는 태그를 검사.
             string closeTag;
@@ -195,7 +195,7 @@ namespace com.bridara.scapp.uicommon
             // 닫히는 태그가 있지만, 0 번째 위치이면 의미없는 태그 설정.
             else if (0 != endTagIdx)
             {
-                text2 = strFormular.Substring(0, endTagIdx);
+                itemText = strFormular.Substring(0, endTagIdx);
             }
             else
             {
@@ -217,7 +217,7 @@ namespace com.bridara.scapp.uicommon
                 throw new ArgumentException(String.Format("여는 태그 이름({0})과 닫히는 태그 이름({1})이 다릅니다.", tag, endTagElementTag));
             }
             // The remainder starts right after the closing tag.
-            strFormular = strFormular.Substring(text2.Length + closeTag.Length);
+            strFormular = strFormular.Substring(itemText.Length + closeTag.Length);
 
             //	원하는 태그인 i,b,u,l 만 동작하도록
             //	else 는 지원하지 않음.
@@ -253,7 +253,7 @@ namespace com.bridara.scapp.uicommon
                 textColor = Color.FromArgb(255, c);
             }
 
-            return new FormularItem(isItalic, isBold, isUpper, isLower, textColor, text2);
+            return new FormularItem(isItalic, isBold, isUpper, isLower, textColor, itemText);
         }
 
         #endregion

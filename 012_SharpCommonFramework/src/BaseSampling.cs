@@ -417,10 +417,10 @@ namespace SharpCommonFramework
             // The timestamp is local time, 14 digits, matching LINK_HEADER_LENGTH. The body is
             // whatever obj.ToString() returns, so obj must be a type whose ToString writes its
             // XML.
-            string obj2 = LINK_PREFIX + getTimeStrNow() + obj.ToString();
-            Log.d("Test", obj2);
-            obj2 = System.Web.HttpUtility.UrlEncode(obj2);
-            return obj2;
+            string url = LINK_PREFIX + getTimeStrNow() + obj.ToString();
+            Log.d("Test", url);
+            url = System.Web.HttpUtility.UrlEncode(url);
+            return url;
         }
     }
 
