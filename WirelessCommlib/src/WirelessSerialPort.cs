@@ -187,10 +187,9 @@ namespace WirelessCommlib
 					return true;
 				}
 
-				bool retval = false;
 				// Monitor.Wait returns false on timeout; only a Pulse from the read thread makes
 				// this true.
-				retval = Monitor.Wait(syncObj, waitMillisecond);
+				bool retval = Monitor.Wait(syncObj, waitMillisecond);
 				received = retval ? syncObj.mPacketReceived : null;
 				return retval;
 			}
@@ -208,7 +207,6 @@ namespace WirelessCommlib
 		private UInt16 CRC16(byte[] puchMsg, int usDataLen)
 		{
 			int i, j;
-			UInt16 retval;
 			UInt16 crc = 0xFFFF;
 			for (i = 0; usDataLen-- > 0; i++)
 			{
@@ -223,7 +221,6 @@ namespace WirelessCommlib
 				}
 			}
 
-			retval = crc;
 			return crc;
 		}
 
@@ -265,7 +262,7 @@ namespace WirelessCommlib
 
 			try
 			{
-				mSerialPort.Write(retbuf, 0, (int)retbuf.LongLength);
+				mSerialPort.Write(retbuf, 0, retbuf.Length);
 			}
 			catch (TimeoutException exception)
 			{

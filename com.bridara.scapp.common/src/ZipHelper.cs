@@ -99,14 +99,7 @@ namespace com.bridara.scapp.common
 
             if (!Directory.Exists(outputDir))
             {
-                try
-                {
-                    Directory.CreateDirectory(outputDir);
-                }
-                catch 
-                {
-                    throw;
-                }
+                Directory.CreateDirectory(outputDir);
             }
 
             // An empty name means there is no file to write.
