@@ -350,7 +350,7 @@ namespace com.bridara.scapp.model
         public bool canAdd(ChartData data)
         {
             if (0 >= mChartDatas.Count) return true;
-            return (mChartDatas[0].isUnitEqual(data)) && data.isFunctionData();
+            return (mChartDatas[0].isUnitEqual(data)) && data.canShareAxis();
         }
 
         public bool hasChartData(int chartDataId)

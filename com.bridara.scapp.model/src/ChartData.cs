@@ -98,10 +98,10 @@ namespace com.bridara.scapp.model
         }
 
         /// <summary>
-        /// Integral, accumulated integral and derivative results count as non-function data, so
-        /// canAdd keeps them off a shared axis.
+        /// Integral, accumulated integral and derivative results cannot share an axis, so canAdd
+        /// keeps them off one.
         /// </summary>
-        public bool isFunctionData()
+        public bool canShareAxis()
         {
 			if (mData is SeriesData_Integral)
 				return false;
