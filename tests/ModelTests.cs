@@ -279,6 +279,7 @@ namespace Tests
         {
             ScProject project = new ScProject("d");
             ExperimentView view = measure(project, 10, 41, t => t, t => -t);
+
             project.DeleteChartDataRange(view.mId, 1.0, 2.0);       // 11 points
             Assert.Equal(30, table(view).mXData.Data.getCount());
             Assert.Equal(0.9, table(view).mYDatas[0].Data.get(9), 9);
