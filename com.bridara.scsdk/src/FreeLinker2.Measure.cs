@@ -56,7 +56,7 @@ namespace com.bridara.scsdk
                 {
                     listener.onDeviceUpdateResult(false, SMBLErrorCode.CODE_SMARTBUILDER_FIRMWARE_UPDATE_FAIL);
                 }
-                this.__firmwareUpdateAbort(prevDeviceState);
+                this.__firmwareUpdateAbort(this.mSDK, prevDeviceState);
                 return;
             }
 
@@ -141,7 +141,7 @@ namespace com.bridara.scsdk
                             listener.onDeviceUpdateResult(false, SMBLErrorCode.CODE_SMARTBUILDER_FIRMWARE_UPDATE_FAIL);
                         }
                     }
-                    this.__firmwareUpdateAbort(prevDeviceState);
+                    this.__firmwareUpdateAbort(this.mSDK, prevDeviceState);
                     return;
                 }
 
@@ -191,7 +191,7 @@ namespace com.bridara.scsdk
                         listener.onDeviceUpdateResult(false, SMBLErrorCode.CODE_SMARTBUILDER_FIRMWARE_UPDATE_FAIL);
                     }
                 }
-                this.__firmwareUpdateAbort(prevDeviceState);
+                this.__firmwareUpdateAbort(this.mSDK, prevDeviceState);
                 return;
             }
             Log.i("fwupdate", "firmware update end OK...");
@@ -205,13 +205,6 @@ namespace com.bridara.scsdk
             // On success the SDK updating flag is cleared and the update end is reported.
             this.mSDK.setIsFirmwareUpdating(false);
             this.mSDK.onFirmwareUpdateEnd();
-            this.mConnection.setTimeout(100);
-        }
-
-        private void __firmwareUpdateAbort(DeviceState prevDeviceState)
-        {
-            this.mDeviceState = prevDeviceState;
-            this.mSDK.setIsFirmwareUpdating(false);
             this.mConnection.setTimeout(100);
         }
 

@@ -129,6 +129,17 @@ namespace com.bridara.scsdk
         {
             return mDeviceState;
         }
+
+        /// <summary>
+        /// A firmware update that stopped after it started: the device state it had comes back,
+        /// the SDK's updating flag is cleared and the connection timeout is 100 again.
+        /// </summary>
+        protected void __firmwareUpdateAbort(SMBLSDK sdk, DeviceState prevDeviceState)
+        {
+            mDeviceState = prevDeviceState;
+            sdk.setIsFirmwareUpdating(false);
+            mConnection.setTimeout(100);
+        }
         #endregion
     }
 }

@@ -231,7 +231,7 @@ namespace com.bridara.scsdk
                 {
                     current.onDeviceUpdateResult(false, SMBLErrorCode.CODE_SMARTBUILDER_FIRMWARE_UPDATE_FAIL);
                 }
-                this.__firmwareUpdateAbort(prevDeviceState);
+                this.__firmwareUpdateAbort(mSDK, prevDeviceState);
                 return;
             }
             int blockSize = 0;
@@ -327,7 +327,7 @@ namespace com.bridara.scsdk
                     // A block that fails after all retries aborts the update. No end command is
                     // sent, and listeners get a false result with code 512.
                     Log.e("kbm", "firmware download error...block=" + k);
-                    this.__firmwareUpdateAbort(prevDeviceState);
+                    this.__firmwareUpdateAbort(mSDK, prevDeviceState);
                     if (0 < arrayList.Count)
                     {
                         foreach (DeviceStateListener current in arrayList)
@@ -360,7 +360,7 @@ namespace com.bridara.scsdk
             if (CommandStatus.OK != errCode3)
             {
                 Log.e("kbm", "firmware update end error...");
-                this.__firmwareUpdateAbort(prevDeviceState);
+                this.__firmwareUpdateAbort(mSDK, prevDeviceState);
                 if (0 < arrayList.Count)
                 {
                     foreach (DeviceStateListener current in arrayList)
@@ -385,13 +385,6 @@ namespace com.bridara.scsdk
                 mSDK.onFirmwareUpdateEnd();
                 this.mConnection.setTimeout(100);
             }
-        }
-
-        private void __firmwareUpdateAbort(DeviceState prevDeviceState)
-        {
-            mDeviceState = prevDeviceState;
-            mSDK.setIsFirmwareUpdating(false);
-            this.mConnection.setTimeout(100);
         }
 
         public override void setMeasureSetting(double measureIntervalSec, int measureTimeSec)
