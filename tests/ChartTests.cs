@@ -216,6 +216,15 @@ namespace Tests
             Assert.Equal(ChartAxis.RangeType.Custom, axis.mRangeType);
             Assert.Equal(min - 100 * perPixel, axis.mCustomMin, 6);
             Assert.Equal(max - 100 * perPixel, axis.mCustomMax, 6);
+
+            // an X axis shown as date and time moves too
+            ExperimentView dated = makeView(new ScProject("ChartTest"), ChartType.XY);
+            dated.mDisplayXAxisAsDateTime = true;
+            ChartControl datedChart = host(dated);
+            find<ImageRadioButton>(datedChart, "btn_Hand").Checked = true;
+            drag(datedChart, p, new Point(p.X + 100, p.Y));
+            close(datedChart);
+            Assert.Equal(ChartAxis.RangeType.Custom, dated.mAxisSet.mXAxis.mRangeType);
         }
 
         [Fact]

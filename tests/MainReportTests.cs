@@ -207,6 +207,7 @@ namespace Tests
                 }));
                 var files = (List<string>)field(share, "mSCPFilePath");
                 waitFor(() => files.Count == 1);
+                Assert.DoesNotContain((byte)0, File.ReadAllBytes(files[0]));   // the project alone, not the stream's spare buffer
                 ScProject got;
                 using (var fs = new FileStream(files[0], FileMode.Open)) got = ScProject.LoadFile(fs, AppDirs.getInstance().APP_DATA__TEMP, false);
                 Assert.Equal(m.ui(() => m.mForm.mProject.mReportPath), got.mReportPath);
@@ -242,7 +243,20 @@ namespace Tests
             answer(m.dialog<InputDialog>(), "Lab 1");
             waitFor(() => read("header") == "Lab 1" + com.bridara.scapp.StringRes.GetString(1993403311), 5000);
             Assert.Equal(com.bridara.scapp.StringRes.GetString(1398624113), read("footer"));
+            // printed again before the first is put back: the user's header still comes back after both
+            click(m.mForm, panel, "button_print");
+            answer(m.dialog<InputDialog>(), "Lab 2");
+            var second = System.Diagnostics.Stopwatch.StartNew();
+            waitFor(() => read("header") == "Lab 2" + com.bridara.scapp.StringRes.GetString(1993403311), 5000);
             waitFor(() => read("header") == "old header" && read("footer") == "old footer", 10000);
+            Thread.Sleep(Math.Max(0, 6000 - (int)second.ElapsedMilliseconds));
+            Assert.Equal("old header", read("header"));
+
+            // A new project blanks the report; the same template opens in it again.
+            m.fileMenu(MainForm.FileMenuIdx.NewProject);
+            click(m.dialog<InputDialog>(), "button_no");
+            waitFor(() => m.ui(() => m.mForm.mProject.mReportPath) == null);
+            openTemplate();
         }
     }
 }

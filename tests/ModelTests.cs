@@ -456,7 +456,7 @@ namespace Tests
                 new object[] { "Number", "Time(s)", "Temperature °C", "Light lx" },
                 new object[] { 1, 0, 20.5, 100 },
                 new object[] { 2, 0.5, 21, 150 },
-                new object[] { 3, 1, 21.5, 125 },
+                new object[] { 3, 1, 21.5, null },  // a shorter column: a blank cell
             };
             using (SpreadsheetDocument doc = SpreadsheetDocument.Create(path, DocumentFormat.OpenXml.SpreadsheetDocumentType.Workbook))
             {
@@ -465,7 +465,7 @@ namespace Tests
                 WorksheetPart sheet = book.AddNewPart<WorksheetPart>();
                 X.SheetData data = new X.SheetData();
                 foreach (object[] row in rows)
-                    data.Append(new X.Row(row.Select(v => v is string s
+                    data.Append(new X.Row(row.Where(v => v != null).Select(v => v is string s
                         ? new X.Cell { DataType = X.CellValues.InlineString, InlineString = new X.InlineString(new X.Text(s)) }
                         : new X.Cell { CellValue = new X.CellValue(Convert.ToDouble(v)) })));
                 sheet.Worksheet = new X.Worksheet(data);
@@ -478,7 +478,7 @@ namespace Tests
             Assert.Equal(new[] { 0, 0.5, 1 }, values(imported.mXData.Data));
             Assert.Equal("s", imported.mXData.Data.mUnitInfo.display_text);
             Assert.Equal(new[] { 20.5, 21, 21.5 }, values(imported.mYDatas[0].Data));
-            Assert.Equal(new[] { 100.0, 150, 125 }, values(imported.mYDatas[1].Data));
+            Assert.Equal(new[] { 100.0, 150 }, values(imported.mYDatas[1].Data));
             Assert.Equal("Light", imported.mYDatas[1].Data.getTitle());
             Assert.Equal("lx", imported.mYDatas[1].Data.mUnitInfo.display_text);
         }

@@ -242,7 +242,12 @@ namespace Tests
                 // Print: the page header carries the sender, and is put back afterwards.
                 form.BeginInvoke(new Action(() => field<ImageButton>(form, "button_print").PerformClick()));
                 Assert.True(waitFor(() => readHeader(PAGE_SETUP).StartsWith("Kim - "), 5000), "Header not set");
+                // printed again before the first is put back: the user's header still comes back after both
+                form.BeginInvoke(new Action(() => field<ImageButton>(form, "button_print").PerformClick()));
+                var second = System.Diagnostics.Stopwatch.StartNew();
                 Assert.True(waitFor(() => readHeader(PAGE_SETUP) == "old header", 10000), "Header not restored");
+                Thread.Sleep(Math.Max(0, 6000 - (int)second.ElapsedMilliseconds));
+                Assert.Equal("old header", readHeader(PAGE_SETUP));
             });
             ScReportShare.Program.APP_DIR.MY_SCREENSHOTS = captures;
         }

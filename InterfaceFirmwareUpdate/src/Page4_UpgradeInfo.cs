@@ -210,7 +210,7 @@ namespace InterfaceFirmwareUpdate
                 case DEVICE_TYPE.Wireless:
                     SMBLSDK sdk = SMBLSDK.getInstance();
                     String retSensorName = sdk.getWirelessDeviceName();
-                    retUpdateFirmwareVersion = WLSensorUtil.getSensorFimwareversion(retSensorName.ToLower());
+                    retUpdateFirmwareVersion = WLSensorUtil.getSensorFimwareversion(retSensorName.Substring(0, 6).ToLower());
                     break;
                 default:
                     Log.e(TAG, "");

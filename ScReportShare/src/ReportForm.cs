@@ -77,8 +77,9 @@ namespace ScReportShare
                 if (null != reg)
                 {
                     Log.d(TAG, REG_PAGE_SETUP);
-                    mPrintHeaderOld = (String) reg.GetValue(HEADER_KEY);
-                    mPrintFooterOld = (String) reg.GetValue(FOOTER_KEY);
+                    // A restore still pending keeps the values it will write back.
+                    mPrintHeaderOld = mPrintHeaderOld ?? (String) reg.GetValue(HEADER_KEY);
+                    mPrintFooterOld = mPrintFooterOld ?? (String) reg.GetValue(FOOTER_KEY);
                     reg.SetValue(HEADER_KEY, headerStr);
                     reg.SetValue(FOOTER_KEY, footerStr);
                     reg.Close();
@@ -114,6 +115,8 @@ namespace ScReportShare
                         //원복
                         reg.SetValue(HEADER_KEY, mPrintHeaderOld);
                         reg.SetValue(FOOTER_KEY, mPrintFooterOld);
+                        mPrintHeaderOld = null;
+                        mPrintFooterOld = null;
                     }
                     reg.Close();
                 }
@@ -165,9 +168,9 @@ namespace ScReportShare
                             break;
                         }
                         int pos1 = origHtml.IndexOf("<v:imagedata", 0);
-                        int pos2 = origHtml.IndexOf("src", pos1);
-                        pos2 = origHtml.IndexOf("\"", pos2);
-                        int pos3 = origHtml.IndexOf("\"", pos2 + 1);
+                        int pos2 = pos1 < 0 ? -1 : origHtml.IndexOf("src", pos1);
+                        pos2 = pos2 < 0 ? -1 : origHtml.IndexOf("\"", pos2);
+                        int pos3 = pos2 < 0 ? -1 : origHtml.IndexOf("\"", pos2 + 1);
                         if (0 <= pos3)
                         {
                             String head = origHtml.Substring(0, pos2 + 1);
@@ -304,6 +307,7 @@ namespace ScReportShare
         {
             String script = "return $('a[href*=\"SCSHARPORT999\"] img').length;";
             String result = evalJsScript(script);
+            if (null == result) return false;
             int count = int.Parse(result);
             return (0 == count);
         }

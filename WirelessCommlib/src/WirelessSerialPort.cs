@@ -365,9 +365,9 @@ namespace WirelessCommlib
 						string strR = System.Text.Encoding.ASCII.GetString(buffer, 0, recvBytes);
 						mParseMsg += strR;
 
-						// Parsing is attempted only while more than 15 characters are buffered, so
-						// a shorter final packet waits for more data.
-						while (15 < mParseMsg.Length)		/* protocol max length = 15 */
+						// Parsing is attempted while at least PACKET_MIN_SIZE (15) characters are
+						// buffered, the shortest packet; a shorter rest waits for more data.
+						while (Packet.PACKET_MIN_SIZE <= mParseMsg.Length)
 						{
 							/* parse 
 							 * \param out Parse 후 남은 string

@@ -941,6 +941,7 @@ namespace com.bridara.scapp.chart {
                 mAutoRangeMinValueCache = mChartAxis.min(ChartAxis.RangeType.AutoFit);
             }
 
+            mIsMeasured = true;
             if (min == mMinValueCache && max == mMaxValueCache && mRangeTypeCache == mChartAxis.mRangeType)
             {
                 return false;

@@ -37,9 +37,11 @@ namespace com.bridara.scapp.model
                     return api_friendly_value.ToString();
 
                 default: 
-                    // Any unit other than Hz is shown in seconds per sample, even Minute or Hour.
-                    // For example 0.25 Hz gives 4, and 8 Hz gives 0.125.
+                    // Any unit other than Hz is shown as the interval in that unit, as setvalue
+                    // takes it. For example 0.25 Hz gives 4 in seconds, and 8 Hz gives 0.125.
                     double v = 1 / RateHz;
+                    if (Unit == SAMPLING_RATE_UNIT.Minute) v /= 60;
+                    else if (Unit == SAMPLING_RATE_UNIT.Hour) v /= 3600;
                     if (v >= 1) {
                         return Math.Round(v).ToString();
                     } else {

@@ -220,19 +220,20 @@ namespace com.bridara.scapp.model
 
                                 if (i == 0)
                                     sensorData.mUnitName = val;
-                                else
+                                else if (val != null) // a blank cell, as below a shorter column
                                     sensorData.addValue(Double.Parse(val));
                             }
                             sensorDataList.Add(sensorData);
                         }
                     }
-                    Object doSave = Type.Missing;
-                    Object saveChanges = (Object)false;
-                    excelWorkbook.Close(saveChanges, doSave, doSave);
-                    excelApp.Quit();
                 }
                 finally
                 {
+                    // Closed however the reading ends, so no hidden Excel stays behind.
+                    Object doSave = Type.Missing;
+                    Object saveChanges = (Object)false;
+                    if (excelWorkbook != null) excelWorkbook.Close(saveChanges, doSave, doSave);
+                    if (excelApp != null) excelApp.Quit();
                     ReleaseObject(excelWorkbook);
                     ReleaseObject(excelApp);
                 }

@@ -73,8 +73,8 @@ namespace com.bridara.scapp
         //path : file:///를 제외한 C::// 상관없는 상대주소
         public void open(string path)
         {
-            // Reloads only when the path changes. setBlank leaves mPath as it is, so opening the
-            // same path after setBlank does nothing.
+            // Reloads only when the path changes. setBlank forgets the path, so the same path
+            // opens again after it.
             if (this.mPath != path)
             {
                 this.mPath = path;
@@ -100,6 +100,7 @@ namespace com.bridara.scapp
         {
             webBrowser.Navigate(BLANK_PAGE);
             this.mIsBlankPage = true;
+            this.mPath = null;
         }
 
         /// <summary>
@@ -138,8 +139,9 @@ namespace com.bridara.scapp
                     {
                         // Backslashes are doubled before quotes are escaped so the added escapes
                         // are not doubled again: a\b'c becomes a\\b\'c. The value ends up inside a
-                        // single-quoted JS string and is set with html(), so newlines become <br>.
-                        var newValue = param.mValue.Replace("\\", "\\\\").Replace("'", "\\'").Replace(NEWLINE, "<br>");
+                        // single-quoted JS string and is set with html(), so newlines (CR LF or LF)
+                        // become <br>.
+                        var newValue = param.mValue.Replace("\\", "\\\\").Replace("'", "\\'").Replace("\r", "").Replace(NEWLINE, "<br>");
                         // href*= matches by substring, so every anchor whose href contains the key
                         // gets the value.
                         var script = string.Format("$('a[href*=\"{0}\"]').html('{1}');", param.mKey, newValue);
@@ -162,9 +164,9 @@ namespace com.bridara.scapp
                             // inside a single-quoted JS string.
                             htmlText = htmlText.Replace("'", "\\'");//killquote
                             var srcStartIndex = htmlText.IndexOf("<v:imagedata", 0);
-                            srcStartIndex = htmlText.IndexOf("src", srcStartIndex);//src="abc.png"
-                            srcStartIndex = htmlText.IndexOf("\"", srcStartIndex);	//"abc.png"
-                            var srcEndIndex = htmlText.IndexOf("\"", srcStartIndex + 1);	//abc.png"
+                            srcStartIndex = srcStartIndex < 0 ? -1 : htmlText.IndexOf("src", srcStartIndex);//src="abc.png"
+                            srcStartIndex = srcStartIndex < 0 ? -1 : htmlText.IndexOf("\"", srcStartIndex);	//"abc.png"
+                            var srcEndIndex = srcStartIndex < 0 ? -1 : htmlText.IndexOf("\"", srcStartIndex + 1);	//abc.png"
                             if (0 <= srcEndIndex)
                             {
                                 // Splits around the src value: for <v:imagedata src="abc.png">
@@ -329,6 +331,7 @@ namespace com.bridara.scapp
         {
             var script = "return $('a[href*=\"SCSHARPORT999\"] img').length;";
             var str = evalJsScript(script);
+            if (str == null) return false;
             var value = int.Parse(str);
 
             return (0 == value);
@@ -395,13 +398,14 @@ namespace com.bridara.scapp
             try
             {
                 // The browser's print uses the PageSetup header and footer in HKCU, so they are
-                // overwritten here. The previous values are kept for onPrintTemplateClosed.
+                // overwritten here. The previous values are kept for onPrintTemplateClosed; a
+                // restore still pending keeps those it will write back.
                 key = Registry.CurrentUser.OpenSubKey(REG_PAGE_SETUP, true);
                 if (key != null)
                 {
                     Log.d(TAG, REG_PAGE_SETUP);
-                    mPrintHeaderOld = (string)key.GetValue(HEADER_KEY);
-                    mPrintFooterOld = (string)key.GetValue(FOOTER_KEY);
+                    mPrintHeaderOld = mPrintHeaderOld ?? (string)key.GetValue(HEADER_KEY);
+                    mPrintFooterOld = mPrintFooterOld ?? (string)key.GetValue(FOOTER_KEY);
                     key.SetValue(HEADER_KEY, title);
                     key.SetValue(FOOTER_KEY, footer);
                     key.Close();
@@ -442,6 +446,8 @@ namespace com.bridara.scapp
                     {
                         key.SetValue(HEADER_KEY, mPrintHeaderOld);
                         key.SetValue(FOOTER_KEY, mPrintFooterOld);
+                        mPrintHeaderOld = null;
+                        mPrintFooterOld = null;
                     }
                     key.Close();
                 }
@@ -504,14 +510,21 @@ namespace com.bridara.scapp
                 }
                 else
                 {
-                    IPAddress[] addrs = Dns.GetHostAddresses(ReportPanel.SERVER_ADDR);
-                    if (addrs != null && 0 < addrs.Length)
+                    try
                     {
-                        destation = addrs[0];
+                        IPAddress[] addrs = Dns.GetHostAddresses(ReportPanel.SERVER_ADDR);
+                        if (addrs != null && 0 < addrs.Length)
+                        {
+                            destation = addrs[0];
+                        }
+                    }
+                    catch (SocketException ex)
+                    {
+                        Log.e(TAG, ex.Message);
                     }
                 }
-                // Reached when resolution yields no address. The user is told, and nothing is
-                // sent.
+                // Reached when resolution fails or yields no address. The user is told, and nothing
+                // is sent.
                 if (destation == null)
                 {
                     Log.e(TAG, "Can not found destination");
@@ -523,7 +536,7 @@ namespace com.bridara.scapp
                 using (MemoryStream ms = new MemoryStream())
                 {
                     this.mMainForm.mProject.WriteToStream(ms);
-                    serializedData = ms.GetBuffer();
+                    serializedData = ms.ToArray();
                 }
 
                 //write packet
@@ -532,8 +545,8 @@ namespace com.bridara.scapp
 
                 //request server to upload user data                        
                 {
-                    // Only SocketException is caught. The client is closed on both the success and
-                    // failure paths.
+                    // A SocketException, or an IOException while writing, is caught. The client is
+                    // closed on both the success and failure paths.
                     TcpClient client = new TcpClient();
 
                     try
@@ -543,7 +556,7 @@ namespace com.bridara.scapp
                         client.GetStream().Close();
                         client.Close();
                     }
-                    catch (SocketException ex)
+                    catch (Exception ex) when (ex is SocketException || ex is IOException)
                     {
                         Log.e(TAG, ex.Message);
                         Toast.makeText(StringRes.GetString(380000465), 3000, Toast.MsgType.Error, false).show();

@@ -23,6 +23,7 @@ namespace com.bridara.scsdk
         private const int PRO_MAX_BANK_COUNT = 16;
         private const int PRO_MEMORY_READ_DATA_BLOCK_SIZE = 30;
         private const int PRO_BANK_SIZE = 3126;
+        private const int STM32_WAIT_TIMEOUT_COUNT = 3000; // polls of 10 ms: 30 seconds without an answer
 
         class SyncObj
         {
@@ -496,9 +497,9 @@ namespace com.bridara.scsdk
 
             if (onlyMSPError != ScsdkErrorCode.SCSDK_SUCCESS)
             {
-                if (!isSWTrigger && failFirstErase)
+                if (failFirstErase)
                 {
-                    __notify_firmwareUpdate_Result(listeners, false, ScsdkErrorCode.E_FWUPDATE_FREELINKER_ERASE);
+                    __notify_firmwareUpdate_Result(listeners, false, isSWTrigger ? onlyMSPError : ScsdkErrorCode.E_FWUPDATE_FREELINKER_ERASE);
                 }
 
                 MBLUpgradeDLL.MSP_Destory(pMSP);
@@ -530,7 +531,6 @@ namespace com.bridara.scsdk
                 if (ret != ScsdkErrorCode.SCSDK_SUCCESS)
                 {
                     MBLUpgradeDLL.MSP_closeBSL(pMSP);
-                    MBLUpgradeDLL.MSP_Destory(pMSP);
                     __notify_firmwareUpdate_Result(listeners, false, ret);
                     return ret;
                 }
@@ -592,7 +592,7 @@ namespace com.bridara.scsdk
                 {
                     case -1:
                         MBLUpgradeDLL.MSP_closeBSL(pMSP);
-                        MBLUpgradeDLL.MSP_Destory(pMSP);
+                        __notify_firmwareUpdate_Result(listeners, false, ScsdkErrorCode.E_FWUPDATE_FILE_SEND);
                         return ScsdkErrorCode.E_FWUPDATE_FILE_SEND;
 
                     case 0:
@@ -765,8 +765,9 @@ namespace com.bridara.scsdk
 
             //Firmware update algorithm
             byte byResponseCode;
+            int idleCount = 0;
 
-            //멈추지 않고 ACK 가 올 때까지 기다려라!
+            // Waits for the ACK until the device stays silent for STM32_WAIT_TIMEOUT_COUNT polls.
             while (bWaitValue)
             {
                 //Check Port Open
@@ -775,6 +776,7 @@ namespace com.bridara.scsdk
                     while (MBLUpgradeDLL.STM_IsExist(pSTM))
                     {
                         byResponseCode = MBLUpgradeDLL.STM_GetByte(pSTM);
+                        idleCount = 0;
                         Log.d(TAG, string.Format("ACK : {0}", byResponseCode));
 
                         if (byResponseCode == 0x06)
@@ -802,6 +804,11 @@ namespace com.bridara.scsdk
                         }
                     }
                 }
+                if (bWaitValue && __firmwareUpdate_STM32_idle(ref idleCount))
+                {
+                    __notify_firmwareUpdate_Result(listeners, false, ScsdkErrorCode.E_FWUPDATE_STM32_ERASE);
+                    return ScsdkErrorCode.E_FWUPDATE_STM32_ERASE;
+                }
             }
 
             bWaitValue = true;
@@ -817,6 +824,7 @@ namespace com.bridara.scsdk
                     while (MBLUpgradeDLL.STM_IsExist(pSTM))
                     {
                         byResponseCode = MBLUpgradeDLL.STM_GetByte(pSTM);
+                        idleCount = 0;
 
                         if (byResponseCode == 0x06)
                         {
@@ -840,6 +848,11 @@ namespace com.bridara.scsdk
                         }
                     }
                 }
+                if (bWaitValue && __firmwareUpdate_STM32_idle(ref idleCount))
+                {
+                    __notify_firmwareUpdate_Result(listeners, false, ScsdkErrorCode.E_FWUPDATE_STM32_DOWNLOAD);
+                    return ScsdkErrorCode.E_FWUPDATE_STM32_DOWNLOAD;
+                }
             }
 
             bWaitValue = true;
@@ -852,6 +865,7 @@ namespace com.bridara.scsdk
                     while (MBLUpgradeDLL.STM_IsExist(pSTM))
                     {
                         byResponseCode = MBLUpgradeDLL.STM_GetByte(pSTM);
+                        idleCount = 0;
 
                         if (byResponseCode == 0x0D) //13
                         {
@@ -905,6 +919,11 @@ namespace com.bridara.scsdk
                         }
                     }
                 }
+                if (bWaitValue && __firmwareUpdate_STM32_idle(ref idleCount))
+                {
+                    __notify_firmwareUpdate_Result(listeners, false, ScsdkErrorCode.E_FWUPDATE_STM32_DOWNLOAD);
+                    return ScsdkErrorCode.E_FWUPDATE_STM32_DOWNLOAD;
+                }
             }
 
             __notify_firmwareUpdate_Progress(listeners, maxProgressCount, 20 + maxDownloadPacketCount + 5, 0);
@@ -924,6 +943,13 @@ namespace com.bridara.scsdk
             __notify_firmwareUpdate_Progress(listeners, maxProgressCount, maxProgressCount, 0);
 
             return ScsdkErrorCode.SCSDK_SUCCESS;
+        }
+
+        // Waits 10 ms before the next poll of a silent device; true once it has stayed silent too long.
+        private static bool __firmwareUpdate_STM32_idle(ref int idleCount)
+        {
+            Thread.Sleep(10);
+            return STM32_WAIT_TIMEOUT_COUNT < ++idleCount;
         }
 
         private static void __notify_firmwareUpdate_Start(List<DeviceStateListener> listeners)
@@ -2299,6 +2325,14 @@ namespace com.bridara.scsdk
                         for (; 0 <= sp && mParent.mMBLMessageBuffer.size() > (sp + 1); sp = mParent.mMBLMessageBuffer.find(0, (byte) '['))
                         {
                             ep = mParent.mMBLMessageBuffer.find(sp + 1, (byte) ']');
+
+                            // A memory read's reply, "[NN," with NN four-byte values, its BCC and "]",
+                            // may hold ']' among its values: it ends where its count says.
+                            if (MBLMessage.PRO_MEMORY_READ == mParent.mSync_LastCommand.getCmd() && sp + 3 < mParent.mMBLMessageBuffer.size() && ',' == mParent.mMBLMessageBuffer.get(sp + 3))
+                            {
+                                ep = sp + 5 + 4 * ((mParent.mMBLMessageBuffer.get(sp + 1) - '0') * 10 + (mParent.mMBLMessageBuffer.get(sp + 2) - '0'));
+                                if (mParent.mMBLMessageBuffer.size() <= ep) break;
+                            }
 
                             if (ep <= sp)
                             {

@@ -1100,10 +1100,10 @@ namespace com.bridara.scsdk
                 {
                     if (!mIsFirmwareUpdating)
                     {
+                        // Set before the thread starts, which clears it when it ends.
+                        mIsFirmwareUpdating = true;
                         Thread thr = new Thread(__firmwareUpdate_MBL_threadProc);
                         thr.Start(new object[] { deviceType, comPort, targetFileName, patchFileName });
-
-                        mIsFirmwareUpdating = true;
                     }
                 }
             }
@@ -1152,10 +1152,9 @@ namespace com.bridara.scsdk
                         mSensorDetectTimer.__pause();
                         mSensorMeasureTimer.__pause();
 
+                        mIsFirmwareUpdating = true;
                         Thread thr = new Thread(__firmwareUpdate_SMBL_threadProc);
                         thr.Start(new object[] { bin_a, bin_b });
-
-                        mIsFirmwareUpdating = true;
                     }
                 }
             }
@@ -1207,10 +1206,9 @@ namespace com.bridara.scsdk
                         mSensorDetectTimer.__pause();
                         mSensorMeasureTimer.__pause();
 
+                        mIsFirmwareUpdating = true;
                         Thread thr = new Thread(__firmwareUpdate_Wireless_threadProc);
                         thr.Start(new object[] { bin });
-
-                        mIsFirmwareUpdating = true;
                     }
                 }
             }

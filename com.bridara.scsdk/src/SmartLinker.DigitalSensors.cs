@@ -251,10 +251,10 @@ namespace com.bridara.scsdk
                         switch (sensorInfo.mPhotogateOpt_Time_Mode)
                         {
                             case GATE_TIME_CONF_TB.mode_two_gate_t1:
-                                reg = SMBL_PHOTOGATE_MTREQUEST_COMMAND.DPC_TIME_T3_LOW_AND_HIGH;
+                                reg = SMBL_PHOTOGATE_MTREQUEST_COMMAND.DPC_TIME_T1_LOW;
                                 break;
                             case GATE_TIME_CONF_TB.mode_two_gate_t3:
-                                reg = SMBL_PHOTOGATE_MTREQUEST_COMMAND.DPC_TIME_T1_LOW;
+                                reg = SMBL_PHOTOGATE_MTREQUEST_COMMAND.DPC_TIME_T3_LOW_AND_HIGH;
                                 break;
                             case  GATE_TIME_CONF_TB.mode_two_gate_t2:
                                 reg =SMBL_PHOTOGATE_MTREQUEST_COMMAND.DPC_TIME_T2_HIGH;

@@ -928,7 +928,7 @@ namespace com.bridara.scsdk {
     public static class STARTPHOTOGATE_I2C_MODE_RANGE { public const int TIME_10usec = 1, PULSE_WIDTH = 2, VELOCITY_WITH_LAST10MIN = 3; }
     public static class GATE_TIME_CONF_TB
     {
-        public const int mode_two_gate_t1 = 0, mode_two_gate_t3 = 1, mode_two_gate_t2 = 2, mode_n_slit_with_t3 = 3;
+        public const int mode_two_gate_t3 = 0, mode_two_gate_t1 = 1, mode_two_gate_t2 = 2, mode_n_slit_with_t3 = 3;
         public const int mode_n_slit_with_t3_count_1 = 1, mode_n_slit_with_t3_count_2 = 2, mode_n_slit_with_t3_count_3 = 3,
             mode_n_slit_with_t3_count_4 = 4, mode_n_slit_with_t3_count_5 = 5, mode_n_slit_with_t3_count_6 = 6, mode_n_slit_with_t3_count_7 = 7,
             mode_n_slit_with_t3_count_8 = 8, mode_n_slit_with_t3_count_9 = 9, mode_n_slit_with_t3_count_10 = 10;
