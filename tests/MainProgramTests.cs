@@ -438,7 +438,8 @@ namespace Tests
                 dlg.Invoke(new MethodInvoker(() => ((ComboBox)field(dlg, "comboBox_language")).SelectedIndex = 2));
                 click(dlg, "button_apply");
                 waitFor(() => prefs.language == "ko");
-                Assert.Contains(">ko<", File.ReadAllText(Path.Combine(AppDirs.getInstance().APP_DATA.FullName, "preferences.xml")));
+                // read once the program has written it (Mono refuses a file that is still open for writing)
+                waitFor(() => { try { return File.ReadAllText(Path.Combine(AppDirs.getInstance().APP_DATA.FullName, "preferences.xml")).Contains(">ko<"); } catch (IOException) { return false; } });
 
                 // the next start uses it
                 mForm.BeginInvoke(new MethodInvoker(mForm.Close));
@@ -514,7 +515,7 @@ namespace Tests
             click(dialog<InputDialog>(), "button_ok");
             waitFor(() => charts().Count == 1);
             Assert.Equal("Recovered project", ui(() => mForm.mProject.getName()));
-            Assert.True(ui(() => mForm.mProject.mNeedToSave));
+            waitFor(() => ui(() => mForm.mProject.mNeedToSave));   // set once the load that shows the charts returns
             Assert.Contains(projectSeries(), v => v.Length > 0 && v.All(x => FORCE_N.Contains(x)));
         }
     }
